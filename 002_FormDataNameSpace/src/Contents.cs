@@ -23,6 +23,7 @@ namespace FormDataNameSpace
 	[
 	XmlInclude(typeof(FixedContents)),
 	XmlInclude(typeof(VariableContents)),
+	XmlInclude(typeof(DataBaseContents)),
 	TypeConverterAttribute(typeof(ContentsConverter)),
 	Description("Contents")
 	]

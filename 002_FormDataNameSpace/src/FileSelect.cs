@@ -280,9 +280,7 @@ namespace FormDataNameSpace
 						{
 							int c1 = value.IndexOf(charBeginDefaultFolder);
 							int c2 = value.IndexOf(charEndDefaultFolder);
-							// The substring starts at c1, so the lookup key keeps the leading '<'
-							// (e.g. "<Images").
-							string nameShort =  value.Substring(c1,c2-c1) ;
+							string nameShort =  value.Substring(c1+1,c2-c1-1) ;
 							string pathFolder =   DefaultFolders[nameShort].Path ; 
 							ret = pathFolder;
 							if( value.Length > c2 + 1)

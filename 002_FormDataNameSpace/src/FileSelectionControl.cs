@@ -41,7 +41,7 @@ namespace FormDataNameSpace
 		{
 			get
 			{
-				return true;
+				return isShowingDlg;
 			}
 			set
 			{
@@ -439,7 +439,7 @@ namespace FormDataNameSpace
 				FileBrowser.Visible=true;
 				// Uses initFileSelect, so InitFileSelect must be set before the fixed option is
 				// checked.
-				FileBrowser.Mode=initFileSelect.Mode;
+				FileBrowser.Mode=(Dravenex.Windows.Forms.FileBrowser.enumMode)initFileSelect.Mode;
 			}
 		}
 

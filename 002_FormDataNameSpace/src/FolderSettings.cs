@@ -63,9 +63,9 @@ namespace FormDataNameSpace
         System.Text.StringBuilder szPath = new System.Text.StringBuilder(260); 
 
 
-        // The buffer of 260 characters matches MAX_PATH. The result is not checked, so on failure
-        // the placeholder is replaced with an empty string.
-        SHGetSpecialFolderPath(System.IntPtr.Zero,szPath,CSIDL_COMMON_DOCUMENTS,false);
+        // The common documents folder, as SHGetSpecialFolderPath(CSIDL_COMMON_DOCUMENTS) gives it
+        // on Windows; where it has none the placeholder is replaced with an empty string.
+        szPath.Append(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments));
 
 
         path =path.Replace("%COMMON_DOCUMENTS%",szPath.ToString());

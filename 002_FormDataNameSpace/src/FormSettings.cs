@@ -171,8 +171,6 @@ namespace FormDataNameSpace
         }
 
 
-        // Save creates or overwrites the file and does not create the OBTETRA folder; when that
-        // folder is missing, StreamWriter throws.
         Save();
       }
     }
@@ -181,6 +179,7 @@ namespace FormDataNameSpace
     { 
       XmlSerializer xmlSer = new XmlSerializer(typeof(FormSettings));
 
+      Directory.CreateDirectory(PathName.Substring(0, PathName.Length - FileName.Length));
       // open the file for text-based FileIO
       TextWriter txtWriter = new StreamWriter(PathName); 
       

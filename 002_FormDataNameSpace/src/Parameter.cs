@@ -26,7 +26,7 @@ namespace FormDataNameSpace
 		};
 		public enum ValueType
 		{
-			String = 0, Bool, FileName
+			String = 0, Bool, FileName, Num
 		};
 		#region Fields and attributes
 		string				name;

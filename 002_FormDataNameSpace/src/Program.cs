@@ -44,7 +44,7 @@ namespace FormDataNameSpace
 			"System.Data.dll",
 			"System.Drawing.dll",
 			"System.Windows.Forms.dll",
-			"System.XML.dll",
+			"System.Xml.dll",
 			"Interop.LabelManager2.dll",
 			"Interop.FenritorRFTag.dll",
 			"FormDescriptor.dll",

@@ -39,7 +39,8 @@ namespace FormDataNameSpace
 		public enum TypeDatas
 		{
 			TextItems,
-			LabelVariables
+			LabelVariables,
+			Database
 		}
 
 		private TypeDatas type;

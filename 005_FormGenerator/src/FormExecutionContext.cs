@@ -151,7 +151,7 @@ namespace FormGenerator
 					((DataGrid)Element.Control).CurrentCellChanged +=new EventHandler(DataGrid_SelectionChanged);
 				}
 			}
-			if (Element.FormControl.Type == ControlType.DataBaseGrid) 
+			if (Element.FormControl.Type == ControlType.DataBaseControl) 
 			{
 				((DataGrid)((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable).CurrentCellChanged +=new EventHandler(GridDbTable_SelectionChanged);
 				((DataGrid)((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable).DataSourceChanged +=new EventHandler(GridDbTable_DataSourceChanged);
@@ -194,7 +194,7 @@ namespace FormGenerator
 					}
 				}
 
-				if (Element.FormControl.Type == ControlType.HyperLink) 
+				if (Element.FormControl.Type == ControlType.LinkLabel) 
 				{
 					string strURL = ((FormLinkLabel)Element.FormControl).NavigateURL;
 					// The link always opens in IExplore.exe with the NavigateURL of the control.
@@ -570,7 +570,7 @@ namespace FormGenerator
 						}
 					}
 				} 
-				else if (Element.FormControl.Type == ControlType.DataBaseGrid) 
+				else if (Element.FormControl.Type == ControlType.DataBaseControl) 
 				{
 					if (Element.Control is Dravenex.Database.Forms.DataBaseControl) 
 					{
@@ -606,7 +606,7 @@ namespace FormGenerator
 			foreach (FormControlElement Element in Form.FormWindowElement.FormControlElements) 
 			{
 				// Get All List of Grid
-				if (Element.FormControl.Type == ControlType.DataGrid || Element.FormControl.Type == ControlType.DataBaseGrid)
+				if (Element.FormControl.Type == ControlType.DataGrid || Element.FormControl.Type == ControlType.DataBaseControl)
 					GridList.Add(Element);
 				if (Element.FormControl.Type == ControlType.DataGrid) 
 				{
@@ -642,7 +642,7 @@ namespace FormGenerator
 						}
 					}
 				} 
-				else if (Element.FormControl.Type == ControlType.DataBaseGrid) 
+				else if (Element.FormControl.Type == ControlType.DataBaseControl) 
 				{
 					if (Element.Control is Dravenex.Database.Forms.DataBaseControl) 
 					{
@@ -815,7 +815,7 @@ namespace FormGenerator
 		private void WaitForUpdate()
 		{
 			foreach (FormControlElement Element in Form.FormWindowElement.FormControlElements)
-				if (Element.FormControl.Type == ControlType.Preview) 
+				if (Element.FormControl.Type == ControlType.PreviewBox) 
 				{
 					while (!((FormPreviewBox)Element.FormControl).IsPreviewDone) 
 					{

@@ -59,20 +59,13 @@ namespace Plug
 			// key with no resource entry gets no caption text for the current UI culture.
 			Rm = new ResourceManager("Plug.Resource", GetType().Assembly);
 			
-			// These are the only control types the designer may offer. Each TextBox alignment has
-			// a matching PasswordBox variant.
-			ControlType[] controls = {ControlType.LeftAlignedTextBox, 
-										 ControlType.LeftAlignedPasswordBox,
-										 ControlType.CenterAlignedTextBox, 
-										 ControlType.CenterAlignedPasswordBox,
-										 ControlType.RigthAlignedTextBox, 
-										 ControlType.RigthAlignedPasswordBox,
-										 ControlType.Combo,
+			// These are the only control types the designer may offer.
+			ControlType[] controls = {ControlType.TextBox, 
+										 ControlType.ComboBox,
 										 ControlType.CheckBox,
-										 ControlType.OptionControl,
-										 ControlType.ClickButton,
-										 ControlType.DropDown,
-										 ControlType.DropDownBox};
+										 ControlType.RadioButton,
+										 ControlType.Button,
+										 ControlType.ListBox};
 			
 			/// PRINT PageProperties
 			Parameter[] Print =

@@ -540,7 +540,18 @@ namespace PropertyDescriptorNameSpace
                 //Fin Ajouté suite à la correction d'un bug de l'IHM lors de l'édition des images
                 if (oEditor.ControlResult == DialogResult.OK)
                 {
-                    FormDataNameSpace.FileSelect oFileSelect = oEditor.FileSelection;
+                    SetDefaultFolderValue(oEditor.FileSelection);
+                    return oEditor.FileSelection;
+                }
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Rewrites a literal path chosen in a FileSelectionControl relative to a default folder.
+        /// </summary>
+        public static void SetDefaultFolderValue(FormDataNameSpace.FileSelect oFileSelect)
+        {
                     // Variable selections are kept as they are. Only literal paths are rewritten
                     // relative to a default folder.
                     if (!oFileSelect.IsVariable)
@@ -585,10 +596,6 @@ namespace PropertyDescriptorNameSpace
                             }
                         }
                     }
-                    return oEditor.FileSelection;
-                }
-            }
-            return value;
         }
 
         public override void PaintValue(PaintValueEventArgs pe)

@@ -31,7 +31,7 @@ namespace PropertyDescriptorNameSpace
 			Dependencies = new Dependency[1];
 			Dependencies[0] = new Dependency(Description);
 		}
-		public DependenciesAttribute(string[] Descriptions)
+		public DependenciesAttribute(params string[] Descriptions)
 		{
 			Dependencies = new Dependency[Descriptions.GetLength(0)];
 			for(int i=0; i<Descriptions.GetLength(0); i++)
@@ -49,7 +49,9 @@ namespace PropertyDescriptorNameSpace
 	public class Dependency
 	{
 		//Enum for Reference
-		public enum enumReference {VariableCollection = 0x0001, Variable = 0x0002, AttachedLabelDocument = 0x0004, AttachedLabelView = 0x0008};
+		public enum enumReference {VariableCollection = 0x0001, Variable = 0x0002, AttachedLabelDocument = 0x0004, AttachedLabelView = 0x0008,
+			// The names FormGenerator uses: a variable set by a property, the form control (label view), the data (label document and view)
+			SetByProperty = Variable, Contents = Variable, FormControl = AttachedLabelView, Datas = AttachedLabelDocument | AttachedLabelView};
 		public enumReference Reference;
 		public string Property;
 		public string Update;

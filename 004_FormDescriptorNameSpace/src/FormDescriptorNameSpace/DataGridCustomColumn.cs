@@ -92,7 +92,7 @@ namespace FormDescriptorNameSpace
             {
                 switch (((InputColumnItem)Column.Items[j]).TypeOfCell)
                 {
-                    case InputColumnItem.TypeCell.Text:
+                    case InputColumnItem.TypeCell.TextBox:
                         editionControl = new TextBoxEx();
                         break;
                     case InputColumnItem.TypeCell.ComboBox:

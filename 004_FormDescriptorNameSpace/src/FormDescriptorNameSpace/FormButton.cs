@@ -60,10 +60,10 @@ namespace FormDescriptorNameSpace
 		{
 			switch(Contents.Type)
 			{
-				case FormDataNameSpace.Contents.TypeContents.FIXED:
+				case FormDataNameSpace.Contents.TypeContents.Fixed:
 					((FormDataNameSpace.FixedContents)Contents.Value).Text=Control.Text;
 					break;
-				case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+				case FormDataNameSpace.Contents.TypeContents.Variable:
 					// An unknown variable name is ignored rather than created.
 					if(Form.RunMode == FormDocumentDescriptor.RunModes.Execution)
 					{
@@ -82,10 +82,10 @@ namespace FormDescriptorNameSpace
 		{
 			switch(Contents.Type)
 			{
-				case FormDataNameSpace.Contents.TypeContents.FIXED:
+				case FormDataNameSpace.Contents.TypeContents.Fixed:
 					Control.Text=((FormDataNameSpace.FixedContents)Contents.Value).Text;
 					break;
-				case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+				case FormDataNameSpace.Contents.TypeContents.Variable:
 					// In design mode the variable name itself is shown so the designer can see
 					// which variable is bound.
 					if(Form.RunMode == FormDocumentDescriptor.RunModes.Design)

@@ -43,7 +43,7 @@ namespace FormDescriptorNameSpace
 		{
 			// The stored text is the matching state string, "True" or "False" by default, not the
 			// caption.
-			if(Contents.Type == FormDataNameSpace.Contents.TypeContents.FIXED)
+			if(Contents.Type == FormDataNameSpace.Contents.TypeContents.Fixed)
 			{
 				if(Control is System.Windows.Forms.CheckBox)
 				{
@@ -55,7 +55,7 @@ namespace FormDescriptorNameSpace
 				}
 			}
 			// Unlike the text box, a check box writes its variable in every run mode.
-			if(Contents.Type == FormDataNameSpace.Contents.TypeContents.VARIABLE)
+			if(Contents.Type == FormDataNameSpace.Contents.TypeContents.Variable)
 			{
 				string	variableName=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
 				if(Control is System.Windows.Forms.CheckBox)
@@ -83,10 +83,10 @@ namespace FormDescriptorNameSpace
 			{
 				switch(Contents.Type)
 				{
-					case FormDataNameSpace.Contents.TypeContents.FIXED:
+					case FormDataNameSpace.Contents.TypeContents.Fixed:
 						((System.Windows.Forms.CheckBox)Control).Checked=(((FormDataNameSpace.FixedContents)Contents.Value).Text==StatesValues.Checked);
 						break;
-					case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+					case FormDataNameSpace.Contents.TypeContents.Variable:
 						string	variableName=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
 						if(Form.FormDatas.Variables[variableName] != null)
 						{

@@ -50,7 +50,7 @@ namespace FormDescriptorNameSpace
         }
         
 
-        public override void UpdateControlWithFormControl(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithFormControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
             base.UpdateControlWithFormControl(Form, Control);
 
@@ -105,7 +105,7 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        public override void UpdateContentsWithControl(FormDataNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
+        public override void UpdateContentsWithControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
         {
             switch (Contents.Type)
             {
@@ -115,7 +115,7 @@ namespace FormDescriptorNameSpace
                 case FormDataNameSpace.Contents.TypeContents.Variable:
                     // In Execution mode the edited text is written back to the named variable. A
                     // variable name that is not found is ignored.
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                     {
                         string VariableName;
                         FormDataNameSpace.Variable Variable;
@@ -131,7 +131,7 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        public override void UpdateControlWithContents(FormDataNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithContents(FormDescriptorNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
         {
             switch (Contents.Type)
             {
@@ -141,9 +141,9 @@ namespace FormDescriptorNameSpace
                 case FormDataNameSpace.Contents.TypeContents.Variable:
                     // In Design mode the variable name is shown as a placeholder. In Execution
                     // mode its current value is shown.
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Design)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Design)
                         Control.Text = ((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                     {
                         string VariableName;
                         VariableName = ((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
@@ -155,7 +155,7 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        public override void UpdateControlWithFormControl(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithFormControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
             base.UpdateControlWithFormControl(Form, Control);
 
@@ -196,7 +196,7 @@ namespace FormDescriptorNameSpace
             }
         }
         
-        public override void UpdateContentsWithControl(FormDataNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
+        public override void UpdateContentsWithControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
         {
             switch (Contents.Type)
             {
@@ -204,7 +204,7 @@ namespace FormDescriptorNameSpace
                     ((FormDataNameSpace.FixedContents)Contents.Value).Text = Control.Text;
                     break;
                 case FormDataNameSpace.Contents.TypeContents.Variable:
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                     {
                         string VariableName;
                         FormDataNameSpace.Variable Variable;
@@ -220,7 +220,7 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        public override void UpdateFormControlWithControl(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        public override void UpdateFormControlWithControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
             base.UpdateFormControlWithControl(Form, Control);
 
@@ -229,7 +229,7 @@ namespace FormDescriptorNameSpace
                 ForeColor.SetColor(((System.Windows.Forms.LinkLabel)Control).LinkColor);
         }
 
-        public override void UpdateControlWithContents(FormDataNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithContents(FormDescriptorNameSpace.FormDocumentDescriptor Form, FormDataNameSpace.Contents Contents, System.Windows.Forms.Control Control)
         {
             switch (Contents.Type)
             {
@@ -237,9 +237,9 @@ namespace FormDescriptorNameSpace
                     Control.Text = ((FormDataNameSpace.FixedContents)Contents.Value).Text;
                     break;
                 case FormDataNameSpace.Contents.TypeContents.Variable:
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Design)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Design)
                         Control.Text = ((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
-                    if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                    if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                     {
                         string VariableName;
                         VariableName = ((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
@@ -250,7 +250,7 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        public override void UpdateControlWithFormControl(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithFormControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
             base.UpdateControlWithFormControl(Form, Control);
 
@@ -385,14 +385,14 @@ namespace FormDescriptorNameSpace
         bool HasChanged = false;
         string oldBkgrd = null;
 
-        public override void UpdateControlWithFormControl(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        public override void UpdateControlWithFormControl(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
 
             base.UpdateControlWithFormControl(Form, Control);
 
             // In Design mode the background is always rebuilt. Otherwise it is rebuilt only when
             // the background file path or BackColor has changed since the last build.
-            if ((Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Design)
+            if ((Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Design)
               ||
               !((formImage.FileName.GetFullPathName(Form)==oldBkgrd) && FormDescriptor.Equals(BackColor, oldBackColor)))
             {
@@ -430,23 +430,23 @@ namespace FormDescriptorNameSpace
             UpdatePreview(Form, Control);
         }
 
-        private void UpdatePreview(FormDataNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
+        private void UpdatePreview(FormDescriptorNameSpace.FormDocumentDescriptor Form, System.Windows.Forms.Control Control)
         {
             isPreviewDone = false;
             // PreviewFirstPass leaves FirstPass false, and Execution and Design set it true. In
             // any other mode the stored image is just redrawn, without fetching a new one.
             bool FirstPass = false;
-            if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.PreviewFirstPass)
+            if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.PreviewFirstPass)
                 FirstPass = false;
             else
             {
-                if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                 {
                     FirstPass = true;
                 }
             }
 
-            if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Design)
+            if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Design)
             {
                 FirstPass = true;
             }
@@ -491,9 +491,9 @@ namespace FormDescriptorNameSpace
 
                 // Design fetches run at normal priority and Execution fetches at the lowest.
                 // Threads started in other modes keep the default priority.
-                if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Design)
+                if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Design)
                     Thread.Priority = ThreadPriority.Normal;
-                else if (Form.RunMode == FormDataNameSpace.FormDocumentDescriptor.RunModes.Execution)
+                else if (Form.RunMode == FormDescriptorNameSpace.FormDocumentDescriptor.RunModes.Execution)
                     Thread.Priority = ThreadPriority.Lowest;
                 Thread.Start();
             }

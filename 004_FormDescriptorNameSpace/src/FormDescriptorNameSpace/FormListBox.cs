@@ -37,13 +37,13 @@ namespace FormDescriptorNameSpace
 					string strValue=((ListBox)Control).SelectedItem.ToString();
 					switch(Contents.Type)
 					{
-						case FormDataNameSpace.Contents.TypeContents.FIXED:
+						case FormDataNameSpace.Contents.TypeContents.Fixed:
 							// The shown item text is expanded to its full value before being
 							// stored.
 							strValue=Datas.TypedDatas.GetFullItemValue(Form, strValue);
 							((FormDataNameSpace.FixedContents)Contents.Value).Text=strValue;
 							break;
-						case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+						case FormDataNameSpace.Contents.TypeContents.Variable:
 							string	variableName=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
 							strValue=Datas.TypedDatas.GetFullItemValue(Form, strValue);
 							FormDataNameSpace.Variable variable=Form.FormDatas.Variables[variableName];
@@ -63,10 +63,10 @@ namespace FormDescriptorNameSpace
 			string strValue=null;
 			switch(Contents.Type)
 			{
-				case FormDataNameSpace.Contents.TypeContents.FIXED:
+				case FormDataNameSpace.Contents.TypeContents.Fixed:
 					strValue=((FormDataNameSpace.FixedContents)Contents.Value).Text;
 					break;
-				case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+				case FormDataNameSpace.Contents.TypeContents.Variable:
 					string	variableName=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
 					FormDataNameSpace.Variable variable=Form.FormDatas.Variables[variableName];
 					if(variable != null)

@@ -27,10 +27,10 @@ namespace FormDescriptorNameSpace
 		{
 			switch(Contents.Type)
 			{
-				case FormDataNameSpace.Contents.TypeContents.FIXED:
+				case FormDataNameSpace.Contents.TypeContents.Fixed:
 					((FormDataNameSpace.FixedContents)Contents.Value).Text=Control.Text;
 					break;
-				case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+				case FormDataNameSpace.Contents.TypeContents.Variable:
 					if(Form.RunMode == FormDocumentDescriptor.RunModes.Execution)
 					{
 						string	variableName=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
@@ -53,11 +53,11 @@ namespace FormDescriptorNameSpace
 			
 			switch(Contents.Type)
 			{
-				case FormDataNameSpace.Contents.TypeContents.FIXED:
+				case FormDataNameSpace.Contents.TypeContents.Fixed:
 					string	stringValue=((FormDataNameSpace.FixedContents)Contents.Value).Text;
 					newText=stringValue;
 					break;
-				case FormDataNameSpace.Contents.TypeContents.VARIABLE:
+				case FormDataNameSpace.Contents.TypeContents.Variable:
 					if(Form.RunMode == FormDocumentDescriptor.RunModes.Design)
 						newText=((FormDataNameSpace.VariableContents)Contents.Value).VariableName;
 					if(Form.RunMode == FormDocumentDescriptor.RunModes.Execution)
