@@ -1,0 +1,103 @@
+// Stand-in for the label-design host (LabelManager2): the host application with its open
+// documents. There is no host program here; this object is what the host hands to its plug-ins.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace LabelManager2
+{
+    /// <summary>
+    /// The host application: its documents and the active one.
+    /// </summary>
+    public partial class Application
+    {
+        private Document _activeDocument;
+
+        public Application()
+        {
+            Documents = new Documents(this);
+        }
+
+        public Documents Documents { get; private set; }
+
+        /// <summary>The document last opened, added or activated; null when none is open.</summary>
+        public Document ActiveDocument
+        {
+            get { return _activeDocument; }
+            internal set { _activeDocument = value; }
+        }
+
+        /// <summary>Closes every document without saving.</summary>
+        public void Quit()
+        {
+            Documents.CloseAll(false);
+        }
+    }
+
+    /// <summary>
+    /// The open documents of the application; Item takes a 1-based index or a document name.
+    /// </summary>
+    public partial class Documents : IEnumerable
+    {
+        private readonly Application _application;
+        private readonly List<Document> _list = new List<Document>();
+
+        internal Documents(Application application)
+        {
+            _application = application;
+        }
+
+        /// <summary>File extension of label files.</summary>
+        public string DefaultExt { get { return "lab"; } }
+
+        public short Count { get { return (short)_list.Count; } }
+
+        public Document Item(object index)
+        {
+            string name = index as string;
+            Document doc = name != null
+                ? _list.Find(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)
+                                  || string.Equals(d.FullName, name, StringComparison.OrdinalIgnoreCase))
+                : (Convert.ToInt32(index) >= 1 && Convert.ToInt32(index) <= _list.Count ? _list[Convert.ToInt32(index) - 1] : null);
+            if (doc == null) throw new ArgumentException("No such document: " + index);
+            return doc;
+        }
+
+        /// <summary>Opens a label file and makes it the active document.</summary>
+        public Document Open(string fileName, bool readOnly)
+        {
+            Document doc = Document.Load(_application, fileName, readOnly);
+            _list.Add(doc);
+            doc.Activate();
+            return doc;
+        }
+
+        /// <summary>Adds a new empty document with the given name and makes it active.</summary>
+        public Document Add(string name)
+        {
+            var doc = new Document(_application, string.IsNullOrEmpty(name) ? string.Empty : Path.GetFullPath(name));
+            _list.Add(doc);
+            doc.Activate();
+            return doc;
+        }
+
+        public void CloseAll(bool save)
+        {
+            foreach (Document doc in _list.ToArray())
+                doc.Close(save);
+        }
+
+        internal void Remove(Document doc)
+        {
+            _list.Remove(doc);
+            if (_application.ActiveDocument == doc)
+                _application.ActiveDocument = _list.Count > 0 ? _list[_list.Count - 1] : null;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _list.GetEnumerator();
+        }
+    }
+}
