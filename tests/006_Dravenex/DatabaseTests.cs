@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dravenex.Database;
 using Dravenex.Database.Forms;
+using Dravenex.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -19,7 +20,7 @@ namespace Tests.Dravenex
             Sql("CREATE TABLE Items (Id INTEGER PRIMARY KEY, Name TEXT(20), Qty INTEGER);"
                 + "INSERT INTO Items (Name, Qty) VALUES ('bolt', 5), ('nut', 1), ('screw', 3);"
                 + "CREATE TABLE Notes (Text TEXT);"
-                + "CREATE VIEW BigItems AS SELECT Name FROM Items WHERE Qty > 2;");
+                + "CREATE VIEW BigItems AS SELECT Id FROM Items WHERE Qty > 2;");
         }
 
         public void Dispose() { File.Delete(file); }
@@ -150,6 +151,53 @@ namespace Tests.Dravenex
                 query.UpdateQueryResult();
                 Assert.Equal("([Qty] > 2) AND [Name] = 'o''k'", query.QueryString);
                 Assert.Equal(0, control.DataTable.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void TableControlCommitChangesTheColumnsAndCreatesANewTable()
+        {
+            DataBase db = Open(false);
+            using (TableControl control = new TableControl())
+            {
+                TableGrid grid = control.columnGrid;
+                control.Table = db.Tables["Items"];
+                Assert.Equal(5, grid.RowCount);
+                Assert.Equal("Name", grid[1, 2]);
+                Assert.False(control.IsModified);
+
+                // A name typed in the empty last row makes a new field and a new empty row.
+                grid.OpenEditor(1, 4);
+                grid.Controls[grid.Controls.Count - 1].Text = "Price";
+                grid.CloseEditor(true);
+                grid[2, 4] = "REAL";
+                Assert.Equal(6, grid.RowCount);
+                grid[1, 2] = "Label";
+                Assert.True(control.IsModified);
+
+                control.Rollback();
+                Assert.False(control.IsModified);
+                Assert.Equal(5, grid.RowCount);
+
+                grid[1, 2] = "Label";
+                grid[1, 4] = "Price";
+                grid[2, 4] = "REAL";
+                control.Commit();
+                Assert.False(control.IsModified);
+                Assert.Equal(4, db.Tables["Items"].Fields.Count);
+                Assert.Equal("bolt", Sql("SELECT Label FROM Items WHERE Id = 1"));
+                Assert.Equal(DBNull.Value, Sql("SELECT Price FROM Items WHERE Id = 1"));
+                Assert.Equal(3L, Sql("SELECT COUNT(*) FROM Items"));
+                Assert.Equal(2L, Sql("SELECT COUNT(*) FROM BigItems"));
+
+                // A clone added without alter is created in the file by Commit.
+                Table clone = db.Tables.Clone(db.Tables["Items"], "Items2");
+                db.Tables.AddNoAlter(clone);
+                control.Table = clone;
+                Assert.True(control.IsModified);
+                control.Commit();
+                Assert.Equal(0L, Sql("SELECT COUNT(*) FROM Items2"));
+                Assert.Equal("Price", Sql("SELECT name FROM pragma_table_info('Items2') WHERE cid = 3"));
             }
         }
 

@@ -156,8 +156,11 @@ namespace Dravenex.Database
 
             using (SqliteConnection connection = dataBase.Open())
             {
-                SqliteTransaction transaction = connection.BeginTransaction();
                 SqliteCommand command = connection.CreateCommand();
+                // The views naming the table are kept as they are written while it is replaced.
+                command.CommandText = "PRAGMA legacy_alter_table = ON";
+                command.ExecuteNonQuery();
+                SqliteTransaction transaction = connection.BeginTransaction();
                 command.Transaction = transaction;
                 if (!exists)
                 {

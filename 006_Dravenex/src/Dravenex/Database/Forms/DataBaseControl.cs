@@ -402,7 +402,7 @@ namespace Dravenex.Database.Forms
         /// <summary>
         /// Reads the rows of the table again, selected by the table's Filter and by Query.
         /// </summary>
-        public override void Refresh()
+        public new void Refresh()
         {
             Table t = CurrentTable;
             if (queryControl != null && t != null && queryControl.DataSource != t)
