@@ -844,6 +844,7 @@ namespace DorvaRen.Client.LabelComparator.UI
             trvChangeBrowser = new TreeView();
 
             this.trvChangeBrowser.KeyUp += new System.Windows.Forms.KeyEventHandler(this.LabelComparatorForm_KeyUp);
+            this.trvChangeBrowser.NodeMouseDoubleClick += (sender, e) => ShowRfTagDialog(e.Node);
             this.trvChangeBrowser.Dock = System.Windows.Forms.DockStyle.Fill;
             this.trvChangeBrowser.Location = new System.Drawing.Point(3, 16);
             this.trvChangeBrowser.Name = "trvChangeBrowser";

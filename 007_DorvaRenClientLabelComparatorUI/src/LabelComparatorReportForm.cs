@@ -19,6 +19,7 @@ using DorvaRen.Client.LabelComparator.Core.Localization.CoreResources;
 using DorvaRen.Client.LabelComparator.UI.Localization.LCFormStrings;
 using DorvaRen.Client.LabelComparator.UI.Properties;
 using Application = DorvaRen.Client.LabelComparator.Core.CSApplication;
+using Font = System.Drawing.Font;
 
 namespace DorvaRen.Client.LabelComparator.UI
 {
@@ -276,6 +277,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                 LCFormStrings.gpbSecondLabel_Text.Substring(0,
                                                                                             1).ToUpper(),
                                                 LCFormStrings.gpbSecondLabel_Text.Substring(1));
+            Text = LCFormStrings.LabelComparatorForm_Title;
             prnBtn.Text = LCFormStrings.prnBtn_Text;
             detailsBtn.Text = LCFormStrings.detailsBtn_Text;
             columnHeader1.Text = LCFormStrings.objectType_Text;
@@ -840,8 +842,8 @@ namespace DorvaRen.Client.LabelComparator.UI
                 Thread.CurrentThread.CurrentUICulture = _csCulture;
                 _labelsCoincide = false;
                 // Порівняння міток
-                _labelComparator = new CSLabelComparator();
                 _subject = new ChangesSubject();
+                _labelComparator = new CSLabelComparator();
                 _subject.Changes = _labelComparator.Compare(_firstLabel, _secondLabel);
             }
             catch (LabelsCoincideException)
@@ -1022,6 +1024,8 @@ namespace DorvaRen.Client.LabelComparator.UI
             {
                 // Спроба завантаження DraveNex та Codesoft.
                 Application.ApplicationInstance.GetLastError();
+                // Without a language given by SetLanguage, the host's own language is used.
+                if (_csCulture == null) InitCulture();
 
                 if (method == null) method = () =>
                                             {
@@ -1177,6 +1181,7 @@ namespace DorvaRen.Client.LabelComparator.UI
             // written while count < 56.25, so at most 57 rows counting the heading rows.
             float linesPerPage = ev.MarginBounds.Height / printFont.GetHeight(ev.Graphics);
             var grid = new StringFormat {Trimming = StringTrimming.EllipsisPath};
+            ListViewItem lastItem = null;
 
             if (count == 0)
             {
@@ -1250,6 +1255,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                printFont, Brushes.Black,
                                                new RectangleF(leftMargin + (2 * columnWidth), yPos, columnWidth, lineHeight),
                                                grid);
+                        lastItem = (ListViewItem)_itemsEnumerator.Current;
                         count++;
                     }
                     else
@@ -1285,6 +1291,10 @@ namespace DorvaRen.Client.LabelComparator.UI
                         count++;
                     }
                 }
+                // A page that ends on the last row of the last group is the last page.
+                if (lastItem != null && comparisonResultView.Groups.IndexOf(lastItem.Group) == comparisonResultView.Groups.Count - 1
+                    && lastItem.Group.Items.IndexOf(lastItem) == lastItem.Group.Items.Count - 1)
+                    morePagesToPrint = false;
                 // Pages are numbered by the same handler, so _currentPage counts calls.
                 _currentPage++;
                 ev.HasMorePages = morePagesToPrint;
@@ -1376,7 +1386,7 @@ namespace DorvaRen.Client.LabelComparator.UI
         public LabelComparatorReportForm(int LCID, string firstFilePath, string secondFilePath) : this()
         {
             // Установка языка для применения программно
-            SetLanguage(LCID, false);
+            SetLanguage(LCID, true);
 
             // A null or blank path leaves that label unset, so the user must pick it before
             // comparing.

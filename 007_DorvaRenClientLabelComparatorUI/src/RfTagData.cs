@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DorvaRen.Client.LabelComparator.Core;
 using DorvaRen.Client.LabelComparator.UI.Localization.RfTagFormStrings;
+using Font = System.Drawing.Font;
 
 namespace DorvaRen.Client.LabelComparator.UI
 {
