@@ -24,17 +24,17 @@ namespace PribeVex
 
         /// <summary>
         /// Returns at once after starting the form on its own STA thread, which Windows Forms and
-        /// COM drag-and-drop require. The hWnd, CsApp and InitString parameters are unused here.
+        /// COM drag-and-drop require. The window gets CsApp; hWnd and InitString are unused here.
         /// </summary>
         public int Connect(int hWnd, LabelManager2.Application CsApp, string InitString)
         {
             string path = Assembly.GetExecutingAssembly().Location ;
-            path = path.Substring(0, path.LastIndexOf(@"\")); 
+            path = System.IO.Path.GetDirectoryName(path);
             // Lets dependent assemblies placed beside this DLL resolve from the plug-in folder
             // instead of the host's.
             System.AppDomain.CurrentDomain.AppendPrivatePath(path);
 
-            DManNet = new formDManNet();
+            m_CsApp = CsApp;
             
             Thread t = new Thread(new ThreadStart(Start));
             t.ApartmentState = ApartmentState.STA;
@@ -46,8 +46,11 @@ namespace PribeVex
 
         public void Start()
         {
-            // Language must be set before Connect, since the thread copies it when the form
-            // starts.
+            // Language must be set before Connect. The window is built on this thread once its
+            // language is applied, so that its resources are read in that language.
+            Thread.CurrentThread.CurrentUICulture = new TkxKInfoClass().GetCultureInfo(language);
+            DManNet = new formDManNet();
+            DManNet.CsApp = m_CsApp;
             DManNet.Language = language ;
             System.Windows.Forms.Application.Run(DManNet);  
         }	
@@ -81,7 +84,7 @@ namespace PribeVex
                 // look for customer specific language plugin resources
 
                 string path = Assembly.GetExecutingAssembly().Location;
-                path = path.Substring(0, path.LastIndexOf(@"\"));
+                path = System.IO.Path.GetDirectoryName(path);
                 ExecAssembly = Assembly.LoadFrom(path + @"\DMan.resources.dll");
 
                 // create a specific resource manager for current language
@@ -106,5 +109,6 @@ namespace PribeVex
 
         int	language;			// Language ID
         formDManNet		DManNet;    // Application instance
+        LabelManager2.Application m_CsApp;  // The host's application object
 	}
 }

@@ -247,7 +247,7 @@ namespace PribeVex
 					// COM failure while reading these values disables them.
 					if (SerializationVersion >= 1000)
 					{
-						Enabled = !ProductInfos.HasRestriction(FlagsProducts.Flags._NO_DB_MANAGER_BATCH_PRINTING);
+						Enabled = !ProductInfos.HasRestriction(VelreDex.FlagsProducts.Flags._NO_DB_MANAGER_BATCH_PRINTING);
 					}
 					else if ((ProgramCode == 1) || (ProgramCode == 2) || (ProgramCode == 3))
 					{
@@ -368,7 +368,7 @@ namespace PribeVex
 						if (Ext[0] == '.')
 							Ext = Ext.Substring(1) ;
 						fd.Filter = "Label files (*." + Ext +")|*." + Ext + "|All files (*.*)|*.*";
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cDocs);
+						Marshal.ReleaseComObject(cDocs);
 					}
 				}
 				fd.FilterIndex = 1;
@@ -384,9 +384,9 @@ namespace PribeVex
 							LabelManager2.Document cDoc = cDocs.Open(FilePath, false) ; // Open in the LPPX2.exe application
 							if (cDoc != null)
 							{
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(cDoc);
+								Marshal.ReleaseComObject(cDoc);
 							}
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(cDocs);
+							Marshal.ReleaseComObject(cDocs);
 							LabelManager2.Document doc = CsApp.ActiveDocument;
 							if (doc != null)
 							{
@@ -394,7 +394,7 @@ namespace PribeVex
 								LoadDocumentsList() ;
 								RefreshActiveDocument() ;
 								RefreshActivePrinter() ;
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);doc = null ;
+								Marshal.ReleaseComObject(doc);doc = null ;
 							}
 						}
 					}
@@ -405,7 +405,7 @@ namespace PribeVex
 				m_DocumentName = (string)cbDocuments.SelectedItem ;
 				LabelManager2.Documents cDocs = CsApp.Documents;
 				LabelManager2.Document doc = cDocs.Item(m_DocumentName) ;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(cDocs);
+				Marshal.ReleaseComObject(cDocs);
 				if (doc != null)
 				{
 					bool bSave = false;
@@ -426,7 +426,7 @@ namespace PribeVex
 					doc.Close(bSave);
 					LoadDocumentsList() ;
 					RefreshActiveDocument() ;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+					Marshal.ReleaseComObject(doc);
 				}
 				else
 				{
@@ -449,9 +449,9 @@ namespace PribeVex
 						// Only a dialog return of 1 refreshes the preview.
 						if (Button == 1)
 							UpdatePreview() ;
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cDialogs);
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cPageSetup);
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+						Marshal.ReleaseComObject(cDialogs);
+						Marshal.ReleaseComObject(cPageSetup);
+						Marshal.ReleaseComObject(doc);
 					}
 					else
 					{
@@ -482,8 +482,8 @@ namespace PribeVex
 							LoadPrintList() ;
 							RefreshActivePrinter();
 						}
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cDialogs);
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cPrintSetup);
+						Marshal.ReleaseComObject(cDialogs);
+						Marshal.ReleaseComObject(cPrintSetup);
 					}
 					else
 					{
@@ -499,8 +499,8 @@ namespace PribeVex
 					LabelManager2.Dialogs cDialogs = CsApp.Dialogs;
 					LabelManager2.Dialog cDriverSetup = cDialogs.Item(LabelManager2.enumDialogType.LppDialogDriverSetup);
 					cDriverSetup.Show(this.Handle);
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cDialogs);
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cDriverSetup);
+					Marshal.ReleaseComObject(cDialogs);
+					Marshal.ReleaseComObject(cDriverSetup);
 				}
 			}
 		}
@@ -518,9 +518,9 @@ namespace PribeVex
 					if (cDoc != null)
 					{
 						cDoc.Activate();
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cDoc);
+						Marshal.ReleaseComObject(cDoc);
 					}
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(cDocs);
+					Marshal.ReleaseComObject(cDocs);
 				}
 			}
 			UpdatePreview() ;
@@ -568,7 +568,7 @@ namespace PribeVex
 									}
 									cDoc.Printer.SwitchTo(PrinterUSB, PrinterName, bDataSent) ;
 								}
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(cDoc) ;
+								Marshal.ReleaseComObject(cDoc) ;
 							}
 						}
 					}
@@ -650,7 +650,7 @@ namespace PribeVex
 								doc = cDocs.Open(cbDocuments.Text, false) ;
 							}
 						}
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(cDocs) ;
+						Marshal.ReleaseComObject(cDocs) ;
 						if (doc != null)
 						{
 							int i, iCount;
@@ -1936,7 +1936,7 @@ namespace PribeVex
 					{
 						m_LabelHeight = format.LabelHeight ;
 						m_LabelWidth = format.LabelWidth ;
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(format);
+						Marshal.ReleaseComObject(format);
 					}
 					// While the old image is disposed, the Tag tells the Paint handler not to draw
 					// the "no preview" placeholder over the empty box.
@@ -1958,10 +1958,10 @@ namespace PribeVex
 						using(MemoryStream ms = new MemoryStream((byte[])GetImg))
 						{
 							pbPreviewLabel.Image = new Bitmap((Stream)ms);
-							Application.DoEvents() ;
+							System.Windows.Forms.Application.DoEvents() ;
 						}
 					}
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);doc = null ;
+					Marshal.ReleaseComObject(doc);doc = null ;
 				}
 				else
 				{
@@ -2355,7 +2355,7 @@ namespace PribeVex
 				if (options != null)
 				{
 					options.OpenMergeDatabase = true ;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(options);
+					Marshal.ReleaseComObject(options);
 				}
 			}
 
@@ -2375,7 +2375,7 @@ namespace PribeVex
 				{
 					if (doc != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);doc = null ;
+						Marshal.ReleaseComObject(doc);doc = null ;
 					}
 					doc = CsApp.ActiveDocument ;
 					if ((doc == null) && (docs != null))
@@ -2407,7 +2407,7 @@ namespace PribeVex
 								if (doc != null)
 								{
 									doc.FormFeed(); //flush the job data to the print
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);doc = null ;
+									Marshal.ReleaseComObject(doc);doc = null ;
 								}
 								if (docs != null)
 								{
@@ -2421,7 +2421,7 @@ namespace PribeVex
 							{
 								LabelManager2.Printer printer = doc.Printer ;
 								string CurrentFullPrinterName = printer.Name ;
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(printer);
+								Marshal.ReleaseComObject(printer);
 								string sValue = dvRowToPrint[iPrinterName].ToString();
 								// When the record's printer differs from the document's, the
 								// pending job is flushed before switching, so earlier labels go to
@@ -2520,11 +2520,11 @@ namespace PribeVex
 										LabelManager2.Dialogs cDialogs = CsApp.Dialogs;
 										LabelManager2.Dialog cPrintLastPage = cDialogs.Item(LabelManager2.enumDialogType.LppDialogPrintLastPage);
 										cPrintLastPage.Show(this.Handle);
-										System.Runtime.InteropServices.Marshal.ReleaseComObject(cDialogs);
+										Marshal.ReleaseComObject(cDialogs);
 										// With the print dialog shown between records, the row is
 										// marked done whatever the user picks in the dialog. The
 										// quantity settings are not used on this path.
-										System.Runtime.InteropServices.Marshal.ReleaseComObject(cPrintLastPage);
+										Marshal.ReleaseComObject(cPrintLastPage);
 										((object2)dvRowToPrint[PrintColumnName]).iImage = 3 ; // set end printing state
 									}
 								}
@@ -2678,11 +2678,11 @@ namespace PribeVex
 				if (doc != null)
 				{
 					doc.FormFeed();//flush the job data to the print
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+					Marshal.ReleaseComObject(doc);
 					doc = null ;
 				}
 				if (docs != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(docs);
+					Marshal.ReleaseComObject(docs);
 			}
 			{
 				// This block runs even when no application was obtained, so a normal finish always
@@ -2799,7 +2799,7 @@ namespace PribeVex
 				{
 					string ActiveDocName = doc.Name ;
 					cbDocuments.SelectedItem = ActiveDocName ;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+					Marshal.ReleaseComObject(doc);
 				}
 				else
 				{
@@ -2836,9 +2836,9 @@ namespace PribeVex
 									cbPrinters.SelectedIndex = iResult ;
 								else
 									cbPrinters.SelectedIndex = 0;
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(printer);
+								Marshal.ReleaseComObject(printer);
 							}
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+							Marshal.ReleaseComObject(doc);
 						}
 					}
 				}
@@ -2863,10 +2863,10 @@ namespace PribeVex
 						{
 							string docName = doc.Name ;
 							cbDocuments.Items.Add(docName) ;
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+							Marshal.ReleaseComObject(doc);
 						}
 					}
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(docs);
+					Marshal.ReleaseComObject(docs);
 				}
 			}
 		}
@@ -2886,8 +2886,8 @@ namespace PribeVex
 					cbPrinters.Items.Add(Printer);
 				}
 				cbPrinters.Items.Add(TranslatedDefaultPrinterName);
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(sPrinter);
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(printerSystem);
+				Marshal.ReleaseComObject(sPrinter);
+				Marshal.ReleaseComObject(printerSystem);
 			}
 		}
 
@@ -2967,7 +2967,7 @@ namespace PribeVex
 
 			if (dt != null)
 			{
-				int iCount=dt.Rows.Count;
+				int iCount=dt.DefaultView.Count;
 				for(int i=0;i<iCount;i++)
 				{
 					if(DatabaseControl.GridDbTable.IsSelected(i)) 

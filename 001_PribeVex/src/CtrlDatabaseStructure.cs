@@ -510,7 +510,7 @@ namespace PribeVex
                     // Ask confirmation
                     ResMgr resMgr = new ResMgr("DaldaNix.Resource", GetType().Assembly);
 
-                    string question = resMgr.GetString("DeleteTable") + TableName;
+                    string question = resMgr.GetString("DeleteTable").Replace("%table_name%", TableName);
                     DialogResult dr = MessageBox.Show(this, question, resMgr.GetString("Title"),
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 

@@ -23,9 +23,9 @@ namespace PribeVex
         {
             TableSvgCollection = new TableSvgCollection();
 
-            // The settings and query archive share this folder under CommonApplicationData with
+            // The settings and query archive share this folder under ApplicationData with
             // ApplicationSettings.
-            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\OBTETRA\\DMan\\";
+            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\OBTETRA\\DMan\\";
 
             if (!Directory.Exists(folder))
             {
@@ -240,23 +240,24 @@ namespace PribeVex
 
             try
             {
-                // If the schema file is missing, fi stays pointed at the .xsd, so the archive XML
-                // is not read. A fresh table and schema are then created, and the existing XML is
-                // overwritten.
+                // The archive XML is read with its schema when there is one, else its schema is
+                // inferred. When the XML is missing or holds no query, a fresh table and schema
+                // are created.
                 FileInfo fi = new FileInfo(folder + "\\QueryStringArchive.xsd");
                 if (fi.Exists)
                 {
                     dsQueries.ReadXmlSchema(fi.FullName);
-                    fi = new FileInfo(folder + "\\QueryStringArchive.xml");
                 }
+                fi = new FileInfo(folder + "\\QueryStringArchive.xml");
 
                 if (fi.Exists)
                 {
                     dsQueries.ReadXml(fi.FullName);
                     dtQueries = dsQueries.Tables["QueryStringArchive"];
                 }
-                else
+                if (dtQueries == null)
                 {
+                    dsQueries = new DataSet();
                     dtQueries = dsQueries.Tables.Add("QueryStringArchive");
 
                     DataColumn column;

@@ -689,7 +689,7 @@ namespace PribeVex
 								TheVar.Value=VarValue;
 								// Each COM wrapper is released right after use so the label
 								// application does not keep references for the life of the wizard.
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(TheVar);
+								Marshal.ReleaseComObject(TheVar);
 							}
 							else
 							{
@@ -702,7 +702,7 @@ namespace PribeVex
 					LabelManager2.Format TheDocFormat=TheDoc.Format;
 					int TheHeight=TheDocFormat.LabelHeight;
 					int TheWidth=TheDocFormat.LabelWidth;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(TheDocFormat);
+					Marshal.ReleaseComObject(TheDocFormat);
 
 					// calcul des heights des textes,barcode,image
 					string TypeOfObject="";
@@ -848,13 +848,13 @@ namespace PribeVex
 									TopPos+=HeigthInitImg+MinSpace;
 								}
 								if(TheImage!=null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(TheImage);
+									Marshal.ReleaseComObject(TheImage);
 								if(TheBarcode!=null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(TheBarcode);
+									Marshal.ReleaseComObject(TheBarcode);
 								if(TheText!=null)
-									System.Runtime.InteropServices.Marshal.ReleaseComObject(TheText);
+									Marshal.ReleaseComObject(TheText);
 									
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(TheVar);
+								Marshal.ReleaseComObject(TheVar);
 
 							}
 						}
@@ -877,7 +877,7 @@ namespace PribeVex
 					catch(Exception e)
 					{
 					}
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(Docs);
+					Marshal.ReleaseComObject(Docs);
 				}
 
 				//Affiche le designer 
@@ -905,13 +905,13 @@ namespace PribeVex
 						}
 					}
 					if(TheObject!=null)
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(TheObject);
+						Marshal.ReleaseComObject(TheObject);
 				}
 			}
 
 			//Cleaning
 			if(TheDoc!=null)
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(TheDoc);
+				Marshal.ReleaseComObject(TheDoc);
 		}
 		
 		#endregion
@@ -943,12 +943,12 @@ namespace PribeVex
 							// Query the document name
 							string DocName=TheDoc.Name;
 							cbDocuments.Items.Add(DocName);
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(TheDoc);
+							Marshal.ReleaseComObject(TheDoc);
 						}
 					}
 				}
 				if(LocalDocs!=null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(LocalDocs);
+					Marshal.ReleaseComObject(LocalDocs);
 				// Preselects the active document, if any, in the freshly loaded list.
 				RefreshActiveDocument();
 			}
@@ -965,7 +965,7 @@ namespace PribeVex
 					// Query the document name
 					string DocName=TheDoc.Name;
 					cbDocuments.SelectedItem=DocName;
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(TheDoc);
+					Marshal.ReleaseComObject(TheDoc);
 				}
 			}
 		}
@@ -988,7 +988,7 @@ namespace PribeVex
 					// Replaces the plain .lab filter once the application's own extension is
 					// known.
 					openFileDialog1.Filter = "Label files (*."+ext+")|*."+ext+"|All files (*.*)|*.*";
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(Docs);
+					Marshal.ReleaseComObject(Docs);
 				}
 			}
 			openFileDialog1.FilterIndex = 1;
@@ -1013,9 +1013,9 @@ namespace PribeVex
 							// Rebuilds the list so the newly opened document appears and is
 							// selected as the active one.
 							LoadDocumentsList();
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(TheDoc);
+							Marshal.ReleaseComObject(TheDoc);
 						}
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(Docs);
+						Marshal.ReleaseComObject(Docs);
 					}
 				}
 			}

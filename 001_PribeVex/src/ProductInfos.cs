@@ -25,7 +25,7 @@ namespace PribeVex
         /// </summary>
         /// <param name="nFlag">機能フラグ</param>
         /// <returns>true:制限されている、false：制限されていない</returns>
-        public static bool HasRestriction(PribeVex.FlagsProducts.Flags nFlag)
+        public static bool HasRestriction(VelreDex.FlagsProducts.Flags nFlag)
         {
             var bRet = false;
 
@@ -41,7 +41,7 @@ namespace PribeVex
         /// </summary>
         /// <param name="nFlag">機能フラグ</param>
         /// <returns>true:制限されている、false：制限されていない</returns>
-        public static bool HasUserRestriction(PribeVex.FlagsProducts.Flags nFlag)
+        public static bool HasUserRestriction(VelreDex.FlagsProducts.Flags nFlag)
         {
             var bRet = false;
             

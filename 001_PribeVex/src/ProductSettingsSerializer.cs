@@ -11,9 +11,9 @@ namespace PribeVex
         static ProductSettingsSerializer()
         {
             string s = Assembly.GetExecutingAssembly().Location;
-            // Keeps everything up to and including the last backslash, so the settings file sits
-            // in the same folder as this assembly.
-            s = s.Substring(0, s.LastIndexOf('\\') + 1);
+            // Keeps the folder of this assembly with a trailing separator, so the settings file
+            // sits in the same folder as this assembly.
+            s = Path.GetDirectoryName(s) + Path.DirectorySeparatorChar;
             PathName = s + ProductSettings.FileName;
         }
 

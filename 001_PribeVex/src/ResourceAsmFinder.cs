@@ -105,7 +105,7 @@ namespace PribeVex
 					// Looks for "<name>.dll" in the executing assembly's folder and returns null
 					// if that load fails.
 					string EntryPath = Assembly.GetExecutingAssembly().Location;
-					EntryPath = EntryPath.Substring(0, EntryPath.LastIndexOf('\\'));
+					EntryPath = System.IO.Path.GetDirectoryName(EntryPath);
 					result = Assembly.LoadFrom(EntryPath + "\\" + name + ".dll");
 					return result;
 				} catch (Exception) {
