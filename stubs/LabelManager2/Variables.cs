@@ -45,6 +45,10 @@ namespace LabelManager2
         lpDate = lppxDataSourceDate,
         edsKeyboard = lppxDataSourceForm,
         edsDatabase = lppxDataSourceDatabase,
+
+        // Read selectors of Document.ReadVariables: the prompted (form) variables, or the others.
+        lppxOtherVariable = 100,
+        lppxPromptVariable = 101,
     }
 
     /// <summary>
