@@ -820,7 +820,7 @@ namespace FormGenerator
 					while (!((FormPreviewBox)Element.FormControl).IsPreviewDone) 
 					{
 						Application.DoEvents();
-						MsgWaitForMultipleObjects(0,0,true,50,255);
+						System.Threading.Thread.Sleep(50);
 					}
 				}
 		}

@@ -89,9 +89,9 @@ namespace FormGenerator
 			
 
 			FormDocumentDescriptor FormToRun = Serializer.Load(sPathName); 
-			FormToRun.RunMode = FormDocumentDescriptor.RunModes.ControlsAreEnabled;
+			FormToRun.RunMode = FormDocumentDescriptor.RunModes.Execution;
 
-			FormToRun.Mode = FormDocumentDescriptor.Modes.NotInDesign;
+			FormToRun.Mode = FormDocumentDescriptor.Modes.Windows;
 
 			FormToRun.CreateUIControls();
 			// The parent is used only when it is an MDI container; otherwise the form opens as a
@@ -99,12 +99,12 @@ namespace FormGenerator
 			if (Parent != null && Parent.IsMdiContainer)
 				FormToRun.FormWindowElement.WinUIForm.MdiParent = Parent;
 
-			// Every opened form routes its Closing event to Dispose, so closing any single form
-			// runs the quit logic.
-			FormToRun.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
-	
 			FormExecutionContext NewFormExecutionContext = new FormExecutionContext(FormToRun, this, 
 				typeFormPlugin, typeConnection, FormPlugin, Connection);
+			// Every opened form routes its Closing event to Dispose, so closing any single form
+			// runs the quit logic; it is hooked after the context's own Closing handler, so the
+			// form's OnUnload actions run before the connection closes.
+			FormToRun.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
 			FormExecutionContexts.Add(NewFormExecutionContext);
 
 			return NewFormExecutionContext;
@@ -139,18 +139,17 @@ namespace FormGenerator
 		
 			if (FormToRun != null)
 			{
-				FormToRun.RunMode = FormDocumentDescriptor.RunModes.ControlsAreEnabled;
+				FormToRun.RunMode = FormDocumentDescriptor.RunModes.Execution;
 
-				FormToRun.Mode = FormDocumentDescriptor.Modes.NotInDesign;
+				FormToRun.Mode = FormDocumentDescriptor.Modes.Windows;
 
 				FormToRun.CreateUIControls();
 				if (Parent != null && Parent.IsMdiContainer)
 					FormToRun.FormWindowElement.WinUIForm.MdiParent = Parent;
 			
-				FormToRun.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
-			
  				FormExecutionContext NewFormExecutionContext 
 					= new FormExecutionContext(FormToRun, this, typeFormPlugin, typeConnection, FormPlugin, Connection);
+				FormToRun.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
 				FormExecutionContexts.Add(NewFormExecutionContext);
 				return NewFormExecutionContext;
 			} 
@@ -171,7 +170,7 @@ namespace FormGenerator
 			if (FormPlugin == null && typeFormPlugin != null)
 				FormPlugin = Activator.CreateInstance(typeFormPlugin, new object[]{Connection});
 
-			Form.RunMode = FormDocumentDescriptor.RunModes.ControlsAreEnabled;
+			Form.RunMode = FormDocumentDescriptor.RunModes.Execution;
 			Form.CreateUIControls();
 			if (Parent != null && Parent.IsMdiContainer)
 				Form.FormWindowElement.WinUIForm.MdiParent = Parent;
@@ -179,10 +178,9 @@ namespace FormGenerator
 			Form.FormWindowElement.WinUIForm.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			Form.FormWindowElement.WinUIForm.Location = StartLocation;
 			Form.FormWindowElement.WinUIForm.Activate();
-			Form.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
-			
 			FormExecutionContext NewFormExecutionContext 
 				= new FormExecutionContext(Form, this, typeFormPlugin, typeConnection, FormPlugin, Connection);
+			Form.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
 			FormExecutionContexts.Add(NewFormExecutionContext);
 			return NewFormExecutionContext;			
 		}

@@ -8,6 +8,8 @@ using System.Reflection;
 using System.IO;
 using LabelManager2;
 using FormDataNameSpace;
+using Image = System.Drawing.Image;
+using Printer = LabelManager2.Printer;
 
 namespace Plug
 {
@@ -95,9 +97,12 @@ namespace Plug
 		/// <param name="RunningCsApp"></param>
 		public Connection(LabelManager2.Application RunningCsApp)
 		{
-			// This constructor sets neither Docs nor EmptyDoc, so every method that checks Docs
-			// returns null or does nothing for such an instance.
 			CsApp=RunningCsApp;
+			if (CsApp != null)
+			{
+				Docs = CsApp.Documents;
+				EmptyDoc = Docs.Add("EmptyDocument");
+			}
 		}
 
 		private void CsApp_Close()
@@ -557,7 +562,7 @@ namespace Plug
             while (thr.IsAlive)
             {
                 System.Windows.Forms.Application.DoEvents();
-                MsgWaitForMultipleObjects(0, 0, true, 200, 255);
+                Thread.Sleep(200);
             }
 		}
 
@@ -985,7 +990,7 @@ namespace Plug
 			while (Entered)
 			{
 				System.Windows.Forms.Application.DoEvents();
-				MsgWaitForMultipleObjects(0, 0, true, 50, 255);
+				Thread.Sleep(50);
 			}
 
 			Entered = true;
@@ -1034,17 +1039,25 @@ namespace Plug
                     try
                     {
                         int microsoftDeviceCapRascaps = 12;//get capabilities of display driver
-                        IntPtr Handle = GetDC(IntPtr.Zero);
-                        int nValue = GetDeviceCaps(Handle, microsoftDeviceCapRascaps);
-                        ReleaseDC(IntPtr.Zero, Handle);
+                        // Outside Windows there is no screen DC: the preview then comes from GetPreview.
+                        int nValue = 0x10;
+                        try
+                        {
+                            IntPtr Handle = GetDC(IntPtr.Zero);
+                            nValue = GetDeviceCaps(Handle, microsoftDeviceCapRascaps);
+                            ReleaseDC(IntPtr.Zero, Handle);
+                        }
+                        catch (Exception)
+                        {
+                        }
 
                         if ((nValue >= 0x10) && (nValue != 0x0018))
                         {
                             // GetPreview is called late-bound through reflection, so this compiles
                             // against type libraries that lack the member. Only an array result is
                             // decoded as a bitmap; any other return value leaves Pic null.
-                            object ReturnValue = Doc.GetType().InvokeMember("GetPreview", BindingFlags.InvokeMethod | BindingFlags.Instance,
-                                        null, Doc, new object[] { bBorder, true, Percent }, null, null);
+                            object ReturnValue = Doc.GetType().InvokeMember("GetPreview", BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public,
+                                        null, Doc, new object[] { bBorder, true, Percent }, null);
                             if (ReturnValue is System.Array)
                             {
                                 System.IO.MemoryStream mem = new System.IO.MemoryStream((System.Byte[])ReturnValue);

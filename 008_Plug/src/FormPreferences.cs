@@ -1,6 +1,7 @@
 using System;
 using System.Resources;
 using FormDataNameSpace;
+using Action = FormDataNameSpace.Action;
 
 namespace Plug
 {

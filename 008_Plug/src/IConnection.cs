@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using LabelManager2;
 using FormDataNameSpace;
+using Image = System.Drawing.Image;
 
 namespace Plug
 {

@@ -182,5 +182,14 @@ namespace LabelManager2
         LppDialogPrintSetup = 1,
         LppDialogDriverSetup = 2,
         LppDialogPrintLastPage = 3,
+
+        // The dialogs the forms' plug-in (008) shows.
+        dtPRINT_DIALOG = 10,
+        dtSELECT_PRINTER_DIALOG = 11,
+        dtSETUP_PRINTER_DIALOG = 12,
+        dtSETUP_PAGE_DIALOG = 13,
+        dtDOCUMENT_PROPERTY_DIALOG = 14,
+        dtFORM_DIALOG = 15,
+        dtOPTION_DIALOG = 16,
     }
 }

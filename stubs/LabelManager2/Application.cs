@@ -64,10 +64,16 @@ namespace LabelManager2
             return doc;
         }
 
-        /// <summary>Opens a label file and makes it the active document.</summary>
+        /// <summary>Opens a label file (or finds it already open) and makes it the active document.</summary>
         public Document Open(string fileName, bool readOnly)
         {
-            Document doc = Document.Load(_application, fileName, readOnly);
+            Document doc = _list.Find(d => string.Equals(d.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase));
+            if (doc != null)
+            {
+                doc.Activate();
+                return doc;
+            }
+            doc = Document.Load(_application, fileName, readOnly);
             _list.Add(doc);
             doc.Activate();
             return doc;

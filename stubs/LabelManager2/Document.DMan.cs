@@ -111,10 +111,11 @@ namespace LabelManager2
 
         public string _FullName { get { return FullName; } }
 
-        public void SwitchTo(string printerName, string device, bool network)
+        public bool SwitchTo(string printerName, string device, bool network)
         {
             Name = printerName;
             FullName = printerName + "," + (network ? "->" : "") + device;
+            return true;
         }
     }
 

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Data;
 
 using Dravenex.Windows.Forms;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 using PropertyDescriptorNameSpace;
 using FormDataNameSpace;

@@ -11,13 +11,11 @@ using System.Data.SqlClient;
 using System.Data.Odbc;
 using Control = System.Windows.Forms.Control;
 
-using TkxDB;
 
 using FormDataNameSpace;
 
 using PropertyDescriptorNameSpace;
 
-using TkxControls;
 
 namespace FormDescriptorNameSpace
 {

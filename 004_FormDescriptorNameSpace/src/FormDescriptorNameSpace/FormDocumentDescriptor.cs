@@ -2,8 +2,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Windows.Forms;
 using PropertyDescriptorNameSpace;
-using TkxControls;
-using FormDatabase;
 using System.Drawing.Design;
 using System.Drawing.Printing;
 
