@@ -154,7 +154,7 @@ namespace VelreDex
 
         static System.Windows.Media.ImageSource _labelIcon = null;
 
-        public DocumentDescription(Dravenex.Windows.Wizard.Wizard wizard)
+        public DocumentDescription(Wizard wizard)
             : base(wizard)
         {
             page = new Page(this);

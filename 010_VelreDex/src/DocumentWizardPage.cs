@@ -5,7 +5,7 @@ namespace VelreDex
     /// <summary>
     /// Extend the FenritorWindows WizardPage with LabelPerfect specific attributes and methods.
     /// </summary>
-    public class DocumentWizardPage : Dravenex.Windows.Wizard.WizardPage
+    public class DocumentWizardPage : WizardPage
     {
         /// <summary>
         /// Hides the base Wizard so pages reach DocumentWizard members without casting; the cast

@@ -525,7 +525,7 @@ namespace VelreDex
             {
                 LabelManager2.Application app = (LabelManager2.Application)_objects["CodesoftApp"];
                 LabelManager2.Options opts = app.Options;
-                System.Globalization.CultureInfo currentCulture = TkxKInfoClass.GetCultureInfo(opts.Language);
+                System.Globalization.CultureInfo currentCulture = FenritorKInfoClass.GetCultureInfo(opts.Language);
 
                 // The culture and styles are reapplied only on the first call or when the host
                 // language no longer matches the current UI culture.

@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using System.IO;
 using System.Windows;
 using LabelManager2;
+using DateTime = System.DateTime;
 using Dravenex.Windows;
 using Dravenex.Windows.Wizard;
 using Dravenex.Windows.Data;
@@ -1706,7 +1707,7 @@ namespace VelreDex
 				docUnit = 1000;
 			}
 			Format format = this.Wizard.Document.Format;
-			Printer printer = this.Wizard.Document.Printer;
+			LabelManager2.Printer printer = this.Wizard.Document.Printer;
 			// This scales with the label size: the 2D module is 1/200 of the label width and the
 			// base height is 1/6 of the label height, both in printer dots. docUnit is 2540 per
 			// inch when metric and 1000 otherwise.
@@ -2016,7 +2017,7 @@ namespace VelreDex
 				docUnit = 1000;
 			}
 			Format format = this.Wizard.Document.Format;
-			Printer printer = this.Wizard.Document.Printer;
+			LabelManager2.Printer printer = this.Wizard.Document.Printer;
 			int xPixelWidth = (int)(format.LabelWidth / docUnit * printer.XDPI / 200);
 			int yPixelWidth = (int)(format.LabelHeight / docUnit * printer.YDPI / 6);
 			int narrowBarWidth = (int)(25 * (double)printer.XDPI / 2540 + 0.5);
@@ -2103,7 +2104,7 @@ namespace VelreDex
 				docUnit = 1000;
 			}
 			Format format = this.Wizard.Document.Format;
-			Printer printer = this.Wizard.Document.Printer;
+			LabelManager2.Printer printer = this.Wizard.Document.Printer;
 			int xPixelWidth = (int)(format.LabelWidth / docUnit * printer.XDPI / 200);
 			int yPixelWidth = (int)(format.LabelHeight / docUnit * printer.YDPI / 6);
 			int narrowBarWidth = (int)(25 * (double)printer.XDPI / 2540 + 0.5);
@@ -2206,7 +2207,7 @@ namespace VelreDex
 				docUnit = 1000;
 			}
 			Format format = this.Wizard.Document.Format;
-			Printer printer = this.Wizard.Document.Printer;
+			LabelManager2.Printer printer = this.Wizard.Document.Printer;
 			int xPixelWidth = (int)(format.LabelWidth / docUnit * printer.XDPI / 200);
 			int yPixelWidth = (int)(format.LabelHeight / docUnit * printer.YDPI / 6);
 			int narrowBarWidth = (int)(25 * (double)printer.XDPI / 2540 + 0.5);

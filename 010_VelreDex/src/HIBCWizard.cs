@@ -1,4 +1,5 @@
 using System;
+using HIBCType = VelreDex.HIBCDescription.HIBCType;
 using System.Text;
 
 using System.Windows;

@@ -120,7 +120,7 @@ namespace VelreDex
             }
             else
             {
-                Printer prn = ((IDocument)this.Wizard.Document).Printer;
+                LabelManager2.Printer prn = ((IDocument)this.Wizard.Document).Printer;
                 // Bit 0x0001 of the process caps is DTC_PROCESS_PRNDATE. _availFormats is filled
                 // only when it is set, so with no printer date the list stays empty and no format
                 // is ever rejected for the printer.
@@ -167,7 +167,7 @@ namespace VelreDex
         // XLT3, XLT4, LPPA 
         // the right-side list that shows all formats should be updated once the printer applied.
         // All formats not supported for the printer should be grayed as for other drivers.
-        private void CheckAvailableFormats(Printer prn)
+        private void CheckAvailableFormats(LabelManager2.Printer prn)
         {
             // The order of these entries matters. GetError and CreateDateFormats walk this list in
             // order and remove each supported token from the format, so longer tokens must come
@@ -635,7 +635,7 @@ namespace VelreDex
             // If Dynamic Date with Printer Date, check if supported
             if (this.UsePrinterClock)
             {
-                Printer prn = ((IDocument)this.Wizard.Document).Printer;
+                LabelManager2.Printer prn = ((IDocument)this.Wizard.Document).Printer;
                 // 0x001E covers the four ADD unit bits, minute through month. When none is set the
                 // printer cannot take any offset, so the offset is reset to None. This happens
                 // only for a real device.
@@ -820,7 +820,7 @@ namespace VelreDex
 
             if (this.UsePrinterClock)
             {
-                Printer prn = ((IDocument)this.Wizard.Document).Printer;
+                LabelManager2.Printer prn = ((IDocument)this.Wizard.Document).Printer;
                 int dtcProcess2 = prn.GetDriverCaps(OC_DATE, OC_DATE_PROCESS);
                 
                 if ((dtcProcess2 & DTC_PROCESS_ADD_N) != 0)

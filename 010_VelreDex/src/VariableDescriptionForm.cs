@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LabelManager2;
+using enumBase = LabelManager2.enumCounterBase;
 using Dravenex.Windows;
 using Dravenex.Windows.Data;
 using Dravenex.Numbers;

@@ -11,6 +11,7 @@ using Dravenex;
 using Dravenex.Windows;
 using Dravenex.Numbers;
 using LabelManager2;
+using enumCounterBaseType = LabelManager2.enumCounterBase;
 
 
 namespace VelreDex

@@ -504,27 +504,5 @@ namespace VelreDex
 		}
 		#endregion
 	}
-
-
-
-	public class DatabaseWizardPage : WizardPage
-	{
-		public DatabaseWizardPage()
-		{
-		}
-
-		public DatabaseWizard Wizard
-		{
-			get
-			{
-				return (DatabaseWizard)base.Wizard;
-			}
-		}
-
-		protected void PageContent_SourceUpdated(object sender, DataTransferEventArgs e)
-		{
-			ScheduleValidate();
-		}
-	}
  
 }
