@@ -243,16 +243,9 @@ namespace VelreDex
                 //
                 // Transferring data back to CS
                 //
-                foreach (object o in _objects.Values)
-                {
-                    if (o != null)
-                    {
-                        if (Marshal.IsComObject(o))
-                            Marshal.ReleaseComObject(o);
-                    }
-                }
-                _objects.Clear();
-
+                // The wizard's results are read first, while the host objects it may read them
+                // from are still alive; the host objects are released after.
+                ListDictionary results = new ListDictionary();
                 // Properties marked WizardReturnAttributes are copied out by name; null values are
                 // skipped.
                 foreach (PropertyInfo pi in wiz.GetType().GetProperties())
@@ -268,7 +261,7 @@ namespace VelreDex
                             object v = val;
                             // Enums are returned as int so the COM caller receives a plain number.
                             if (v.GetType().IsEnum) v = (int)v;
-                            this._objects.Add(pi.Name, v);
+                            results.Add(pi.Name, v);
                         }
                     }
                 }
@@ -281,8 +274,20 @@ namespace VelreDex
                 {
                     bool bDontShowWizardAgain = declaredWizardType.WizardData.DontShowWizardAgain;
             
-                    _objects.Add("DontShowWizardAgain", bDontShowWizardAgain);
+                    results.Add("DontShowWizardAgain", bDontShowWizardAgain);
                 }
+
+                foreach (object o in _objects.Values)
+                {
+                    if (o != null)
+                    {
+                        if (Marshal.IsComObject(o))
+                            Marshal.ReleaseComObject(o);
+                    }
+                }
+                _objects.Clear();
+                foreach (System.Collections.DictionaryEntry result in results)
+                    _objects.Add(result.Key, result.Value);
                 // Returns 1 when the dialog was accepted, 2 otherwise, and -1 when no type was
                 // found.
                 int iReturnValue = 1; //OK
@@ -475,7 +480,7 @@ namespace VelreDex
             catch
             {
                 //try with the main assembly
-                return new BitmapImage(new Uri("/VelreDexUIB;component/res/" + name, UriKind.RelativeOrAbsolute));
+                return new BitmapImage(new Uri("/CyraVex;component/res/" + name, UriKind.RelativeOrAbsolute));
             }
         }
 
@@ -501,7 +506,7 @@ namespace VelreDex
             {
                 if (string.IsNullOrEmpty(_namespaceUI))
                 {
-                    _namespaceUI = "VelreDexUIB";
+                    _namespaceUI = "CyraVex";
                 }
                 return _namespaceUI;
             }
@@ -509,9 +514,9 @@ namespace VelreDex
 
         public static void SelectUI(int ui)
         {
-            // Value 3 selects the "A" assembly; any other value selects "B". This must run before
-            // the UI assembly is first loaded to have effect.
-            _namespaceUI = "VelreDexUI" + (ui == 3 ? "A" : "B");
+            // There is one UI assembly, CyraVex, whatever the value. This must run before the UI
+            // assembly is first loaded to have effect.
+            _namespaceUI = "CyraVex";
         }
 
         public static string CreatedVariable { get; set; }

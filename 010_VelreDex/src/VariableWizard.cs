@@ -114,12 +114,14 @@ namespace VelreDex
             set { ObjectToEdit = value; }
         }
 
+        [WizardReturnAttributes]
         public LabelManager2.enumDataSource VariableType
         {
             get { return variableType; }
             set { variableType = value; }
         }
 
+        [WizardReturnAttributes]
         public string VariableName
         {
             get { return variableName; }

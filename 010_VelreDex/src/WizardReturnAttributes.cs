@@ -5,7 +5,7 @@ namespace VelreDex
 	using FenritorLibrary.UserVariables;
 
 	/// <summary>
-	/// Attribute to be associated with a private field that defines variables from the wizard
+	/// Attribute to be associated with a public property whose value the wizard returns to the host
 	/// </summary>
 	public class WizardReturnAttributes : Attribute
 	{

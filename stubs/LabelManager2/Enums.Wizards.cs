@@ -2,19 +2,6 @@
 // of 010 (DorbeTor) use. Several spellings of one value are aliases of it.
 namespace LabelManager2
 {
-    public enum enumDataSource
-    {
-        lppxDataSourceUndefined = 0, _dsVarTypeUndefined = 0,
-        lppxDataSourceDatabase = 1, _dsVarTypeDatabase = 1, enumVariableODBC = 1, edsDatabase = 1,
-        lppxDataSourceCounter = 2, _dsVarTypeCounter = 2, dsCounter = 2, enumVariableCounter = 2,
-        lppxDataSourceDate = 3, _dsVarTypeDate = 3, lpDate = 3, enumVariableDate = 3,
-        lppxDataSourceForm = 4, _dsVarTypeImportForm = 4, dsForm = 4, enumVariableForm = 4, edsKeyboard = 4,
-        lppxDataSourceFormula = 5, _dsVarTypeFormula = 5, enumDS_FORMULA = 5, enumDataSourceFormula = 5, enumVariableFormula = 5,
-        lppxDataSourceFree = 6, _dsVarTypeFree = 6, enumVariableFree = 6,
-        lppxDataSourceTableLookup = 7, _dsVarTypeLinkTable = 7, enumVariableTableLookup = 7,
-        lppxDataSourceConstant = 8, enumDataSourceConstant = 8,
-    }
-
     public enum enumCounterBase
     {
         cntBase10 = 0, TKX_CNT_BASE_DECIMAL = 0,

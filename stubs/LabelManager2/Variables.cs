@@ -139,6 +139,8 @@ namespace LabelManager2
                 case enumDataSource.lppxDataSourceCounter: v = new Counter(); break;
                 case enumDataSource.lppxDataSourceDate: v = new DateTime(); break;
                 case enumDataSource.lppxDataSourceFormula: v = new Formula(); break;
+                case enumDataSource.lppxDataSourceDatabase:
+                case enumDataSource.lppxDataSourceTableLookup: v = new Database(); break;
                 default: v = new Variable(); break;
             }
             v.DataSource = dataSource;
@@ -147,7 +149,7 @@ namespace LabelManager2
     }
 
     /// <summary>A free variable (also the kind of the form variables, keyed in by the user).</summary>
-    public partial class Free : Variable
+    public partial class Free : Counter
     {
     }
 

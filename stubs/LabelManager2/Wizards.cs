@@ -1,7 +1,12 @@
 // Stand-in for the label-design host's automation API (LabelManager2): the members that the
-// wizards of 010 (DorbeTor) call. Plain stand-ins that keep what is set on them; the label file,
-// its reader, writer and printing belong to the one document model of this stand-in.
+// wizards of 010 (DorbeTor) call, added to the stand-in's document model. The host's dialogs,
+// printers and label archive are not here: plain stand-ins keep what is set on them.
+using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
 
 namespace LabelManager2
 {
@@ -14,36 +19,47 @@ namespace LabelManager2
 
     public partial class Application : IApplication
     {
-        public int MainWndHandle { get; set; }
-        public int ProgramCode { get; set; }
-        public Options Options { get; } = new Options();
-        public Dialogs Dialogs { get; } = new Dialogs();
-        public Documents Documents { get; } = new Documents();
-        public RecentFiles RecentFiles { get; } = new RecentFiles();
-        public string ActivePrinterName { get; set; } = "";
-        public Document ActiveDocument { get; set; }
-        public ProductInfos ProductInfos { get; set; } = new ProductInfos();
+        private readonly Options _options = new Options();
+        private readonly Dialogs _dialogs = new Dialogs();
+        private readonly RecentFiles _recentFiles = new RecentFiles();
         private readonly FormatSystem _formatSystem = new FormatSystem();
         private readonly PrinterSystem _printerSystem = new PrinterSystem();
         private readonly LabelArchive _labelArchive = new LabelArchive();
+        private ProductInfos _productInfos = new ProductInfos();
+
+        /// <summary>Window handle of the host's main window; there is none here.</summary>
+        public int MainWndHandle { get; set; }
+        public int ProgramCode { get; set; }
+        public Options Options { get { return _options; } }
+        public Dialogs Dialogs { get { return _dialogs; } }
+        public RecentFiles RecentFiles { get { return _recentFiles; } }
+        public string ActivePrinterName { get; set; } = string.Empty;
+        public ProductInfos ProductInfos { get { return _productInfos; } }
         public FormatSystem FormatSystem() { return _formatSystem; }
         public PrinterSystem PrinterSystem() { return _printerSystem; }
         public LabelArchive LabelArchive() { return _labelArchive; }
 
         /// <summary>
-        /// The properties of a label file (name, folder, size, dates, thumbnail), or null when the
-        /// file does not exist. The ninth is the thumbnail; the stand-in has none.
+        /// The properties of a label file, or null when there is no such file: its title, author,
+        /// subject, keywords and comments, then its file name, size and dates, and ninth its
+        /// thumbnail (none in the stand-in's label files).
         /// </summary>
         public DocumentProperties GetDocumentProperties(string path)
         {
-            System.IO.FileInfo fi = new System.IO.FileInfo(path);
+            FileInfo fi = new FileInfo(path);
             if (!fi.Exists)
                 return null;
+            DocumentProperties docProps = Document.Load(this, fi.FullName, true).DocumentProperties;
             DocumentProperties props = new DocumentProperties();
-            string[] names = { "Name", "Folder", "Size", "Created", "Modified", "Author", "Title", "Description", "Thumbnail" };
-            object[] values = { fi.Name, fi.DirectoryName, fi.Length, fi.CreationTime, fi.LastWriteTime, "", System.IO.Path.GetFileNameWithoutExtension(fi.Name), "", null };
-            for (int i = 0; i < names.Length; i++)
-                props.items.Add(new DocumentProperty { Name = names[i], Value = values[i] });
+            foreach (string name in new[] { "Title", "Author", "Subject", "Keywords", "Comments" })
+            {
+                DocumentProperty p = docProps.Item(name);
+                props.Set(name, p == null ? string.Empty : Convert.ToString(p.Value));
+            }
+            props.Set("FileName", fi.Name);
+            props.Set("Size", fi.Length.ToString(CultureInfo.InvariantCulture));
+            props.Set("Modified", fi.LastWriteTime.ToString(CultureInfo.InvariantCulture));
+            props.Set("Thumbnail", string.Empty);
             return props;
         }
     }
@@ -53,9 +69,9 @@ namespace LabelManager2
         public enumLanguage Language { get; set; } = enumLanguage.lpEnglish;
         public enumMeasureSystem MeasureSystem { get; set; }
         public bool AnimateUI { get; set; }
-        public string DefaultTemplatesPath { get; set; } = "";
-        public string DefaultDataPath { get; set; } = "";
-        public string DefaultImagePath { get; set; } = "";
+        public string DefaultTemplatesPath { get; set; } = string.Empty;
+        public string DefaultDataPath { get; set; } = string.Empty;
+        public string DefaultImagePath { get; set; } = string.Empty;
     }
 
     /// <summary>A 1-based list of strings.</summary>
@@ -67,14 +83,6 @@ namespace LabelManager2
         public int Count { get { return items.Count; } }
         public string Item(int index) { return items[index - 1]; }
         public string _Item(int index) { return Item(index); }
-    }
-}
-
-namespace LabelManager2
-{
-    public partial class Documents
-    {
-        public string DefaultExt { get; set; } = "lab";
     }
 
     public partial class RecentFiles
@@ -90,24 +98,7 @@ namespace LabelManager2
         public string Name { get; set; }
     }
 
-    public partial class DocumentProperties
-    {
-        internal readonly List<DocumentProperty> items = new List<DocumentProperty>();
-        public int Count { get { return items.Count; } }
-        public DocumentProperty Item(object index)
-        {
-            if (index is string)
-                return items.Find(p => p.Name == (string)index);
-            return items[System.Convert.ToInt32(index) - 1];
-        }
-    }
-
-    public partial class DocumentProperty
-    {
-        public string Name { get; set; }
-        public object Value { get; set; }
-    }
-
+    /// <summary>The label archive: none here, so never available nor connected.</summary>
     public partial class LabelArchive
     {
         public bool Available { get; set; }
@@ -128,21 +119,25 @@ namespace LabelManager2
         public short Show(int hWnd = 0) { return (short)enumReturns.returnCancel; }
     }
 
+    /// <summary>The predefined stocks (label sheets), by type and name.</summary>
     public partial class FormatSystem
     {
         internal readonly List<LfmInfos> stocks = new List<LfmInfos>();
+
         public Strings TypesList()
         {
             Strings s = new Strings();
             foreach (LfmInfos l in stocks) if (!s.items.Contains(l.StockType)) s.items.Add(l.StockType);
             return s;
         }
+
         public Strings NamesList(string type)
         {
             Strings s = new Strings();
             foreach (LfmInfos l in stocks) if (l.StockType == type) s.items.Add(l.StockName);
             return s;
         }
+
         public LfmInfos GetLFM(string type, string name)
         {
             return stocks.Find(l => l.StockType == type && l.StockName == name);
@@ -168,9 +163,11 @@ namespace LabelManager2
         public bool AutomaticMargins { get; set; }
     }
 
+    /// <summary>The printers known to the host, by kind; none are installed here.</summary>
     public partial class PrinterSystem
     {
         internal readonly Dictionary<enumKindOfPrinters, List<string>> printers = new Dictionary<enumKindOfPrinters, List<string>>();
+
         public Strings Printers(enumKindOfPrinters kind)
         {
             List<string> l;
@@ -188,10 +185,13 @@ namespace LabelManager2
 
     public partial class FontInfos
     {
-        public enumFontStyle StylesAvailable { get; set; } = enumFontStyle.ptStyleBold | enumFontStyle.ptStyleItalic | enumFontStyle.ptStyleBoldItalic;
-        public enumFontStyle GetStylesAvailable(int width, int height) { return StylesAvailable; }
+        public enumFontStyle GetStylesAvailable(int width, int height)
+        {
+            return enumFontStyle.ptStyleBold | enumFontStyle.ptStyleItalic | enumFontStyle.ptStyleBoldItalic;
+        }
         public bool BoldOnly { get; set; }
         public bool ItalicOnly { get; set; }
+        /// <summary>Heights in hundredths of a millimetre; any height for a system font.</summary>
         public object HeightsAvailable { get; set; } = new uint[0];
     }
 
@@ -206,25 +206,72 @@ namespace LabelManager2
         bool Underline { get; set; }
     }
 
-    public partial class Font : IFontDisp
+    /// <summary>
+    /// The font of an object, kept in its "Name;Size;Style" setting (size in points), with the
+    /// printer-font flag and width ratio beside it.
+    /// </summary>
+    public partial class ObjectFont : IFontDisp
     {
-        public string Name { get; set; } = "Arial";
-        public bool IsDevice { get; set; }
-        public decimal Size { get; set; } = 10;
-        public int WidthRatio { get; set; }
-        public bool Bold { get; set; }
-        public bool Italic { get; set; }
-        public bool Underline { get; set; }
+        private readonly DocObject _owner;
+        private readonly string _key;
+
+        internal ObjectFont(DocObject owner, string key)
+        {
+            _owner = owner;
+            _key = key;
+        }
+
+        private string[] Parts
+        {
+            get
+            {
+                string[] parts = _owner.GetSetting(_key, "Arial;10;Regular").Split(';');
+                return new[] { parts[0], parts.Length > 1 ? parts[1] : "10", parts.Length > 2 ? parts[2] : "Regular" };
+            }
+        }
+
+        private void SetPart(int index, string value)
+        {
+            string[] parts = Parts;
+            parts[index] = value;
+            _owner.SetSetting(_key, string.Join(";", parts));
+        }
+
+        private bool HasStyle(FontStyle style)
+        {
+            return Parts[2].IndexOf(style.ToString(), StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        private void SetStyle(FontStyle style, bool on)
+        {
+            FontStyle styles = FontStyle.Regular;
+            foreach (FontStyle s in new[] { FontStyle.Bold, FontStyle.Italic, FontStyle.Underline })
+                if (s == style ? on : HasStyle(s)) styles |= s;
+            SetPart(2, styles.ToString().Replace(",", ""));
+        }
+
+        public string Name { get { return Parts[0]; } set { SetPart(0, value); } }
+        public decimal Size
+        {
+            get { decimal d; return decimal.TryParse(Parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 10; }
+            set { SetPart(1, value.ToString(CultureInfo.InvariantCulture)); }
+        }
+        public bool Bold { get { return HasStyle(FontStyle.Bold); } set { SetStyle(FontStyle.Bold, value); } }
+        public bool Italic { get { return HasStyle(FontStyle.Italic); } set { SetStyle(FontStyle.Italic, value); } }
+        public bool Underline { get { return HasStyle(FontStyle.Underline); } set { SetStyle(FontStyle.Underline, value); } }
+        public bool IsDevice
+        {
+            get { return _owner.GetSetting(_key + "Device", "0") == "1"; }
+            set { _owner.SetSetting(_key + "Device", value ? "1" : "0"); }
+        }
+        public int WidthRatio
+        {
+            get { return int.Parse(_owner.GetSetting(_key + "WidthRatio", "100"), CultureInfo.InvariantCulture); }
+            set { _owner.SetSetting(_key + "WidthRatio", value.ToString(CultureInfo.InvariantCulture)); }
+        }
     }
 
-    public partial class DocObjectProperty
-    {
-        public object Value { get; set; }
-    }
-}
 
-namespace LabelManager2
-{
     public partial interface IDocument
     {
         Variables Variables { get; }
@@ -233,52 +280,53 @@ namespace LabelManager2
 
     public partial class Document : IDocument
     {
-        public Format Format { get; } = new Format();
-        public Printer Printer { get; } = new Printer();
-        public DocObjects DocObjects { get; } = new DocObjects();
-        public Variables Variables { get; } = new Variables();
+        private Printer _printer;
+
+        /// <summary>The document's printer.</summary>
+        public Printer Printer
+        {
+            get
+            {
+                if (_printer == null)
+                    _printer = new Printer();
+                return _printer;
+            }
+        }
+
+        /// <summary>How the designer shows the document; the stand-in draws no view.</summary>
         public enumViewMode ViewMode { get; set; }
-        public Background Background { get; } = new Background();
+
+        /// <summary>One object alone on a new bitmap, at its size (see RenderPreview).</summary>
+        internal static Bitmap RenderObject(DocObject o, int percent)
+        {
+            double scale = PixelsPerUnitAt100 * Math.Max(1, percent) / 100.0;
+            var bitmap = new Bitmap(Math.Max(1, (int)Math.Ceiling(Math.Max(1, o.Width) * scale)),
+                                    Math.Max(1, (int)Math.Ceiling(Math.Max(1, o.Height) * scale)));
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                g.TranslateTransform((float)(-o.Left * scale), (float)(-o.Top * scale));
+                DrawObject(g, o, scale);
+            }
+            return bitmap;
+        }
     }
 
-    public partial class Background
-    {
-        public bool Enabled { get; set; }
-        public bool Linked { get; set; }
-        public bool Printed { get; set; }
-        public bool Stretched { get; set; }
-        public int Rotation { get; set; }
-        public int Alignment { get; set; }
-        public string FileName { get; set; }
-    }
-
-    /// <summary>Page and label geometry, in hundredths of millimetres.</summary>
     public partial class Format
     {
-        public string StockName { get; set; } = "";
-        public string StockType { get; set; } = "";
-        public string PaperName { get; set; } = "";
-        public string SupportName { get; set; } = "";
-        public int PaperType { get; set; } = (int)enumPaperType.ptUserDef;
-        public int PageWidth { get; set; } = 10000;
-        public int PageHeight { get; set; } = 5000;
-        public int MarginLeft { get; set; }
-        public int MarginTop { get; set; }
-        public int LabelWidth { get; set; } = 10000;
-        public int LabelHeight { get; set; } = 5000;
-        public int ColumnCount { get; set; } = 1;
-        public int RowCount { get; set; } = 1;
-        public int HorizontalGap { get; set; }
-        public int VerticalGap { get; set; }
-        public int Corner { get; set; }
-        public bool AutoSize { get; set; } = true;
-        public bool AutomaticMargins { get; set; }
-        public bool Portrait { get; set; } = true;
+        public string StockName { get { return GetText("StockName"); } set { SetText("StockName", value); } }
+        public string StockType { get { return GetText("StockType"); } set { SetText("StockType", value); } }
+        public string PaperName { get { return GetText("PaperName"); } set { SetText("PaperName", value); } }
+        public string SupportName { get { return GetText("SupportName"); } set { SetText("SupportName", value); } }
+        public int PaperType { get { return GetInt("PaperType", (int)enumPaperType.ptUserDef); } set { SetInt("PaperType", value); } }
+        public int Corner { get { return GetInt("Corner"); } set { SetInt("Corner", value); } }
+        public bool AutoSize { get { return GetBool("AutoSize", true); } set { SetBool("AutoSize", value); } }
+        public bool AutomaticMargins { get { return GetBool("AutomaticMargins"); } set { SetBool("AutomaticMargins", value); } }
 
         /// <summary>0 when the labels fit on the page, else -1 with the reason.</summary>
         public int Check(out string error)
         {
-            error = "";
+            error = string.Empty;
             if (LabelWidth <= 0 || LabelHeight <= 0)
                 error = "The label size must be greater than zero.";
             else if (!AutoSize && (MarginLeft + ColumnCount * LabelWidth + (ColumnCount - 1) * HorizontalGap > PageWidth
@@ -287,31 +335,29 @@ namespace LabelManager2
             return error.Length == 0 ? 0 : -1;
         }
 
-        /// <summary>Keeps the current geometry as the stock StockType/StockName.</summary>
+        /// <summary>Keeps the current geometry as the stock StockType/StockName of the application.</summary>
         public void SaveStock()
         {
-            if (SavedStocks != null)
+            if (Owner == null || Owner.Application == null)
+                return;
+            List<LfmInfos> stocks = Owner.Application.FormatSystem().stocks;
+            stocks.RemoveAll(l => l.StockType == StockType && l.StockName == StockName);
+            stocks.Add(new LfmInfos
             {
-                SavedStocks.stocks.RemoveAll(l => l.StockType == StockType && l.StockName == StockName);
-                SavedStocks.stocks.Add(new LfmInfos
-                {
-                    StockType = StockType, StockName = StockName, ColumnCount = ColumnCount, RowCount = RowCount,
-                    LabelWidth = LabelWidth, LabelHeight = LabelHeight, HorizontalGap = HorizontalGap,
-                    VerticalGap = VerticalGap, MarginLeft = MarginLeft, MarginTop = MarginTop, PageWidth = PageWidth,
-                    PageHeight = PageHeight, PaperType = PaperType, AutoSize = AutoSize, AutomaticMargins = AutomaticMargins
-                });
-            }
+                StockType = StockType, StockName = StockName, ColumnCount = ColumnCount, RowCount = RowCount,
+                LabelWidth = LabelWidth, LabelHeight = LabelHeight, HorizontalGap = HorizontalGap,
+                VerticalGap = VerticalGap, MarginLeft = MarginLeft, MarginTop = MarginTop, PageWidth = PageWidth,
+                PageHeight = PageHeight, PaperType = PaperType, AutoSize = AutoSize, AutomaticMargins = AutomaticMargins
+            });
         }
-
-        /// <summary>Where SaveStock keeps stocks: the application's format system.</summary>
-        public FormatSystem SavedStocks { get; set; }
     }
 
+    /// <summary>A document's printer; the stand-in prints nothing itself (see the spool files).</summary>
     public partial class Printer
     {
-        public string Name { get; set; } = "";
-        public string FullName { get; set; } = "";
-        public string ModelName { get; set; } = "";
+        public string Name { get; set; } = string.Empty;
+        public string FullName { get; set; } = string.Empty;
+        public string ModelName { get; set; } = string.Empty;
         public bool Device { get; set; }
         public bool IsDevice() { return Device; }
         public object MarginLeft { get; set; } = 0;
@@ -323,10 +369,11 @@ namespace LabelManager2
         public object Papers() { return PaperList; }
         public Strings SupportList { get; set; } = new Strings();
         public Strings Supports() { return SupportList; }
-        public Strings WindowsFontNames { get; set; } = new Strings();
+        public Strings WindowsFontNames { get; set; } = new Strings(new[] { "Arial" });
         public Strings DeviceFontNames { get; set; } = new Strings();
         public string GetSubstituteFontName(string name) { return name; }
         public FontInfos GetFontInfos(string name, bool device) { return new FontInfos(); }
+        /// <summary>The driver's capabilities: none reported.</summary>
         public int GetDriverCaps(int cls, int attr) { return 0; }
 
         /// <summary>Makes the named printer the document's printer.</summary>
@@ -336,353 +383,5 @@ namespace LabelManager2
             FullName = printer + "," + computer;
             return true;
         }
-    }
-}
-
-namespace LabelManager2
-{
-    public partial class Variables
-    {
-        internal readonly List<Variable> items = new List<Variable>();
-        public int Count { get { return items.Count; } }
-
-        /// <summary>By 1-based index or by name; null for an unknown name.</summary>
-        public Variable Item(object index)
-        {
-            if (index is string)
-                return items.Find(v => string.Equals(v.Name, (string)index, System.StringComparison.OrdinalIgnoreCase));
-            return items[System.Convert.ToInt32(index) - 1];
-        }
-
-        public Variable _Item(object index) { return Item(index); }
-
-        /// <summary>Adds a variable of the given kind.</summary>
-        public Variable Add(enumDataSource source, string name)
-        {
-            Variable v;
-            switch (source)
-            {
-                case enumDataSource.lppxDataSourceFormula: v = new Formula(); break;
-                case enumDataSource.lppxDataSourceDate: v = new DateTime(); break;
-                case enumDataSource.lppxDataSourceCounter: v = new Counter(); break;
-                case enumDataSource.lppxDataSourceFree:
-                case enumDataSource.lppxDataSourceForm: v = new Free(); break;
-                case enumDataSource.lppxDataSourceDatabase:
-                case enumDataSource.lppxDataSourceTableLookup: v = new Database(); break;
-                default: v = new Variable(); break;
-            }
-            v.Name = name;
-            v.DataSource = source;
-            items.Add(v);
-            return v;
-        }
-
-        public void Remove(object index)
-        {
-            Variable v = Item(index);
-            if (v != null) items.Remove(v);
-        }
-    }
-
-    public partial class Variable
-    {
-        public string Name { get; set; } = "";
-        public string Value { get; set; } = "";
-        public virtual string DisplayValue { get { return Prefix + Value + Suffix; } }
-        public enumDataSource DataSource { get; set; }
-        public int AutoLength { get; set; } = 1;
-        public int Length { get; set; } = 255;
-        public string Prefix { get; set; } = "";
-        public string Suffix { get; set; } = "";
-        public string PadCharacter { get; set; } = "";
-        public int PadLength { get; set; }
-        /// <summary>The host's properties dialog: none here, answers Cancel (0).</summary>
-        public int ShowDialog(int hWnd) { return 0; }
-    }
-
-    public partial class Counter : Variable
-    {
-        public short CounterUse { get; set; }
-        public int LabelCopies { get; set; } = 1;
-        public enumCounterBase BaseType { get; set; } = enumCounterBase.cntBase10;
-        public string CustomSet { get; set; } = "";
-        public string Increment { get; set; } = "+1";
-        public string ResetToValue { get; set; } = "";
-        public string MaxValue { get; set; } = "";
-        public short ValuesInDecimalBase { get; set; }
-    }
-
-    public partial class Free : Counter
-    {
-        public bool DisplayInForm { get; set; }
-        public string FormPrompt { get; set; } = "";
-        public string InputMask { get; set; } = "";
-        public short InputMiniLength { get; set; }
-        /// <summary>The text file the value is read from; empty for a value kept in the document.</summary>
-        public string FileName { get; set; } = "";
-    }
-
-    public partial class DateTime : Variable
-    {
-        public string Format { get; set; } = "";
-        public int OffsetValue { get; set; }
-        public string OffsetVariableName { get; set; } = "";
-        public short OffsetUnit { get; set; }
-        public int Device { get; set; }
-        public enumDateType Type { get; set; }
-    }
-
-    public partial class Formula : Variable
-    {
-        public string Expression { get; set; } = "";
-        public enumThree CounterUse { get; set; }
-        public enumThree ValuesInDecimalBase { get; set; }
-        public int LabelCopies { get; set; } = 1;
-        public enumCounterBase BaseType { get; set; } = enumCounterBase.cntBase10;
-        public string CustomSet { get; set; } = "";
-        public string Increment { get; set; } = "+1";
-        public string ResetToValue { get; set; } = "";
-        public string MaxValue { get; set; } = "";
-        /// <summary>True when the expression is not empty and its brackets and quotes balance.</summary>
-        public bool Test()
-        {
-            int depth = 0; bool quoted = false;
-            foreach (char c in Expression ?? "")
-            {
-                if (c == '"') quoted = !quoted;
-                else if (!quoted && c == '(') depth++;
-                else if (!quoted && c == ')' && --depth < 0) return false;
-            }
-            return !string.IsNullOrEmpty(Expression) && depth == 0 && !quoted;
-        }
-    }
-
-    /// <summary>A variable read from a field of a database table (looked up by a key for a table lookup).</summary>
-    public partial class Database : Variable
-    {
-        public string ConnectionName { get; set; } = "";
-        public string TableName { get; set; } = "";
-        public string FieldName { get; set; } = "";
-        public string KeyField { get; set; } = "";
-        public string KeyVariable { get; set; } = "";
-    }
-
-    public partial class DocObjects
-    {
-        public Barcodes Barcodes { get; } = new Barcodes();
-        public Texts Texts { get; } = new Texts();
-        public Images Images { get; } = new Images();
-        public DocObjectList OLEObjects { get; } = new DocObjectList();
-        public DocObjectList Shapes { get; } = new DocObjectList();
-    }
-
-    /// <summary>An object placed on the label.</summary>
-    public partial class DocObject
-    {
-        public string Name { get; set; } = "";
-        public int Left { get; set; }
-        public int Top { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public int Rotation { get; set; }
-        public bool Visible { get; set; } = true;
-        public string Value { get; set; } = "";
-        public string VariableName { get; set; } = "";
-        public void Refresh() { }
-
-        /// <summary>A plain rendering of the object (PNG bytes): its value, under bars for a barcode.</summary>
-        public byte[] GetPreview(int zoom, double size)
-        {
-            using (var bmp = new System.Drawing.Bitmap(System.Math.Max(1, (int)size), System.Math.Max(1, (int)size / 2)))
-            using (var g = System.Drawing.Graphics.FromImage(bmp))
-            using (var ms = new System.IO.MemoryStream())
-            {
-                string value = Value ?? "";
-                int textTop = 4;
-                g.Clear(System.Drawing.Color.White);
-                if (this is Barcode)
-                {
-                    textTop = bmp.Height * 2 / 3 + 4;
-                    for (int i = 0; i < value.Length; i++)
-                        g.FillRectangle(System.Drawing.Brushes.Black, 4 + i * 6, 4, 1 + value[i] % 3, bmp.Height * 2 / 3);
-                }
-                g.DrawString(value, System.Drawing.SystemFonts.DefaultFont, System.Drawing.Brushes.Black, 4, textTop);
-                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                return ms.ToArray();
-            }
-        }
-    }
-
-    public partial class DocObjectList
-    {
-        internal readonly List<DocObject> items = new List<DocObject>();
-        public int Count { get { return items.Count; } }
-        public DocObject Item(object index)
-        {
-            if (index is string)
-                return items.Find(o => o.Name == (string)index);
-            return items[System.Convert.ToInt32(index) - 1];
-        }
-        public void Remove(object index)
-        {
-            DocObject o = Item(index);
-            if (o != null) items.Remove(o);
-        }
-        protected T AddObject<T>(T o, string name) where T : DocObject
-        {
-            o.Name = name;
-            items.Add(o);
-            return o;
-        }
-    }
-
-    public partial class Barcodes : DocObjectList
-    {
-        public new Barcode Item(object index) { return (Barcode)base.Item(index); }
-        public Barcode Add(string name) { return AddObject(new Barcode(), name); }
-    }
-
-    public partial class Texts : DocObjectList
-    {
-        public new Text Item(object index) { return (Text)base.Item(index); }
-        public Text Add(string name) { return AddObject(new Text(), name); }
-    }
-
-    public partial class Images : DocObjectList
-    {
-        public new Image Item(object index) { return (Image)base.Item(index); }
-        public Image Add(string name) { return AddObject(new Image(), name); }
-    }
-
-    public partial class Text : DocObject
-    {
-        public int LineSpacing { get; set; }
-        public int WordWrap { get; set; }
-        public int FitToFrame { get; set; }
-        public int BackColor { get; set; } = 0xFFFFFF;
-        public int ForeColor { get; set; }
-        public enumAlignment Alignment { get; set; }
-        public IFontDisp Font { get; set; } = new Font();
-    }
-
-    public partial class Barcode : DocObject
-    {
-        public enumSymbology Symbology { get; set; } = enumSymbology.enumSYMB_CODE128;
-        public int Device { get; set; }
-        public int NarrowBarWidthDot { get; set; } = 2;
-        public int BarHeight { get; set; } = 1000;
-        public int Option { get; set; }
-        public short Ratio { get; set; } = 3;
-        public string HROutputMask { get; set; } = "";
-        public enumCheckMode CheckMode { get; set; }
-        public int HRCheckCharacter { get; set; }
-        public enumHRPosition HRPosition { get; set; }
-        public enumAlignment HRAlignment { get; set; }
-        public bool HRDevice { get; set; }
-        public IFontDisp HRFont { get; set; } = new Font();
-        public Text HRFreeTextObject { get; set; }
-        public Code2D Code2D { get; } = new Code2D();
-        public int Is2D()
-        {
-            return BarcodeInfos.Category == enumBarcodeCategory._LINEAR ? 0 : 1;
-        }
-    }
-
-    public partial class Code2D
-    {
-        public int ModuleXDot { get; set; } = 4;
-        public int ModuleYDot { get; set; } = 4;
-        internal readonly Dictionary<string, object> options = new Dictionary<string, object>();
-        public Strings OptionsAvailable { get { return new Strings(options.Keys); } }
-        public object GetOption(string name) { object o; return options.TryGetValue(name, out o) ? o : null; }
-        public void SetOption(string name, object value) { options[name] = value; }
-    }
-
-    public partial class Image : DocObject
-    {
-        public short Brightness { get; set; }
-        public short Contrast { get; set; }
-        public int Negative { get; set; }
-        public int HorzFlip { get; set; }
-        public int VertFlip { get; set; }
-        public short Ratio { get; set; }
-        public int NumColors { get; set; }
-        public int Method { get; set; }
-        public string DefaultFormat { get; set; } = "";
-        public string FolderName { get; set; } = "";
-        public string FileName { get; set; } = "";
-        public string Data { get; set; } = "";
-        public int DefaultFolder { get; set; }
-        internal readonly Dictionary<int, DocObjectProperty> properties = new Dictionary<int, DocObjectProperty>();
-        public object GetPropertyID(int id)
-        {
-            DocObjectProperty p;
-            if (!properties.TryGetValue(id, out p))
-                properties[id] = p = new DocObjectProperty { Value = 0 };
-            return p;
-        }
-        /// <summary>Copies the image's file to path.</summary>
-        public void WriteOriginalFile(string path)
-        {
-            System.IO.File.Copy(System.IO.Path.Combine(FolderName ?? "", FileName ?? ""), path, true);
-        }
-    }
-}
-
-namespace LabelManager2
-{
-    /// <summary>The host's label; named by the wizards' imports only.</summary>
-    public partial class Label
-    {
-    }
-}
-
-namespace LabelManager2
-{
-    /// <summary>
-    /// What the host knows of a symbology: its category, data length and characters, and a check
-    /// of data against them.
-    /// </summary>
-    public partial class BarcodeInfos
-    {
-        public BarcodeInfos(enumSymbology symbology)
-        {
-            Symbology = symbology;
-            Name = symbology.ToString().Replace("enumSYMB_", "").Replace('_', ' ');
-            switch (symbology)
-            {
-                case enumSymbology.enumSYMB_CODE39: Characters = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ -.$/+%"; MaxLength = 43; break;
-                case enumSymbology.enumSYMB_EAN13: Characters = "0123456789"; MinLength = 12; MaxLength = 13; break;
-                case enumSymbology.enumSYMB_UPCA: Characters = "0123456789"; MinLength = 11; MaxLength = 12; break;
-                case enumSymbology.enumSYMB_PDF417:
-                case enumSymbology.enumSYMB_CODABLOCKF: Category = enumBarcodeCategory._STACKED; MaxLength = 1000; break;
-                case enumSymbology.enumSYMB_QRCODE:
-                case enumSymbology.enumSYMB_DATAMATRIX: Category = enumBarcodeCategory._MATRIX; MaxLength = 2000; break;
-            }
-        }
-
-        public enumSymbology Symbology { get; private set; }
-        public string Name { get; private set; }
-        public enumBarcodeCategory Category { get; private set; } = enumBarcodeCategory._LINEAR;
-        /// <summary>Allowed characters; null for any.</summary>
-        public string Characters { get; private set; }
-        public int MinLength { get; private set; } = 1;
-        public int MaxLength { get; private set; } = 80;
-
-        public enumBarcodeError IsValidData(string data)
-        {
-            data = data ?? "";
-            if (data.Length < MinLength) return enumBarcodeError._bcerrDataShort;
-            if (data.Length > MaxLength) return enumBarcodeError._bcerrDataLong;
-            if (Characters != null)
-                foreach (char c in data)
-                    if (Characters.IndexOf(c) < 0) return enumBarcodeError._bcerrDataBad;
-            return enumBarcodeError._bcerrNone;
-        }
-    }
-
-    public partial class Barcode
-    {
-        public BarcodeInfos BarcodeInfos { get { return new BarcodeInfos(Symbology); } }
     }
 }
