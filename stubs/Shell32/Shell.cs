@@ -1,5 +1,6 @@
 // Stand-in for the Windows shell automation library (Shell32): shell folders over the file system.
-// NameSpace(0) is the desktop, here the user's home folder, whose parent is null; NameSpace(path) is
+// NameSpace(0) is the desktop (the desktop directory, or the user's home folder when there is
+// none), whose parent is null; NameSpace(path) is
 // the folder at that path. A folder's parent is its parent directory, the desktop above the root.
 using System;
 using System.Collections;
@@ -37,7 +38,14 @@ namespace Shell32
 
         internal string DirectoryPath
         {
-            get { return path ?? Environment.GetFolderPath(Environment.SpecialFolder.Personal); }
+            get
+            {
+                if (path != null)
+                    return path;
+
+                string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+                return Directory.Exists(desktop) ? desktop : Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            }
         }
 
         public string Title
