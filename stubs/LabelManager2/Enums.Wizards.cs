@@ -47,28 +47,11 @@ namespace LabelManager2
     [System.Flags]
     public enum enumFontStyle { ptStyleNone = 0, ptStyleBold = 1, ptStyleItalic = 2, ptStyleBoldItalic = 4 }
 
-    public enum enumDialogType { dtLOGIN_LA, dtCHOOSE_LABEL, dtSETUP_PRINTER, dtADD_PRINTER }
-
-    public enum enumKindOfPrinters { kopDevice = 0, kopNATIVE = 0, kopSystem = 1 }
-
     public enum enumPaperType { ptUserDef = 256 }
 
     public enum enumPaperColumns { pcNAME = 0, pcTYPE = 1, pcWIDTH = 2, pcHEIGHT = 3 }
 
     public enum enumReturns { returnOK = 1, returnCancel = 2 }
-
-    public enum enumSymbology
-    {
-        enumSYMB_CODE39 = 0,
-        enumSYMB_CODE128 = 1, enumCode128 = 1,
-        enumSYMB_EAN128 = 2,
-        enumSYMB_EAN13 = 3,
-        enumSYMB_UPCA = 4,
-        enumSYMB_CODABLOCKF = 5,
-        enumSYMB_PDF417 = 6,
-        enumSYMB_QRCODE = 7,
-        enumSYMB_DATAMATRIX = 8,
-    }
 
     public enum enumBarcodeCategory { _LINEAR = 0, _STACKED = 1, _MATRIX = 2 }
 

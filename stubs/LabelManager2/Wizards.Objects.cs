@@ -132,7 +132,6 @@ namespace LabelManager2
 
     public partial class Barcode
     {
-        public enumSymbology Symbology { get { return (enumSymbology)GetInt("Symbology", (int)enumSymbology.enumSYMB_CODE128); } set { SetInt("Symbology", (int)value); } }
         public int Device { get { return GetInt("Device"); } set { SetInt("Device", value); } }
         public int NarrowBarWidthDot { get { return GetInt("NarrowBarWidthDot", 2); } set { SetInt("NarrowBarWidthDot", value); } }
         public int BarHeight { get { return GetInt("BarHeight", 10000); } set { SetInt("BarHeight", value); } }
@@ -197,10 +196,10 @@ namespace LabelManager2
         {
             get
             {
-                Strings names = new Strings();
+                List<string> names = new List<string>();
                 foreach (string key in _barcode.Properties.Keys)
-                    if (key.StartsWith(OptionPrefix)) names.items.Add(key.Substring(OptionPrefix.Length));
-                return names;
+                    if (key.StartsWith(OptionPrefix)) names.Add(key.Substring(OptionPrefix.Length));
+                return new Strings(names);
             }
         }
 
@@ -223,7 +222,6 @@ namespace LabelManager2
         public int Negative { get { return GetInt("Negative"); } set { SetInt("Negative", value); } }
         public int HorzFlip { get { return GetInt("HorzFlip"); } set { SetInt("HorzFlip", value); } }
         public int VertFlip { get { return GetInt("VertFlip"); } set { SetInt("VertFlip", value); } }
-        public short Ratio { get { return (short)GetInt("Ratio", 1); } set { SetInt("Ratio", value); } }
         public int NumColors { get { return GetInt("NumColors"); } set { SetInt("NumColors", value); } }
         public int Method { get { return GetInt("Method"); } set { SetInt("Method", value); } }
         public string DefaultFormat { get { return GetText("DefaultFormat", "BMP"); } set { SetText("DefaultFormat", value); } }

@@ -19,24 +19,12 @@ namespace LabelManager2
 
     public partial class Application : IApplication
     {
-        private readonly Options _options = new Options();
-        private readonly Dialogs _dialogs = new Dialogs();
-        private readonly RecentFiles _recentFiles = new RecentFiles();
         private readonly FormatSystem _formatSystem = new FormatSystem();
-        private readonly PrinterSystem _printerSystem = new PrinterSystem();
         private readonly LabelArchive _labelArchive = new LabelArchive();
-        private ProductInfos _productInfos = new ProductInfos();
 
         /// <summary>Window handle of the host's main window; there is none here.</summary>
         public int MainWndHandle { get; set; }
-        public int ProgramCode { get; set; }
-        public Options Options { get { return _options; } }
-        public Dialogs Dialogs { get { return _dialogs; } }
-        public RecentFiles RecentFiles { get { return _recentFiles; } }
-        public string ActivePrinterName { get; set; } = string.Empty;
-        public ProductInfos ProductInfos { get { return _productInfos; } }
         public FormatSystem FormatSystem() { return _formatSystem; }
-        public PrinterSystem PrinterSystem() { return _printerSystem; }
         public LabelArchive LabelArchive() { return _labelArchive; }
 
         /// <summary>
@@ -74,28 +62,15 @@ namespace LabelManager2
         public string DefaultImagePath { get; set; } = string.Empty;
     }
 
-    /// <summary>A 1-based list of strings.</summary>
     public partial class Strings
     {
-        internal readonly List<string> items = new List<string>();
-        public Strings() { }
-        public Strings(IEnumerable<string> values) { items.AddRange(values); }
-        public int Count { get { return items.Count; } }
-        public string Item(int index) { return items[index - 1]; }
-        public string _Item(int index) { return Item(index); }
-    }
-
-    public partial class RecentFiles
-    {
-        internal readonly List<RecentFile> items = new List<RecentFile>();
-        public int Count { get { return items.Count; } }
-        public RecentFile Item(int index) { return items[index - 1]; }
+        public string Item(int index) { return Item((short)index); }
+        public string _Item(int index) { return Item((short)index); }
     }
 
     public partial class RecentFile
     {
         public string Path { get; set; }
-        public string Name { get; set; }
     }
 
     /// <summary>The label archive: none here, so never available nor connected.</summary>
@@ -106,17 +81,10 @@ namespace LabelManager2
         public bool WorksOnlyWithLabelArchive { get; set; }
     }
 
-    /// <summary>The host's dialogs: there are none here, each one shows nothing and answers Cancel.</summary>
-    public partial class Dialogs
-    {
-        public Dialog Item(enumDialogType type) { return new Dialog(type); }
-    }
-
     public partial class Dialog
     {
-        public Dialog(enumDialogType type) { Type = type; }
-        public enumDialogType Type { get; private set; }
-        public short Show(int hWnd = 0) { return (short)enumReturns.returnCancel; }
+        public short Show() { return Show(IntPtr.Zero); }
+        public short Show(int hWnd) { return Show(new IntPtr(hWnd)); }
     }
 
     /// <summary>The predefined stocks (label sheets), by type and name.</summary>
@@ -126,16 +94,14 @@ namespace LabelManager2
 
         public Strings TypesList()
         {
-            Strings s = new Strings();
-            foreach (LfmInfos l in stocks) if (!s.items.Contains(l.StockType)) s.items.Add(l.StockType);
-            return s;
+            List<string> types = new List<string>();
+            foreach (LfmInfos l in stocks) if (!types.Contains(l.StockType)) types.Add(l.StockType);
+            return new Strings(types);
         }
 
         public Strings NamesList(string type)
         {
-            Strings s = new Strings();
-            foreach (LfmInfos l in stocks) if (l.StockType == type) s.items.Add(l.StockName);
-            return s;
+            return new Strings(stocks.FindAll(l => l.StockType == type).ConvertAll(l => l.StockName));
         }
 
         public LfmInfos GetLFM(string type, string name)
@@ -161,26 +127,6 @@ namespace LabelManager2
         public int PaperType { get; set; }
         public bool AutoSize { get; set; }
         public bool AutomaticMargins { get; set; }
-    }
-
-    /// <summary>The printers known to the host, by kind; none are installed here.</summary>
-    public partial class PrinterSystem
-    {
-        internal readonly Dictionary<enumKindOfPrinters, List<string>> printers = new Dictionary<enumKindOfPrinters, List<string>>();
-
-        public Strings Printers(enumKindOfPrinters kind)
-        {
-            List<string> l;
-            return printers.TryGetValue(kind, out l) ? new Strings(l) : new Strings();
-        }
-    }
-
-    /// <summary>The host's licence: not licensed here, so every restriction is set.</summary>
-    public partial class ProductInfos
-    {
-        public bool HasRestriction(int flag) { return true; }
-        public bool HasUserRestriction(int flag) { return true; }
-        public int GetExtention() { return 0; }
     }
 
     public partial class FontInfos
@@ -280,19 +226,6 @@ namespace LabelManager2
 
     public partial class Document : IDocument
     {
-        private Printer _printer;
-
-        /// <summary>The document's printer.</summary>
-        public Printer Printer
-        {
-            get
-            {
-                if (_printer == null)
-                    _printer = new Printer();
-                return _printer;
-            }
-        }
-
         /// <summary>How the designer shows the document; the stand-in draws no view.</summary>
         public enumViewMode ViewMode { get; set; }
 
@@ -355,8 +288,6 @@ namespace LabelManager2
     /// <summary>A document's printer; the stand-in prints nothing itself (see the spool files).</summary>
     public partial class Printer
     {
-        public string Name { get; set; } = string.Empty;
-        public string FullName { get; set; } = string.Empty;
         public string ModelName { get; set; } = string.Empty;
         public bool Device { get; set; }
         public bool IsDevice() { return Device; }
@@ -367,21 +298,14 @@ namespace LabelManager2
         /// <summary>Rows of [name, type, width, height].</summary>
         public object[,] PaperList { get; set; } = new object[0, 4];
         public object Papers() { return PaperList; }
-        public Strings SupportList { get; set; } = new Strings();
+        public Strings SupportList { get; set; } = new Strings(new string[0]);
         public Strings Supports() { return SupportList; }
         public Strings WindowsFontNames { get; set; } = new Strings(new[] { "Arial" });
-        public Strings DeviceFontNames { get; set; } = new Strings();
+        public Strings DeviceFontNames { get; set; } = new Strings(new string[0]);
         public string GetSubstituteFontName(string name) { return name; }
         public FontInfos GetFontInfos(string name, bool device) { return new FontInfos(); }
         /// <summary>The driver's capabilities: none reported.</summary>
         public int GetDriverCaps(int cls, int attr) { return 0; }
 
-        /// <summary>Makes the named printer the document's printer.</summary>
-        public bool SwitchTo(string computer, string printer, bool onNetwork)
-        {
-            Name = printer;
-            FullName = printer + "," + computer;
-            return true;
-        }
     }
 }
