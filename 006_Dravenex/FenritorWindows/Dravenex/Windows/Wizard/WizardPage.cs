@@ -18,7 +18,7 @@ namespace Dravenex.Windows.Wizard
         /// </summary>
         protected IDictionary objects = new ListDictionary();
         /// <summary>
-        /// True while SetData runs.
+        /// True while the page is being filled on activation.
         /// </summary>
         protected bool initializing;
 
@@ -85,19 +85,23 @@ namespace Dravenex.Windows.Wizard
         {
         }
 
+        /// <summary>
+        /// Fills the page (SetData) and updates its dependent parts (UpdateUI), both with
+        /// initializing set.
+        /// </summary>
         public virtual void OnActivate()
         {
             initializing = true;
             try
             {
                 SetData();
+                UpdateUI();
             }
             finally
             {
                 initializing = false;
             }
             activated = true;
-            UpdateUI();
         }
 
         public virtual bool OnDeactivate()
