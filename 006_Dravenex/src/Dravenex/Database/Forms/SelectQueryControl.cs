@@ -59,7 +59,7 @@ namespace Dravenex.Database.Forms
 
             panelTab = new Panel();
             panelTab.Dock = DockStyle.Fill;
-            panelTab.Controls.AddRange(new Control[] { cbField, cbOperator, txtValue, buttonAnd, buttonOr, buttonClear, txtQuery });
+            panelTab.Controls.AddRange(new System.Windows.Forms.Control[] { cbField, cbOperator, txtValue, buttonAnd, buttonOr, buttonClear, txtQuery });
 
             buttonValidation = new Button();
             buttonValidation.Text = "Validate";
