@@ -344,8 +344,6 @@ namespace PribeVex
 
 				selectQueryControl.DataSource	= m_DBHandler.Table;
 				dataBaseControl.DataBase		= m_DBHandler.DataBase;
-				// Clears any filter left on the table before the grid is bound to it.
-				m_DBHandler.Table.Filter		= string.Empty;
 				dataBaseControl.Table			= m_DBHandler.Table.Name;
 				string q = m_DBHandler.QueryString;
 				selectQueryControl.QueryString	= q;
@@ -421,6 +419,8 @@ namespace PribeVex
 		/// </summary>
 		private void buttonQueryValidation_Click(object sender, System.EventArgs e) {
 			selectQueryControl.UpdateQueryResult();
+			// The query run becomes the table's filter, which the grid and the other views share.
+			m_DBHandler.QueryString = selectQueryControl.QueryString;
 			dataBaseControl.Query = selectQueryControl.QueryString;
 			dataBaseControl.ClearDataSet = true;
 			dataBaseControl.Refresh();

@@ -13,3 +13,10 @@ namespace Dravenex.Services.Preferences
 	{
 	}
 }
+
+namespace Dravenex.Control
+{
+	internal class NamespaceDoc
+	{
+	}
+}

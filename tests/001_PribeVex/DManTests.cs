@@ -1,0 +1,237 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Mono.Data.Sqlite;
+using PribeVex;
+using Xunit;
+
+namespace Tests.PribeVex
+{
+    /// <summary>
+    /// The database manager started as the host starts it (Connect on a new host stand-in), on a
+    /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
+    /// </summary>
+    [Collection("DMan")]
+    public class DManTests : IDisposable
+    {
+        readonly string dir;
+        readonly string file;
+
+        public DManTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dman-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            file = Path.Combine(dir, "shop.db");
+            Sql("CREATE TABLE Items (Id INTEGER PRIMARY KEY, Name TEXT, Price REAL);"
+                + "INSERT INTO Items (Name, Price) VALUES ('bolt', 0.5), ('lamp', 12), ('chair', 40);"
+                + "CREATE TABLE Notes (Text TEXT); INSERT INTO Notes VALUES ('first'), ('second');");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        object Sql(string sql)
+        {
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                SqliteCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>Connect, as the host calls it; returns the main window once it is loaded.</summary>
+        static formDManNet Start()
+        {
+            global::PribeVex.Application dman = new global::PribeVex.Application();
+            dman.Language = 1;
+            Assert.Equal(1, dman.Connect(0, new LabelManager2.Application(), ""));
+            for (int i = 0; i < 600; i++)
+            {
+                Thread.Sleep(50);
+                formDManNet form = System.Windows.Forms.Application.OpenForms.OfType<formDManNet>().FirstOrDefault();
+                if (form != null && form.batchPrint != null && form.Visible)
+                    return form;
+            }
+            throw new TimeoutException("The main window did not open");
+        }
+
+        /// <summary>Runs on the window's thread; fails rather than hangs on a modal box.</summary>
+        static void Do(Control form, Action action)
+        {
+            IAsyncResult result = form.BeginInvoke(action);
+            if (!result.AsyncWaitHandle.WaitOne(30000))
+                throw new TimeoutException("The window did not answer");
+            form.EndInvoke(result);
+        }
+
+        static void Close(formDManNet form)
+        {
+            Do(form, () => form.Close());
+            for (int i = 0; i < 200 && !form.IsDisposed; i++)
+                Thread.Sleep(50);
+            Assert.True(form.IsDisposed);
+        }
+
+        static void Click(Control parent, string name)
+        {
+            ((Button)parent.Controls.Find(name, true)[0]).PerformClick();
+        }
+
+        [Fact]
+        public void ChoosingATableFillsTheEditView()
+        {
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () => form.OpenDatabase(file));
+                Assert.Equal(new[] { "Items", "Notes" }, form.cbTable.Items.Cast<string>().ToArray());
+                Do(form, () => form.cbTable.SelectedItem = "Notes");
+                DataTable data = form.editDatabase.dataBaseControl.DataTable;
+                Assert.Equal(new[] { "first", "second" }, data.Rows.Cast<DataRow>().Select(r => (string)r["Text"]).ToArray());
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AnEditIsWrittenByApplyAndDroppedByCancel()
+        {
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.EditData);
+                });
+                Do(form, () =>
+                {
+                    form.editDatabase.dataBaseControl.DataTable.Rows[0]["Name"] = "nut";
+                    Click(form.editDatabase, "bnCancel");
+                });
+                Assert.Equal("bolt", Sql("SELECT Name FROM Items WHERE Id = 1"));
+                Assert.Equal("bolt", form.editDatabase.dataBaseControl.DataTable.Rows[0]["Name"]);
+
+                Do(form, () =>
+                {
+                    form.editDatabase.dataBaseControl.DataTable.Rows[0]["Name"] = "nut";
+                    Click(form.editDatabase, "bnApply");
+                });
+                Assert.Equal("nut", Sql("SELECT Name FROM Items WHERE Id = 1"));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void ASavedQueryFiltersTheRowsAndIsKeptForTheNextStart()
+        {
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.Queries);
+                });
+                // The add button opens the query name dialog; it is answered as a user would.
+                Thread answer = new Thread(() =>
+                {
+                    AddQuery dialog = null;
+                    for (int i = 0; i < 400 && dialog == null; i++)
+                    {
+                        Thread.Sleep(50);
+                        dialog = System.Windows.Forms.Application.OpenForms.OfType<AddQuery>().FirstOrDefault(d => d.Visible);
+                    }
+                    dialog.Invoke(new Action(() =>
+                    {
+                        dialog.QueryName = "Dear";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }));
+                });
+                answer.Start();
+                Do(form, () => Click(form.editQuery, "bnAddQuery"));
+                answer.Join();
+                Assert.Equal("Dear", form.cbQuery.SelectedItem);
+
+                Do(form, () =>
+                {
+                    form.editQuery.selectQueryControl.QueryString = "Price > 1";
+                    Click(form.editQuery, "buttonQueryValidation");
+                });
+                Assert.Equal(2, form.DBHandler.DataTable.Rows.Count);
+            }
+            finally { Close(form); }
+
+            form = Start();
+            try
+            {
+                Assert.Equal(new[] { "(no query)", "Dear" }, form.cbQuery.Items.Cast<string>().ToArray());
+                Assert.Equal("Dear", form.cbQuery.SelectedItem);
+                Assert.Equal(new[] { "lamp", "chair" },
+                    form.editDatabase.dataBaseControl.DataTable.Rows.Cast<DataRow>().Select(r => (string)r["Name"]).ToArray());
+                Do(form, () => form.cbQuery.SelectedIndex = 0);
+                Assert.Equal(3, form.editDatabase.dataBaseControl.DataTable.Rows.Count);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AColumnAddedInTheStructureViewIsInTheTable()
+        {
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.Structure);
+                });
+                Do(form, () =>
+                {
+                    global::Dravenex.Windows.Forms.TableGrid grid = form.databaseStructure.tableControl.columnGrid;
+                    int row = grid.RowCount - 1;
+                    grid[1, row] = "Weight";
+                    grid[2, row] = "REAL";
+                    Click(form.databaseStructure, "bnApply");
+                });
+                Assert.Equal(1L, Sql("SELECT COUNT(*) FROM pragma_table_info('Items') WHERE name = 'Weight'"));
+                Assert.Equal(3L, Sql("SELECT COUNT(*) FROM Items"));
+                Assert.Equal("Items", form.cbTable.SelectedItem);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void TheSettingsSavedAtCloseAreReadAtTheNextStart()
+        {
+            formDManNet form = Start();
+            Do(form, () =>
+            {
+                form.OpenDatabase(file);
+                form.cbTable.SelectedItem = "Notes";
+                form.ShowView(formDManNet.View.Structure);
+                form.Size = new System.Drawing.Size(720, 530);
+            });
+            Close(form);
+
+            form = Start();
+            try
+            {
+                Assert.Equal(formDManNet.View.Structure, form.CurrentView);
+                Assert.Equal("Notes", form.cbTable.SelectedItem);
+                Assert.Equal(new System.Drawing.Size(720, 530), form.Size);
+            }
+            finally { Close(form); }
+        }
+    }
+}
