@@ -1,9 +1,9 @@
 // Stand-in for the label-design host (LabelManager2): what the forms' plug-in (008) asks of the
 // application and its documents beside the database manager's part (*.DMan.cs): the version,
-// events, options, the licence's tool checks (refused), the document window, copies of the
-// preview to the clipboard, and the settings of form variables (shown in forms, pick list, input
-// mask). In a label file a form variable ([Variable Form <Name>]) may hold DisplayInForm (default
-// 1), InputMask, PickListUse, ValueFromPickList and PickList (values separated by '|').
+// events, the licence's tool checks (refused), the document window, copies of the preview to the
+// clipboard, and the pick list of form variables. In a label file a form variable
+// ([Variable Form <Name>]) may hold PickListUse, ValueFromPickList and PickList (values separated
+// by '|').
 using System;
 using System.Drawing;
 
@@ -16,21 +16,6 @@ namespace LabelManager2
 
         /// <summary>Whether the host raises its events (the stand-in has none to raise).</summary>
         public bool EnableEvents { get; set; }
-    }
-
-    public partial class Options
-    {
-        private string _defaultImagePath;
-
-        /// <summary>The language of the host's user interface (0: the system's).</summary>
-        public int Language { get; set; }
-
-        /// <summary>Folder of the images (the user's pictures unless set).</summary>
-        public string DefaultImagePath
-        {
-            get { return _defaultImagePath ?? Environment.GetFolderPath(Environment.SpecialFolder.MyPictures); }
-            set { _defaultImagePath = value; }
-        }
     }
 
     /// <summary>The licence's tool checks: not licensed, no tool active unless a test licenses it.</summary>
@@ -51,19 +36,6 @@ namespace LabelManager2
         }
     }
 
-    public partial class Strings
-    {
-        public string Item(int index)
-        {
-            return Item((short)index);
-        }
-    }
-
-    public enum enumViewMode
-    {
-        emPreview,
-    }
-
     public enum enumWindowState
     {
         wsActiveWindow,
@@ -71,9 +43,6 @@ namespace LabelManager2
 
     public partial class Document
     {
-        /// <summary>How the document's window shows it (the stand-in has no window).</summary>
-        public enumViewMode ViewMode { get; set; }
-
         public enumWindowState WindowState { get; set; }
 
         /// <summary>Copies the preview at 100 % with its outline to the clipboard.</summary>
@@ -92,11 +61,6 @@ namespace LabelManager2
 
     public partial class Free
     {
-        /// <summary>Whether a form shows the variable.</summary>
-        public bool DisplayInForm { get { return GetBool("DisplayInForm", true); } set { SetBool("DisplayInForm", value); } }
-
-        public string InputMask { get { return GetText("InputMask"); } set { SetText("InputMask", value); } }
-
         /// <summary>Whether the variable offers its pick list.</summary>
         public bool PickListUse { get { return GetBool("PickListUse"); } set { SetBool("PickListUse", value); } }
 
