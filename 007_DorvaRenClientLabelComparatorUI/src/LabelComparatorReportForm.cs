@@ -1386,7 +1386,7 @@ namespace DorvaRen.Client.LabelComparator.UI
         public LabelComparatorReportForm(int LCID, string firstFilePath, string secondFilePath) : this()
         {
             // Установка языка для применения программно
-            SetLanguage(LCID, true);
+            SetLanguage(LCID, false);
 
             // A null or blank path leaves that label unset, so the user must pick it before
             // comparing.

@@ -29,8 +29,8 @@ namespace DorvaRen.Client.LabelComparator.COMFacade
         private string firstFilePath;
         private string secondFilePath;
         private DorvaRen.Client.LabelComparator.UI.LabelComparatorReportForm frmLCF;
-        protected Fenritor.Lppa.LabelArchive _labelArchiveClient;
-        protected Fenritor.Lppa.Application _application;
+        protected Tkx.Lppa.LabelArchive _labelArchiveClient;
+        protected Tkx.Lppa.Application _application;
         /// <summary>
         /// 1033 is the LCID for US English, used until SetLanguage is called.
         /// </summary>
@@ -66,6 +66,11 @@ namespace DorvaRen.Client.LabelComparator.COMFacade
 
         public void Init(object applicationInstance)
         {
+            // The host hands in its label archive client; the engine gets it as the report
+            // form's constructor for a label-archive client passes it on.
+            _labelArchiveClient = applicationInstance as Tkx.Lppa.LabelArchive;
+            if (_labelArchiveClient != null)
+                DorvaRen.Client.LabelComparator.Core.CSApplication.LabelArchiveInstance = _labelArchiveClient;
         }
 
         public void ShowCompareDlg(bool showBrowseDialogOnLoad, bool showModal, int parentWindowHandle)
