@@ -174,6 +174,9 @@ namespace LabelManager2
     {
         lppxAllPrinters = 0,
         lppInstalled = 1,
+        kopDevice = 2,
+        kopNATIVE = kopDevice,
+        kopSystem = 3,
     }
 
     public enum enumDialogType
@@ -182,5 +185,9 @@ namespace LabelManager2
         LppDialogPrintSetup = 1,
         LppDialogDriverSetup = 2,
         LppDialogPrintLastPage = 3,
+        dtLOGIN_LA = 4,
+        dtCHOOSE_LABEL = 5,
+        dtSETUP_PRINTER = 6,
+        dtADD_PRINTER = 7,
     }
 }

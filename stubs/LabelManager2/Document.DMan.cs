@@ -111,10 +111,11 @@ namespace LabelManager2
 
         public string _FullName { get { return FullName; } }
 
-        public void SwitchTo(string printerName, string device, bool network)
+        public bool SwitchTo(string printerName, string device, bool network)
         {
             Name = printerName;
             FullName = printerName + "," + (network ? "->" : "") + device;
+            return true;
         }
     }
 
@@ -174,11 +175,21 @@ namespace LabelManager2
 
     public partial class Image
     {
-        public int Ratio { get { return GetInt("Ratio"); } set { SetInt("Ratio", value); } }
+        public short Ratio { get { return (short)GetInt("Ratio"); } set { SetInt("Ratio", value); } }
     }
 
     public enum enumSymbology
     {
         gd_EAN128 = 0,
+        enumSYMB_EAN128 = gd_EAN128,
+        enumSYMB_CODE39 = 1,
+        enumSYMB_CODE128 = 2,
+        enumCode128 = enumSYMB_CODE128,
+        enumSYMB_EAN13 = 3,
+        enumSYMB_UPCA = 4,
+        enumSYMB_CODABLOCKF = 5,
+        enumSYMB_PDF417 = 6,
+        enumSYMB_QRCODE = 7,
+        enumSYMB_DATAMATRIX = 8,
     }
 }
