@@ -1,6 +1,7 @@
 // Stand-in for the label-design host program: it does the host's part for its plug-ins and no more.
 // Each command is a static method of Program named after it (in a file of its own, e.g.
-// Program.Form.cs), taking the command line and returning the exit code:
+// Program.Compare.cs), taking the command line and returning the exit code:
+//   LabelHost compare <first> <second> [LCID]
 //   LabelHost form <file.xmf>
 using System;
 using System.Reflection;
@@ -17,7 +18,8 @@ namespace LabelHost
                                             null, new[] { typeof(string[]) }, null);
             if (command == null || command.ReturnType != typeof(int) || command.Name == "Main")
             {
-                Console.Error.WriteLine("usage: LabelHost form <file.xmf>");
+                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID]");
+                Console.Error.WriteLine("       LabelHost form <file.xmf>");
                 return 2;
             }
             System.Windows.Forms.Application.EnableVisualStyles();
