@@ -98,6 +98,7 @@ namespace Tests.Forms
         public void PrintPrintsOneLabelPerSelectedGridRow()
         {
             Form window = Run("order.xmf", "Order label");
+            window.Controls["Customer"].Text = "Globex";
             var grid = (DataGrid)window.Controls["Products"];
             grid.Select(0);
             grid.Select(2);
@@ -110,7 +111,10 @@ namespace Tests.Forms
             Assert.Contains("Code=B-100", labels[0]);
             Assert.Contains("Product=Washer", labels[1]);
             Assert.Contains("Code=W-300", labels[1]);
-            Assert.All(labels, l => Assert.Contains("Customer=ACME Ltd", l));
+            Assert.All(labels, l => Assert.Contains("Customer=Globex", l));
+            // Back on the first selected row, both rows still selected.
+            Assert.Equal(0, grid.CurrentRowIndex);
+            Assert.True(grid.IsSelected(2));
         }
 
         [Fact]

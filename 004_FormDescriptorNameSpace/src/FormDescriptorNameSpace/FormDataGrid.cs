@@ -329,6 +329,13 @@ namespace FormDescriptorNameSpace
 
             DataGrid DataGrid = (DataGrid)Control;
 
+            // While the form runs, a bound grid of text items that has its column styles is left as
+            // it is: its items do not change, and rebuilding it would move the grid back to its
+            // first row and drop the rows selected for printing.
+            if (DataGrid.DataSource != null && Form.RunMode == FormDocumentDescriptor.RunModes.Execution && datas.Type == TableDatas.TypeDatas.TextItems
+                && DataGrid.TableStyles.Count > 0 && DataGrid.TableStyles[0].GridColumnStyles.Count > 0)
+                return;
+
             // Create the DataSource/ Grid Columns.
             if (DataGrid.DataSource == null || Form.RunMode!=FormDocumentDescriptor.RunModes.Execution || datas.Type!=TableDatas.TypeDatas.Database)
             {
