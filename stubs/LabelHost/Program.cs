@@ -2,6 +2,7 @@
 // Each command is a static method of Program named after it (in a file of its own, e.g.
 // Program.Compare.cs), taking the command line and returning the exit code:
 //   LabelHost compare <first> <second> [LCID]
+//   LabelHost dman [language]
 using System;
 using System.Reflection;
 
@@ -17,7 +18,7 @@ namespace LabelHost
                                             null, new[] { typeof(string[]) }, null);
             if (command == null || command.ReturnType != typeof(int) || command.Name == "Main")
             {
-                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID]");
+                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language]");
                 return 2;
             }
             System.Windows.Forms.Application.EnableVisualStyles();
