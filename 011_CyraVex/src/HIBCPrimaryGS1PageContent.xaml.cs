@@ -27,7 +27,7 @@ namespace CyraVex
             // the page keeps the default focus.
             if (descr != null)
             {
-                if (descr.DataSourceManufactureID == ObjectData.enumObjectDataSource.fixedValue)
+                if (descr.DataSourceManufactureID == ObjectData.enumObjectDataSource.Fixed)
                 {
                     // Selecting all the text lets a typed value replace the existing one instead
                     // of being appended to it.

@@ -27,7 +27,7 @@ namespace CyraVex
             if (this.DataContext is HIBCDescription descriptionContext)
             {
                 // Both conditions must hold: a fixed quantity value that is actually printed.
-                if (descriptionContext.DataSourceQuantity == ObjectData.enumObjectDataSource.None && descriptionContext.QuantityFormat != HIBCDescription.HIBCQuantityFormat.None)
+                if (descriptionContext.DataSourceQuantity == ObjectData.enumObjectDataSource.Fixed && descriptionContext.QuantityFormat != HIBCDescription.HIBCQuantityFormat.NoQuantity)
                 {
                     // Selecting all of the text lets typing replace the current quantity.
                     TextQuantity.Select(0, TextQuantity.Text.Length);

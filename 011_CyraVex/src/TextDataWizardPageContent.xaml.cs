@@ -25,7 +25,7 @@ namespace CyraVex
             TextDescription descr = this.DataContext as TextDescription;
             if (descr != null)
             {
-                if (descr.Data.DataSource == ObjectData.enumObjectDataSource.fixedValue)
+                if (descr.Data.DataSource == ObjectData.enumObjectDataSource.Fixed)
                 {
                     FixedDataTextBox.Select(0, FixedDataTextBox.Text.Length);
                     FixedDataTextBox.Focus();
@@ -42,7 +42,7 @@ namespace CyraVex
             TextDescription descr = this.DataContext as TextDescription;
             if (descr != null)
             {
-                if (descr.Data.DataSource == ObjectData.enumObjectDataSource.fixedValue && !String.IsNullOrEmpty(descr.Data.FixedValue))
+                if (descr.Data.DataSource == ObjectData.enumObjectDataSource.Fixed && !String.IsNullOrEmpty(descr.Data.FixedValue))
                 {
                     descr.TextValue = descr.Data.FixedValue;
                     // Selecting all the text lets typing replace the value; focus moves here after
