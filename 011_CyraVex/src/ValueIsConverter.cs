@@ -7,6 +7,7 @@ namespace CyraVex
     /// <summary>
     /// True when the bound value (an enum member, for example) has the name given as
     /// ConverterParameter; lets a page enable or check a control for one data source or type.
+    /// Back: a checked radio button sets the value named by ConverterParameter.
     /// </summary>
     public class ValueIsConverter : IValueConverter
     {
@@ -17,7 +18,9 @@ namespace CyraVex
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return Binding.DoNothing;
+            if (!(value is bool) || !(bool)value || parameter == null)
+                return Binding.DoNothing;
+            return targetType.IsEnum ? Enum.Parse(targetType, parameter.ToString()) : System.Convert.ChangeType(parameter, targetType, culture);
         }
     }
 }
