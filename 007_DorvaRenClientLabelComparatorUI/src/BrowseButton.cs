@@ -211,6 +211,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                         // The folder is remembered only after a successful pick; a cancelled
                         // dialog leaves the last folder unchanged.
                         LCSettings.Default.LastOpenedWindowsDir = Path.GetDirectoryName(_selectedLabel.Path);
+                        LCSettings.Default.Save();
                     }
                 }
                 finally
