@@ -10,6 +10,12 @@ using Xunit;
 
 namespace Tests.PribeVex
 {
+    /// <summary>The window runs on a thread of its own: these tests run apart from the other windows' tests.</summary>
+    [CollectionDefinition("DMan", DisableParallelization = true)]
+    public class DManCollection
+    {
+    }
+
     /// <summary>
     /// The database manager started as the host starts it (Connect on a new host stand-in), on a
     /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
