@@ -439,7 +439,7 @@ namespace FormDataNameSpace
 				FileBrowser.Visible=true;
 				// Uses initFileSelect, so InitFileSelect must be set before the fixed option is
 				// checked.
-				FileBrowser.Mode=(Dravenex.Windows.Forms.FileBrowser.enumMode)initFileSelect.Mode;
+				FileBrowser.Mode=initFileSelect.Mode;
 			}
 		}
 

@@ -42,45 +42,31 @@ namespace PropertyDescriptorNameSpace
 		}
 	}
 
-	public class ColumnConverter : CustomExpandableObjectConverter
+	/// <summary>
+	/// Expandable, the row showing one property of the value: the name of a column or variable,
+	/// the description of an action, the value of a parameter.
+	/// </summary>
+	public class PropertyTextConverter : CustomExpandableObjectConverter
 	{
+		string property;
+
+		public PropertyTextConverter(string Property)
+		{
+			property = Property;
+		}
+
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
-			if (destinationType == typeof(string) && value is Column)
-				return ((Column)value).Name;
+			if (destinationType == typeof(string) && value != null && value.GetType().GetProperty(property) != null)
+				return value.GetType().GetProperty(property).GetValue(value, null);
 			return base.ConvertTo(context, culture, value, destinationType);
 		}
 	}
 
-	public class VariableConverter : CustomExpandableObjectConverter
-	{
-		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-		{
-			if (destinationType == typeof(string) && value is Variable)
-				return ((Variable)value).Name;
-			return base.ConvertTo(context, culture, value, destinationType);
-		}
-	}
-
-	public class ActionConverter : CustomExpandableObjectConverter
-	{
-		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-		{
-			if (destinationType == typeof(string) && value is FormDataNameSpace.Action)
-				return ((FormDataNameSpace.Action)value).Description;
-			return base.ConvertTo(context, culture, value, destinationType);
-		}
-	}
-
-	public class ParameterConverter : CustomExpandableObjectConverter
-	{
-		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-		{
-			if (destinationType == typeof(string) && value is Parameter)
-				return ((Parameter)value).Value;
-			return base.ConvertTo(context, culture, value, destinationType);
-		}
-	}
+	public class ColumnConverter : PropertyTextConverter { public ColumnConverter() : base("Name") {} }
+	public class VariableConverter : PropertyTextConverter { public VariableConverter() : base("Name") {} }
+	public class ActionConverter : PropertyTextConverter { public ActionConverter() : base("Description") {} }
+	public class ParameterConverter : PropertyTextConverter { public ParameterConverter() : base("Value") {} }
 
 	//--------------------------------
 	//    Collections and arrays: a summary text
@@ -363,18 +349,17 @@ namespace PropertyDescriptorNameSpace
 				Dravenex.Windows.Forms.ListBoxItem item = new Dravenex.Windows.Forms.ListBoxItem();
 				item.Text = category;
 				item.IsCategory = true;
+				item.IsSelectionable = false;
 				list.Items.Add(item);
 				foreach (FormDataNameSpace.Action available in SharedDatas.AvailableActions)
 					if (available.Category == category)
 					{
 						item = new Dravenex.Windows.Forms.ListBoxItem();
 						item.Text = available.Description;
-						item.IsSelectionable = true;
 						list.Items.Add(item);
 					}
 			}
 			list.Select((string)value);
-			list.Click += delegate { wfes.CloseDropDown(); };
 			wfes.DropDownControl(list);
 			if (list.SelectedItem != null)
 				foreach (FormDataNameSpace.Action available in SharedDatas.AvailableActions)
@@ -401,7 +386,6 @@ namespace PropertyDescriptorNameSpace
 			if (value != null)
 				list.Select(value.ToString());
 			list.MinWidth = EditorService.GetCellRectangle(wfes).Width;
-			list.Click += delegate { wfes.CloseDropDown(); };
 			wfes.DropDownControl(list);
 			return (list.SelectedItem != null) ? list.SelectedItem.ToString() : value;
 		}
