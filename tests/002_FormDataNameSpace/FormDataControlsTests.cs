@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests.FormData
 {
+    [Collection("WinForms")]
     public class FormDataControlsTests
     {
         static T Child<T>(object control, string name)
