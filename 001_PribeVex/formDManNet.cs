@@ -360,7 +360,7 @@ namespace PribeVex
 					cbQuery.Items.Add(row["QueryName"].ToString());
 			}
 			string QueryName = AppSettings.DManNetSettings.defaultQuery;
-			int nItem = (QueryName == null || QueryName == "") ? -1 : cbQuery.FindStringExact(QueryName, 0);
+			int nItem = (QueryName == null || QueryName == "") ? -1 : cbQuery.FindStringExact(QueryName);
 			cbQuery.SelectedIndex = nItem > 0 ? nItem : 0;
 			bLoadingQueries = false;
 			SelectQuery();
