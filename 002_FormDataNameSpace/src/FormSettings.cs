@@ -63,11 +63,11 @@ namespace FormDataNameSpace
     public object Connection
     {
       get {return connection;}
-      // A null value throws when its type is read.
+      // As in the constructor, a null connection leaves no type.
       set
       {
         connection = value;
-        typeConnection = connection.GetType();
+        typeConnection = (connection != null) ? connection.GetType() : null;
       }
     }
 
@@ -123,7 +123,7 @@ namespace FormDataNameSpace
 
         string s = Assembly.GetExecutingAssembly().Location;
         // The document folder defaults to the folder of this assembly.
-        docFolder.Path = s.Substring(0, s.LastIndexOf('\\'));
+        docFolder.Path = System.IO.Path.GetDirectoryName(s);
 
         FolderSettings labelFolder = new FolderSettings();
         labelFolder.Name = "Label";

@@ -175,6 +175,32 @@ namespace Tests.FormData
             Assert.EndsWith(@"labels\", label.Path);
         }
 
+        // The host connection as FormSettings reaches it by reflection.
+        public class TestConnection
+        {
+            public string GetDefaultDocumentFolder() { return "/labels"; }
+            public string GetDefaultImageFolder() { return "/images"; }
+        }
+
+        [Fact]
+        public void FormSettingsWithoutAFileTakesTheDefaultFoldersFromTheConnectionAndSavesThem()
+        {
+            string path = Path.Combine(dir, "TKI") + Path.DirectorySeparatorChar + "FormSettings.xml";
+            FormSettings settings = new FormSettings(new TestConnection());
+            SetField(settings, "PathName", path);
+            settings.Load();
+            Assert.False(settings.SettingsFileFound);
+            Assert.Equal(new[] { "Document", "Label", "Image" }, new[] { settings.DefaultFolders[0].Name, settings.DefaultFolders[1].Name, settings.DefaultFolders[2].Name });
+            Assert.Equal(Path.GetDirectoryName(typeof(FormSettings).Assembly.Location) + @"\", settings.DefaultFolders["Document"].Path);
+            Assert.Equal(@"/labels\", settings.DefaultFolders["Label"].Path);
+            Assert.Equal(@"/images\", settings.DefaultFolders["Image"].Path);
+            Assert.True(File.Exists(path));
+
+            // The form generator clears the connection when its last window closes.
+            settings.Connection = null;
+            Assert.Null(settings.Connection);
+        }
+
         [Fact]
         public void DependencyReadsReferencePropertyAndUpdate()
         {
