@@ -91,6 +91,29 @@ namespace Tests.PribeVex
             ((Button)parent.Controls.Find(name, true)[0]).PerformClick();
         }
 
+        /// <summary>A handler made on a thread of its own: a failure shows a message box, which must not hang the run.</summary>
+        static DBHandler NewHandler()
+        {
+            DBHandler handler = null;
+            Thread thread = new Thread(() => handler = new DBHandler());
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(20000), "reading the query archive failed");
+            return handler;
+        }
+
+        [Fact]
+        public void TheQueryArchiveIsReadWhenOneOfItsTwoFilesIsMissing()
+        {
+            string archive = Path.Combine(dir, "OBTETRA", "DMan", "QueryStringArchive");
+            NewHandler();
+            File.Delete(archive + ".xml");
+            NewHandler().AddQuery("shop", "Items", "Dear", "Price > 1");
+
+            File.Delete(archive + ".xsd");
+            Assert.Equal("Price > 1", NewHandler().FindQueryString("shop", "Items", "Dear"));
+        }
+
         [Fact]
         public void ChoosingATableFillsTheEditView()
         {
