@@ -101,6 +101,9 @@ namespace PribeVex
 			bMoving = true;
 			m_Tabs.SelectedIndex = index;
 			bMoving = false;
+			// Focus goes into the page, whose Enter events fill it (the summary fills itself when
+			// its text box is entered).
+			m_Tabs.SelectedTab.SelectNextControl(null, true, true, true, false);
 			UpdateButtons();
 		}
 

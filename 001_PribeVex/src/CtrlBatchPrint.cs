@@ -2073,6 +2073,10 @@ namespace PribeVex
 			}
 			UpdatePrinterSelectionControls() ;
 			cbQuantity.Text = PrintSettings.Quantity ;
+			// A saved text that is none of the items (the default, or another language) picks the
+			// first, so that the row quantity still multiplies a count.
+			if (cbQuantity.SelectedIndex == -1)
+				cbQuantity.SelectedIndex = 0 ;
 			cbSerialQty.Text= PrintSettings.SerialQty;
 			cbLabelCpy.Text= PrintSettings.LabelCpy;
 			cbPageCpy.Text= PrintSettings.PageCpy;
@@ -2322,6 +2326,20 @@ namespace PribeVex
 		{
 			tbTLButtonPrint.Enabled = true;
 			tbTLButtonCancelPrint.Enabled = false;
+			if (UnSelectRecordsAfterPrinting)
+			{
+				DataTable dtTableToPrint = (DataTable)DatabaseControl.GridDbTable.DataSource;
+				if(dtTableToPrint!=null)
+				{
+					int iCount=dtTableToPrint.DefaultView.Count;
+					for(int i=0;i<iCount;i++)
+					{
+						DataRowView dvRowToPrint = DatabaseControl.DataTable.DefaultView[i];
+						((object2)dvRowToPrint[PrintColumnName]).iImage = 0 ;
+						((object2)dvRowToPrint[PrintColumnName]).iValue = 0 ;
+					}
+				}
+			}
 		}
 
 		private delegate void delegateShowMessage(string Message, string Title);
@@ -2349,7 +2367,7 @@ namespace PribeVex
 			DataTable dtTableToPrint = DatabaseControl.DataTable;
 			CsApp=m_Lppx2Manager.GetApplication();
 
-			if (ckMergeDatabase.Checked)
+			if (ckMergeDatabase.Checked && (CsApp != null))
 			{
 				LabelManager2.Options options = CsApp.Options ;
 				if (options != null)
@@ -3034,39 +3052,20 @@ namespace PribeVex
 				thBatchPrint.ApartmentState = ApartmentState.STA;
 				thBatchPrint.Start();
 			}
-			if (UnSelectRecordsAfterPrinting)
-			{
-				DataTable dtTableToPrint = (DataTable)DatabaseControl.GridDbTable.DataSource;
-				if(dtTableToPrint!=null)
-				{
-					int iCount=dtTableToPrint.Rows.Count;
-					for(int i=0;i<iCount;i++)
-					{
-						DataRowView dvRowToPrint = DatabaseControl.DataTable.DefaultView[i];
-						((object2)dvRowToPrint[PrintColumnName]).iImage = 0 ;
-						((object2)dvRowToPrint[PrintColumnName]).iValue = 0 ;
-					}
-				}
-			}
 		}
 
 		public void CancelPrint()
 		{
-			try
-			{
-				// Abort raises ThreadAbortException in the worker, which skips the worker's
-				// closing block, so the buttons and IsPrinting are reset here instead. The active
-				// document is then form-fed so labels already queued are sent.
+			// Abort raises ThreadAbortException in the worker, which skips the worker's closing
+			// block, so the buttons and IsPrinting are reset here instead. The active document is
+			// then form-fed so labels already queued are sent.
+			if (thBatchPrint != null)
 				thBatchPrint.Abort() ;
-			}
-			catch
-			{
-				Thread.ResetAbort();
-			}
 			LabelManager2.Document doc = CsApp.ActiveDocument ;
 			if (doc != null)
 			{
 				doc.FormFeed(); //flush the job data to the print
+				Marshal.ReleaseComObject(doc);
 			}
 			IsPrinting = false;
 			tbTLButtonPrint.Enabled = true;

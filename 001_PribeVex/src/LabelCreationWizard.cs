@@ -865,11 +865,14 @@ namespace PribeVex
 				LabelManager2.Documents Docs=CsApp.Documents;
 				if(Docs!=null)
 				{
-					// The path is DefaultFilePath, a backslash, DocPath, then DefaultExt. A failed
-					// save is ignored, so the wizard still ends with the document open.
+					// A new label goes to DefaultFilePath, a backslash, DocPath, then DefaultExt; a
+					// label that was open already is saved over its own file. A failed save is
+					// ignored, so the wizard still ends with the document open.
 					string FilePath = CsApp.DefaultFilePath;
 					FilePath+="\\"+DocPath;
 					FilePath+=Docs.DefaultExt;
+					if(!roNewLabel.Checked && TheDoc!=null && TheDoc.FullName.Length>0)
+						FilePath=TheDoc.FullName;
 					try
 					{
 						TheDoc.SaveAs(FilePath);

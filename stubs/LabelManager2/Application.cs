@@ -48,8 +48,8 @@ namespace LabelManager2
             _application = application;
         }
 
-        /// <summary>File extension of label files.</summary>
-        public string DefaultExt { get { return "lab"; } }
+        /// <summary>File extension of label files, with its dot.</summary>
+        public string DefaultExt { get { return ".lab"; } }
 
         public short Count { get { return (short)_list.Count; } }
 

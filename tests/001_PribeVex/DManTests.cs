@@ -21,7 +21,7 @@ namespace Tests.PribeVex
     /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
     /// </summary>
     [Collection("DMan")]
-    public class DManTests : IDisposable
+    public partial class DManTests : IDisposable
     {
         readonly string dir;
         readonly string file;
@@ -54,11 +54,11 @@ namespace Tests.PribeVex
         }
 
         /// <summary>Connect, as the host calls it; returns the main window once it is loaded.</summary>
-        static formDManNet Start()
+        static formDManNet Start(LabelManager2.Application app = null)
         {
             global::PribeVex.Application dman = new global::PribeVex.Application();
             dman.Language = 1;
-            Assert.Equal(1, dman.Connect(0, new LabelManager2.Application(), ""));
+            Assert.Equal(1, dman.Connect(0, app ?? new LabelManager2.Application(), ""));
             for (int i = 0; i < 600; i++)
             {
                 Thread.Sleep(50);

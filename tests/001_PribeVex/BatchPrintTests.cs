@@ -1,0 +1,229 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dravenex.Database.Forms;
+using Dravenex.Windows.Forms;
+using PribeVex;
+using Xunit;
+
+namespace Tests.PribeVex
+{
+    /// <summary>
+    /// Batch printing and the label creation wizard of the database manager, through its batch
+    /// print view, on a table Labels of the test's own and a label whose form variables are named
+    /// after two of its columns. The host prints to a spool file in the test's folder.
+    /// </summary>
+    public partial class DManTests
+    {
+        /// <summary>The host, with the label open; licensed when a test needs the batch options.</summary>
+        LabelManager2.Application Host(bool licensed = false)
+        {
+            Sql("CREATE TABLE Labels (Name TEXT, Price REAL, Qty INTEGER);"
+                + "INSERT INTO Labels VALUES ('bolt', 0.5, 1), ('lamp', 12, 2), ('chair', 40, 1), ('desk', 90, 1);");
+            string label = Path.Combine(dir, "item.lab");
+            File.WriteAllText(label, "[Variable Form Name]\n[Variable Form Price]\n");
+            LabelManager2.Application app = new LabelManager2.Application();
+            app.SpoolFolder = dir;
+            app.DefaultFilePath = dir;
+            app.ProductInfos.Licensed = licensed;
+            app.Documents.Open(label, false);
+            return app;
+        }
+
+        /// <summary>Opens the table Labels in the batch print view; returns the view's grid data.</summary>
+        DataTable OpenLabels(formDManNet form)
+        {
+            Do(form, () =>
+            {
+                form.OpenDatabase(file);
+                form.cbTable.SelectedItem = "Labels";
+                form.ShowView(formDManNet.View.BatchPrint);
+            });
+            return Records(form).DataTable;
+        }
+
+        /// <summary>The batch print view's grid of records.</summary>
+        static DataBaseControl Records(formDManNet form)
+        {
+            return (DataBaseControl)form.batchPrint.Controls.Find("DatabaseControl", true)[0];
+        }
+
+        /// <summary>Answers the next dialog of type T, on its own thread, as a user would: step by step, each on the dialog's thread.</summary>
+        static Thread Answer<T>(params Action<T>[] steps) where T : Form
+        {
+            Thread thread = new Thread(() =>
+            {
+                T dialog = null;
+                for (int i = 0; i < 400 && dialog == null; i++)
+                {
+                    Thread.Sleep(50);
+                    dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
+                }
+                foreach (Action<T> step in steps)
+                {
+                    dialog.Invoke(new Action(() => step(dialog)));
+                    Thread.Sleep(100);
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            return thread;
+        }
+
+        /// <summary>Print, answering the record choice with the given option; waits for the run to end.</summary>
+        void Print(formDManNet form, DataTable rows, string option, string range = "")
+        {
+            Thread answer = Answer<formPrintOption>(dialog =>
+            {
+                ((RadioButton)dialog.Controls.Find(option, true)[0]).Checked = true;
+                dialog.Controls.Find("tbRecordSelection", true)[0].Text = range;
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+            Do(form, () => form.batchPrint.Print());
+            Assert.True(answer.Join(20000));
+            for (int i = 0; i < 400 && (form.batchPrint.IsPrinting || States(rows).Any(s => s == 1 || s == 2)); i++)
+                Thread.Sleep(50);
+        }
+
+        static int[] States(DataTable rows)
+        {
+            return rows.Rows.Cast<DataRow>().Select(r => ((object2)r["BoolForPrint"]).iImage).ToArray();
+        }
+
+        string[] Spooled()
+        {
+            string spool = Path.Combine(dir, "Label printer.spool");
+            return File.Exists(spool) ? File.ReadAllLines(spool) : new string[0];
+        }
+
+        [Fact]
+        public void PrintingTheCheckedRecordsWritesOneLabelPerRecordWithItsValues()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                DataGrid grid = Records(form).GridDbTable;
+                Do(form, () =>
+                {
+                    form.batchPrint.CancelPrint(); // nothing printing yet: no harm done
+                    grid.Select(0);
+                    grid.Select(1);
+                    grid.Select(3);
+                    form.batchPrint.CheckUnCheckSelected(true);
+                });
+                Print(form, rows, "roSelectedRecords");
+                Assert.Equal(new[] { "item.lab\tName=bolt\tPrice=0.5", "item.lab\tName=lamp\tPrice=12", "item.lab\tName=desk\tPrice=90" }, Spooled());
+                Assert.Equal(new[] { 3, 3, 0, 3 }, States(rows));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AQuantityColumnAndTheRowQuantityMultiplyTheLabels()
+        {
+            formDManNet form = Start(Host(true));
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                Do(form, () =>
+                {
+                    form.batchPrint.Controls.Find("cbSerialQty", true)[0].Text = "Qty";
+                    object2 chair = (object2)rows.Rows[2]["BoolForPrint"];
+                    chair.iValue = 3; // typed in the row's quantity cell
+                    chair.iImage = 1;
+                });
+                Print(form, rows, "roAllRecords");
+                Assert.Equal(new[] { "bolt", "lamp", "lamp", "chair", "chair", "chair", "desk" },
+                    Spooled().Select(l => l.Split('\t')[1].Substring(5)).ToArray());
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void TheRecordRangePrintsThoseRecordsOnly()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                Print(form, rows, "roSelection", "1;3");
+                Assert.Equal(new[] { "item.lab\tName=bolt\tPrice=0.5", "item.lab\tName=chair\tPrice=40" }, Spooled());
+                Assert.Equal(new[] { 3, 0, 3, 0 }, States(rows));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void WithAQuerySelectedOnlyItsRecordsPrint()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                OpenLabels(form);
+                Do(form, () =>
+                {
+                    form.DBHandler.AddQuery(form.DBHandler.DataBase.Name, "Labels", "Dear", "[Price] > 20");
+                    form.LoadQueryList();
+                    form.cbQuery.SelectedItem = "Dear";
+                });
+                DataTable rows = Records(form).DataTable;
+                Print(form, rows, "roAllRecords");
+                Assert.Equal(new[] { "item.lab\tName=chair\tPrice=40", "item.lab\tName=desk\tPrice=90" }, Spooled());
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void TheWizardSavesALabelWithTheTickedColumnsAsVariablesAndObjects()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                OpenLabels(form);
+                string barcode = new ResMgr("DaldaNix.Resource", typeof(formDManNet).Assembly).GetString("Barcode");
+                string summary = null;
+                Thread answer = Answer<LabelCreationWizardDlg>(dialog =>
+                {
+                    dialog.Controls.Find("tbNewFileName", true)[0].Text = "shelf";
+                    Click(dialog, "bnNext");
+                }, dialog =>
+                {
+                    TableGrid variables = (TableGrid)dialog.Controls.Find("tableGridVariableField", true)[0];
+                    for (int i = 1; i < variables.RowCount; i++)
+                        variables[0, i] = (string)variables[1, i] != "Qty";
+                    Click(dialog, "bnNext");
+                }, dialog =>
+                {
+                    TableGrid objects = (TableGrid)dialog.Controls.Find("tableGridCreateObjects", true)[0];
+                    objects[0, 1] = true;
+                    objects[0, 2] = true;
+                    objects[2, 2] = barcode;
+                    Click(dialog, "bnNext");
+                }, dialog =>
+                {
+                    summary = dialog.Controls.Find("tbSummary", true)[0].Text;
+                    Click(dialog, "bnFinish");
+                });
+                // The tool bar's New button, as a click raises it.
+                ToolBar documents = (ToolBar)form.batchPrint.Controls.Find("toolBarDocuments", true)[0];
+                MethodInfo click = typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                Do(form, () => click.Invoke(documents, new object[] { new ToolBarButtonClickEventArgs(documents.Buttons[0]) }));
+                Assert.True(answer.Join(20000));
+                Assert.Contains("shelf", summary);
+
+                LabelManager2.Document label = new LabelManager2.Application().Documents.Open(Path.Combine(dir, "shelf.lab"), true);
+                Assert.Equal(new[] { "Name=bolt", "Price=0.5" },
+                    label.Variables.Cast<LabelManager2.Variable>().Select(v => v.Name + "=" + v.Value).ToArray());
+                Assert.Equal(new[] { "Text Name", "Barcode Price" },
+                    label.DocObjects.Cast<LabelManager2.DocObject>().Select(o => o.Kind + " " + o.VariableName).ToArray());
+                Assert.Contains("shelf.lab", ((ComboBox)form.batchPrint.Controls.Find("cbDocuments", true)[0]).Items.Cast<string>());
+            }
+            finally { Close(form); }
+        }
+    }
+}
