@@ -883,8 +883,9 @@ namespace VelreDex
 
         public bool IsValidChar(char c)
         {
-            // Always upper-cases, unlike Parse, which keeps case for the custom base.
-            c = char.ToUpper(c);
+            // The same rule as Parse: upper-cased, except for the custom base, which keeps case.
+            if (this.CounterBase != LabelManager2.enumCounterBase.TKX_CNT_BASE_CUSTOM)
+                c = char.ToUpper(c);
             bool res = this.characters.IndexOf(c) >= 0;
             return res;
         }

@@ -551,7 +551,18 @@ namespace VelreDex
         protected void ComSetProperty(object obj, string name, object val)
         {
             // The property is set by late binding; a missing or rejected property throws to the
-            // caller.
+            // caller. Late binding on a COM object converts the value to the property's type (a
+            // bool to a short flag); a managed host object gets the same conversion here.
+            PropertyInfo pi = null;
+            for (Type t = obj.GetType(); pi == null && t != null; t = t.BaseType)
+                pi = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            if (pi != null)
+            {
+                if (val is IConvertible && !pi.PropertyType.IsInstanceOfType(val))
+                    val = pi.PropertyType.IsEnum ? Enum.ToObject(pi.PropertyType, Convert.ToInt32(val)) : Convert.ChangeType(val, pi.PropertyType);
+                pi.SetValue(obj, val, null);
+                return;
+            }
             obj.GetType().InvokeMember(name, BindingFlags.SetProperty, null, obj, new object[] { val });
         }
 

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The counter arithmetic (CounterValue, internal) is tested without WPF.
+[assembly: InternalsVisibleTo("Tests")]
