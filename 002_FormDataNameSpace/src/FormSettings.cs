@@ -138,8 +138,10 @@ namespace FormDataNameSpace
           // method leaves the label path null.
           System.Diagnostics.Debug.Assert (mi1 != null);
 
-          if (mi1 != null)
-            labelFolder.Path = mi1.Invoke(connection,null).ToString();
+          object folder = (mi1 != null) ? mi1.Invoke(connection,null) : null;
+          // A connection without its host gives no folder; the path then stays unset.
+          if (folder != null)
+            labelFolder.Path = folder.ToString();
         }
 
         FolderSettings imageFolder = new FolderSettings();
@@ -153,8 +155,10 @@ namespace FormDataNameSpace
 
           System.Diagnostics.Debug.Assert (mi2 != null);
 
-          if (mi2 != null)
-            imageFolder.Path = mi2.Invoke(connection,null).ToString();
+          object folder = (mi2 != null) ? mi2.Invoke(connection,null) : null;
+          // A connection without its host gives no folder; the path then stays unset.
+          if (folder != null)
+            imageFolder.Path = folder.ToString();
         }
   
         DefaultFolders.Clear();

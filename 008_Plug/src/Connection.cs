@@ -846,6 +846,9 @@ namespace Plug
 		/// <returns></returns>
 		public string GetDefaultDocumentFolder()
 		{
+			// Without the host there is no folder to give.
+			if (CsApp == null)
+				return null;
 			string Folder = CsApp.DefaultFilePath;
 			return Folder;
 		}
@@ -881,6 +884,8 @@ namespace Plug
 		/// <returns></returns>
 		public string GetDefaultImageFolder()
 		{
+			if (CsApp == null)
+				return null;
 			Options Option = CsApp.Options;
 			string Folder = Option.DefaultImagePath;
 			Marshal.ReleaseComObject(Option);
