@@ -25,6 +25,7 @@ namespace Tests.PribeVex
     {
         readonly string dir;
         readonly string file;
+        readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public DManTests()
         {
@@ -39,6 +40,7 @@ namespace Tests.PribeVex
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
             Directory.Delete(dir, true);
         }
 
