@@ -10,6 +10,12 @@ using Xunit;
 
 namespace Tests.PribeVex
 {
+    /// <summary>The window runs on a thread of its own: these tests run apart from the other windows' tests.</summary>
+    [CollectionDefinition("DMan", DisableParallelization = true)]
+    public class DManCollection
+    {
+    }
+
     /// <summary>
     /// The database manager started as the host starts it (Connect on a new host stand-in), on a
     /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
@@ -19,6 +25,7 @@ namespace Tests.PribeVex
     {
         readonly string dir;
         readonly string file;
+        readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public DManTests()
         {
@@ -33,6 +40,7 @@ namespace Tests.PribeVex
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
             Directory.Delete(dir, true);
         }
 
@@ -83,6 +91,29 @@ namespace Tests.PribeVex
         static void Click(Control parent, string name)
         {
             ((Button)parent.Controls.Find(name, true)[0]).PerformClick();
+        }
+
+        /// <summary>A handler made on a thread of its own: a failure shows a message box, which must not hang the run.</summary>
+        static DBHandler NewHandler()
+        {
+            DBHandler handler = null;
+            Thread thread = new Thread(() => handler = new DBHandler());
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(20000), "reading the query archive failed");
+            return handler;
+        }
+
+        [Fact]
+        public void TheQueryArchiveIsReadWhenOneOfItsTwoFilesIsMissing()
+        {
+            string archive = Path.Combine(dir, "OBTETRA", "DMan", "QueryStringArchive");
+            NewHandler();
+            File.Delete(archive + ".xml");
+            NewHandler().AddQuery("shop", "Items", "Dear", "Price > 1");
+
+            File.Delete(archive + ".xsd");
+            Assert.Equal("Price > 1", NewHandler().FindQueryString("shop", "Items", "Dear"));
         }
 
         [Fact]
