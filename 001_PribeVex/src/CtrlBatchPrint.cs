@@ -3140,6 +3140,16 @@ namespace PribeVex
 			return DataTableDest;
 		}
 
+		/// <summary>
+		/// Repaints the view with the grid of records, whose state icons follow the print (under
+		/// Mono a Refresh repaints the children of the control but not their own children).
+		/// </summary>
+		public override void Refresh()
+		{
+			base.Refresh();
+			DatabaseControl.GridDbTable.Refresh();
+		}
+
 		private void UpdateCtrlView()
 		{
 			// The preview fills the area when settings are hidden. Hiding both collapses the area
