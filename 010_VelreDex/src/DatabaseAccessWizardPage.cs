@@ -43,18 +43,16 @@ namespace VelreDex
         }
 
         /// <summary>
-        /// On finish the connection is tested silently except for failures, and the result becomes
-        /// the wizard's result.
+        /// On finish an Access connection is tested silently except for failures, and the result
+        /// becomes the wizard's result; another type's result is left to its own page.
         /// </summary>
         private void Wizard_Finished(object sender, System.EventArgs e)
         {
-            bool bResult = false;
             DatabaseDescriptionAccess dbDesc = this.Wizard.DatabaseDescription as DatabaseDescriptionAccess;
             if (dbDesc != null)
             {
-                bResult = dbDesc.TestConnection(false);
+                this.Wizard.Result = dbDesc.TestConnection(false);
             }
-            this.Wizard.Result = bResult;
         }
 
         /// <summary>

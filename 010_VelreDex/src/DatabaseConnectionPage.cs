@@ -59,16 +59,14 @@ namespace VelreDex
         }
 
         /// <summary>
-        /// The wizard result is true only when the description is a text description and a silent
-        /// connection test (no message box) succeeds; any other description type yields false.
+        /// For a text description the wizard result is whether a silent connection test (no message
+        /// box) succeeds; another type's result is left to its own page.
         /// </summary>
         void Wizard_Finished(object sender, EventArgs e)
         {
-            bool bResult = false;
             DatabaseDescriptionText databaseDescriptionText = Wizard.DatabaseDescription as DatabaseDescriptionText;
             if (databaseDescriptionText != null)
-                bResult = databaseDescriptionText.TestConnection(false);
-            Wizard.Result = bResult;
+                Wizard.Result = databaseDescriptionText.TestConnection(false);
         }
 
         protected override void SetData()

@@ -52,16 +52,14 @@ namespace VelreDex
 
         void Wizard_Finished(object sender, System.EventArgs e)
         {
-            // The result stays false when the description is not an Oracle description.
-            bool res = false;
+            // Another type's result is left to its own page.
             DatabaseDescriptionOracle desc = this.Wizard.DatabaseDescription as DatabaseDescriptionOracle;
             if (desc != null)
             {
                 // The test runs synchronously on the UI thread, so Finish blocks until the test
                 // returns.
-                res = desc.TestConnection(false);
+                this.Wizard.Result = desc.TestConnection(false);
             }
-            this.Wizard.Result = res;
         }
 
         void pageContent_Loaded(object sender, RoutedEventArgs e)

@@ -60,15 +60,13 @@ namespace VelreDex
 
         void Wizard_Finished(object sender, EventArgs e)
         {
-            bool testResult = false;
             // The Finish result is the outcome of a fresh TestConnection(false); if the
-            // description is not a SQL Server one, the result is false.
+            // description is not a SQL Server one, the result is left to its own page.
             DatabaseDescriptionSqlServer ddoracle = this.Wizard.DatabaseDescription as DatabaseDescriptionSqlServer;
             if (ddoracle != null)
             {
-                testResult = ddoracle.TestConnection(false);
+                this.Wizard.Result = ddoracle.TestConnection(false);
             }
-            this.Wizard.Result = testResult;
         }
 
 		void pageContent_Loaded(object sender, RoutedEventArgs e)

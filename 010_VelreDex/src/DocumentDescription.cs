@@ -1496,7 +1496,7 @@ namespace VelreDex
                         // Freezing makes the bitmap read-only so the preview binding can share it.
                         // Because the image comes from the cache, the cached entry is frozen as
                         // well.
-                        PreviewImage.Freeze();
+                        PreviewImage?.Freeze();
                         bError = false;
                     }
                 }

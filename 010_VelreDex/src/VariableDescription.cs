@@ -283,8 +283,11 @@ namespace VelreDex
             get
             {
                 // The enum prefix is stripped from the type name, so lppxDataSourceDate gives the
-                // resource key VAR_TypeIntro_Date.
-                string resName = string.Format("VAR_TypeIntro_{0}", VariableType).Replace("lppxDataSource", "");
+                // resource key VAR_TypeIntro_Date. The type has other spellings of the same value,
+                // so the lppxDataSource one is looked up by name.
+                string typeName = Array.Find(Enum.GetNames(typeof(enumDataSource)),
+                    n => n.StartsWith("lppxDataSource") && (enumDataSource)Enum.Parse(typeof(enumDataSource), n) == VariableType);
+                string resName = string.Format("VAR_TypeIntro_{0}", typeName).Replace("lppxDataSource", "");
                 return Wizards.GetString(resName);
             }
         }

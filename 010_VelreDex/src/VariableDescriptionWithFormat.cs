@@ -38,7 +38,7 @@ namespace VelreDex
             _padLengthDesc.Maximum = Int16.MaxValue;
             _padLengthDesc.Default = 1;
             _padLengthDesc.StepSmall = 1;
-            _maxLengthDesc.StepBig = 1;
+            _padLengthDesc.StepBig = 1;
             _padLengthDesc.Format = "D";
             _padLengthDesc.NumberStyles = System.Globalization.NumberStyles.Integer;
 
