@@ -503,6 +503,35 @@ namespace VelreDex
 
         #endregion
 
+        #region IDataValidation
+
+        /// <summary>
+        /// Fixed data is checked against the chosen symbology: too short, too long or a character
+        /// it cannot take.
+        /// </summary>
+        public override string GetError(string columnName)
+        {
+            switch (columnName)
+            {
+                case "BarcodeValue":
+                case "Barcode2DValue":
+                case "BarcodeCompositeLinearValue":
+                case "BarcodeComposite2DValue":
+                    if (Data.DataSource != ObjectData.enumObjectDataSource.Fixed || BarcodeInfos == null)
+                        return null;
+                    switch (BarcodeInfos.IsValidData(FixedBarcodeValue))
+                    {
+                        case enumBarcodeError._bcerrDataShort: return Wizards.GetString("BAR_Error_DataShort");
+                        case enumBarcodeError._bcerrDataLong: return Wizards.GetString("BAR_Error_DataLong");
+                        case enumBarcodeError._bcerrDataBad: return Wizards.GetString("BAR_Error_DataBad");
+                    }
+                    return null;
+            }
+            return base.GetError(columnName);
+        }
+
+        #endregion
+
         public void Dispose()
         {
             IsPopupTipsVisible = false;

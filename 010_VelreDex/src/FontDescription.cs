@@ -525,13 +525,13 @@ namespace VelreDex
 				// Each COM object is released even if enumeration throws, so the printer objects
 				// are not held open.
 				if (printer != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(printer);
+					Marshal.ReleaseComObject(printer);
 
 				if (windowsFonts != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(windowsFonts);
+					Marshal.ReleaseComObject(windowsFonts);
 
 				if (printerFonts != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(printerFonts);
+					Marshal.ReleaseComObject(printerFonts);
 			}
 		}
 
@@ -603,8 +603,8 @@ namespace VelreDex
 					}
 					finally
 					{
-						if (printer != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(printer);
-						if (fontInfos != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(fontInfos);
+						if (printer != null) Marshal.ReleaseComObject(printer);
+						if (fontInfos != null) Marshal.ReleaseComObject(fontInfos);
 					}
 				}
 				else

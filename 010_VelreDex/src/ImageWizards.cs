@@ -141,7 +141,7 @@ namespace VelreDex
             // released as soon as its value has been read.
             DocObjectProperty prp = (DocObjectProperty)CsImage.GetPropertyID(524);
             ImgInfo.Gamma = (int)prp.Value;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+            Marshal.ReleaseComObject(prp);
             ImgInfo.Negative = CsImage.Negative;
             ImgInfo.HorzFlip = CsImage.HorzFlip;
             ImgInfo.VertFlip = CsImage.VertFlip;
@@ -149,7 +149,7 @@ namespace VelreDex
             // Property 532 holds the filter in its upper 16 bits, so shifting right by 16 gives
             // the filter value.
             ImgInfo.ImFilter = (ImageDescription.ImageFilter)((int)prp.Value >> 16);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+            Marshal.ReleaseComObject(prp);
             // A non-empty variable name means the image is fed from a variable. Otherwise its
             // fixed data is saved.
             if (CsImage.VariableName.Length > 0)
@@ -186,7 +186,7 @@ namespace VelreDex
             CsImage.Contrast = ImgInfo.Contrast;
             DocObjectProperty prp = (DocObjectProperty)CsImage.GetPropertyID(524);
             prp.Value = ImgInfo.Gamma;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+            Marshal.ReleaseComObject(prp);
             CsImage.Negative = ImgInfo.Negative;
             CsImage.HorzFlip = ImgInfo.HorzFlip;
             CsImage.VertFlip = ImgInfo.VertFlip;
@@ -194,7 +194,7 @@ namespace VelreDex
             // Rebuilds the packed value: the saved filter goes back into the upper 16 bits and
             // IF_Normal is ORed into the lower bits.
             prp.Value = (LabelManager2.EnumImageFilter)((int)ImgInfo.ImFilter << 16 | (int)LabelManager2.EnumImageFilter.IF_Normal);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+            Marshal.ReleaseComObject(prp);
             CsImage.NumColors = ImgInfo.NumColors;
             CsImage.Method = ImgInfo.ColorReduction;
             // For fixed data the variable name is cleared, so the image does not stay bound to a
@@ -263,7 +263,7 @@ namespace VelreDex
             {
                 Format format = this.Document.Format;
                 this.ImageDescription.UpdatePositionSizeDescriptors(format.LabelWidth, format.LabelHeight);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(format);
+                Marshal.ReleaseComObject(format);
                 this.ImageDescription.TargetImageToDescription(this.TargetImage);
             }
         }
@@ -328,14 +328,14 @@ namespace VelreDex
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+                    Marshal.ReleaseComObject(prp);
                 }
                 prp = (DocObjectProperty)CsImage.GetPropertyID(532);
                 this.ImageDescription.Filter = (ImageDescription.ImageFilter)((int)prp.Value >> 16);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(prp);
+                Marshal.ReleaseComObject(prp);
                 this.ImageDescription.DescriptionToTargetImage(CsImage);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(CsImages);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(LMDocObj);
+                Marshal.ReleaseComObject(CsImages);
+                Marshal.ReleaseComObject(LMDocObj);
             }
         }
 
@@ -388,8 +388,8 @@ namespace VelreDex
                     {
                         CsImages.Remove(this.TargetImage.Name);
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(CsImages);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(LMDocObj);
+                    Marshal.ReleaseComObject(CsImages);
+                    Marshal.ReleaseComObject(LMDocObj);
                 }
             }
         }

@@ -502,9 +502,9 @@ namespace VelreDex
                     // COM references are released in finally so a failed lookup does not keep them
                     // alive.
                     if (vars != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vars);
+                        Marshal.ReleaseComObject(vars);
                     if (var != null)
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(var);
+                        Marshal.ReleaseComObject(var);
                 }
             }
         }
@@ -610,10 +610,10 @@ namespace VelreDex
                             OnPropertyChanged("Variables");
                             Value = lmVariable.Name;
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(lmVariable);
+                        Marshal.ReleaseComObject(lmVariable);
                     }
                 }
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(lmVariables);
+                Marshal.ReleaseComObject(lmVariables);
             }
         }
 
@@ -695,9 +695,9 @@ namespace VelreDex
                                         sErrs.Append(Environment.NewLine + sBarErr);
                                     }
                                 }
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(var);
+                                Marshal.ReleaseComObject(var);
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vars);
+                            Marshal.ReleaseComObject(vars);
                         }
 
                         #endregion Barcode check
@@ -743,9 +743,9 @@ namespace VelreDex
                                         Environment.NewLine, varValue);
                                     sErrs.Append(Environment.NewLine + Wizards.GetString("DB_MsgFileNameNotValid"));
                                 }
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(var);
+                                Marshal.ReleaseComObject(var);
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vars);
+                            Marshal.ReleaseComObject(vars);
                         }
 
                         #endregion Image file check

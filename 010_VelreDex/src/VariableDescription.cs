@@ -420,7 +420,7 @@ namespace VelreDex
                 // be used afterwards.
                 string tmpVarName = TempVar.Name;
                 if (System.Runtime.InteropServices.Marshal.IsComObject(TempVar))
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(TempVar);
+                    Marshal.ReleaseComObject(TempVar);
                 TempVar = null;
                 // The temporary variable is removed from the document each time a new description
                 // is created, so it never outlives one wizard description.

@@ -176,7 +176,7 @@ namespace VelreDex
                         VariableDescription.AllVariableTypes[i].InfoMessage = (csvar.Count > 0) ? null : Wizards.GetString("VAR_ReasonNoVariables");
                         // The Variables collection is a COM object obtained just for the count, so
                         // it is released here.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(csvar);
+                        Marshal.ReleaseComObject(csvar);
                         break;
                     }
                 }

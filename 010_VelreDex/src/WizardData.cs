@@ -149,7 +149,7 @@ namespace VelreDex {
                 }
                 finally {
                     // The Options COM object is released even if reading MeasureSystem throws.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(opt);
+                    Marshal.ReleaseComObject(opt);
                 }
             } else {
                 var str = Wizard.PreloadWizard;
