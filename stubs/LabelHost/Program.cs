@@ -3,6 +3,7 @@
 // Program.Compare.cs), taking the command line and returning the exit code:
 //   LabelHost compare <first> <second> [LCID]
 //   LabelHost dman [language]
+//   LabelHost form <file.xmf>
 using System;
 using System.Reflection;
 
@@ -19,6 +20,7 @@ namespace LabelHost
             if (command == null || command.ReturnType != typeof(int) || command.Name == "Main")
             {
                 Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language]");
+                Console.Error.WriteLine("       LabelHost form <file.xmf>");
                 return 2;
             }
             System.Windows.Forms.Application.EnableVisualStyles();

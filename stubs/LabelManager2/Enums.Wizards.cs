@@ -42,7 +42,7 @@ namespace LabelManager2
 
     public enum enumMeasureSystem { lppaMeasureMetric = 0, lppaMeasureUs = 1 }
 
-    public enum enumViewMode { lppViewModeNormal = 0, lppViewMode1to1 = 1, Graphic = 1, enumViewObjects = 2 }
+    public enum enumViewMode { lppViewModeNormal = 0, lppViewMode1to1 = 1, Graphic = 1, enumViewObjects = 2, emPreview = 3 }
 
     [System.Flags]
     public enum enumFontStyle { ptStyleNone = 0, ptStyleBold = 1, ptStyleItalic = 2, ptStyleBoldItalic = 4 }
