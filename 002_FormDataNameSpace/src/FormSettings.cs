@@ -63,18 +63,11 @@ namespace FormDataNameSpace
     public object Connection
     {
       get {return connection;}
-<<<<<<< HEAD
       // As in the constructor, a null connection leaves no type.
       set
       {
         connection = value;
         typeConnection = (connection != null) ? connection.GetType() : null;
-=======
-      set
-      {
-        connection = value;
-        typeConnection = connection != null ? connection.GetType() : null;
->>>>>>> forms
       }
     }
 
@@ -130,11 +123,7 @@ namespace FormDataNameSpace
 
         string s = Assembly.GetExecutingAssembly().Location;
         // The document folder defaults to the folder of this assembly.
-<<<<<<< HEAD
         docFolder.Path = System.IO.Path.GetDirectoryName(s);
-=======
-        docFolder.Path = s.Substring(0, s.LastIndexOf(Path.DirectorySeparatorChar));
->>>>>>> forms
 
         FolderSettings labelFolder = new FolderSettings();
         labelFolder.Name = "Label";
