@@ -32,12 +32,12 @@ namespace ToolBoxLib
 		}
 
 		/// <summary>
-		/// Only stores the entry; nothing here adds it to the list view, so it does not show until
-		/// a ListViewItem is made from it.
+		/// Stores the entry and shows it in the tab's list view.
 		/// </summary>
 		public void AddItem (ToolBoxItem Item)
 		{
 			arrItems.Add(Item);
+			List.Items.Add(new ListViewItem(Item.Caption, Item.ImageIndex));
 		}
 
 		public ImageList ImgList

@@ -806,12 +806,12 @@ namespace PropertyDescriptorNameSpace
 
             // Blocks like a modal call: the loop pumps messages until CloseDropDown or the
             // drop-down form itself hides the form, so the caller reads the edited control's
-            // result only after that. The wait sleeps for at most 250 ms between DoEvents passes
+            // result only after that. The wait sleeps 250 ms between DoEvents passes
             // so the loop doesn't spin the processor.
             while (dropDownForm.Visible)
             {
                 Application.DoEvents();
-                MsgWaitForMultipleObjects(0, 0, true, 250, 255);
+                System.Threading.Thread.Sleep(250);
             }
         }
 
