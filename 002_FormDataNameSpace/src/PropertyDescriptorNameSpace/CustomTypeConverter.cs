@@ -819,10 +819,10 @@ namespace PropertyDescriptorNameSpace
         {
             Rectangle rectangle = Rectangle.Empty;
             // Unions the screen bounds of the visible in-place edit box and drop-down button of
-            // the property grid, matched by type name. IWFES must also be a Control, or the cast
-            // throws.
+            // the property grid, matched by type name (Mono's grid has one edit box holding both).
+            // IWFES must also be a Control, or the cast throws.
             foreach (Control c in ((Control)IWFES).Controls)
-                if ((c.GetType().Name == "GridViewEdit") || (c.GetType().Name == "DropDownButton"))
+                if ((c.GetType().Name == "GridViewEdit") || (c.GetType().Name == "DropDownButton") || (c.GetType().Name == "PropertyGridTextBox"))
                     if (c.Visible)
                         if (!rectangle.IsEmpty)
                             rectangle = Rectangle.Union(rectangle, c.RectangleToScreen(c.ClientRectangle));
@@ -836,7 +836,7 @@ namespace PropertyDescriptorNameSpace
         {
             Rectangle rectangle = Rectangle.Empty;
             foreach (Control c in ((Control)IWFES).Controls)
-                if ((c.GetType().Name == "GridViewEdit") || (c.GetType().Name == "DropDownButton"))
+                if ((c.GetType().Name == "GridViewEdit") || (c.GetType().Name == "DropDownButton") || (c.GetType().Name == "PropertyGridTextBox"))
                     if (c.Visible)
                         if (!rectangle.IsEmpty)
                         {
