@@ -97,11 +97,6 @@ namespace FormDesigner
 			get { return Grid; }
 		}
 
-		public FormGenerator.FormGenerator FormGenerator
-		{
-			get { return Generator; }
-		}
-
 		public void Open(string FileName)
 		{
 			if (ActiveDocument != null)
