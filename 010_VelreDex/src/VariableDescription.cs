@@ -283,8 +283,11 @@ namespace VelreDex
             get
             {
                 // The enum prefix is stripped from the type name, so lppxDataSourceDate gives the
-                // resource key VAR_TypeIntro_Date.
-                string resName = string.Format("VAR_TypeIntro_{0}", VariableType).Replace("lppxDataSource", "");
+                // resource key VAR_TypeIntro_Date. The type has other spellings of the same value,
+                // so the lppxDataSource one is looked up by name.
+                string typeName = Array.Find(Enum.GetNames(typeof(enumDataSource)),
+                    n => n.StartsWith("lppxDataSource") && (enumDataSource)Enum.Parse(typeof(enumDataSource), n) == VariableType);
+                string resName = string.Format("VAR_TypeIntro_{0}", typeName).Replace("lppxDataSource", "");
                 return Wizards.GetString(resName);
             }
         }
@@ -417,7 +420,7 @@ namespace VelreDex
                 // be used afterwards.
                 string tmpVarName = TempVar.Name;
                 if (System.Runtime.InteropServices.Marshal.IsComObject(TempVar))
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(TempVar);
+                    Marshal.ReleaseComObject(TempVar);
                 TempVar = null;
                 // The temporary variable is removed from the document each time a new description
                 // is created, so it never outlives one wizard description.
@@ -551,7 +554,18 @@ namespace VelreDex
         protected void ComSetProperty(object obj, string name, object val)
         {
             // The property is set by late binding; a missing or rejected property throws to the
-            // caller.
+            // caller. Late binding on a COM object converts the value to the property's type (a
+            // bool to a short flag); a managed host object gets the same conversion here.
+            PropertyInfo pi = null;
+            for (Type t = obj.GetType(); pi == null && t != null; t = t.BaseType)
+                pi = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            if (pi != null)
+            {
+                if (val is IConvertible && !pi.PropertyType.IsInstanceOfType(val))
+                    val = pi.PropertyType.IsEnum ? Enum.ToObject(pi.PropertyType, Convert.ToInt32(val)) : Convert.ChangeType(val, pi.PropertyType);
+                pi.SetValue(obj, val, null);
+                return;
+            }
             obj.GetType().InvokeMember(name, BindingFlags.SetProperty, null, obj, new object[] { val });
         }
 

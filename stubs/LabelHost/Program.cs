@@ -19,8 +19,7 @@ namespace LabelHost
                                             null, new[] { typeof(string[]) }, null);
             if (command == null || command.ReturnType != typeof(int) || command.Name == "Main")
             {
-                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language]");
-                Console.Error.WriteLine("       LabelHost form <file.xmf>");
+                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language] | form <file.xmf>");
                 return 2;
             }
             System.Windows.Forms.Application.EnableVisualStyles();
