@@ -3,6 +3,7 @@
 // Program.Compare.cs), taking the command line and returning the exit code:
 //   LabelHost compare <first> <second> [LCID]
 //   LabelHost dman [language]
+//   LabelHost form <file.xmf>
 using System;
 using System.Reflection;
 
@@ -18,7 +19,7 @@ namespace LabelHost
                                             null, new[] { typeof(string[]) }, null);
             if (command == null || command.ReturnType != typeof(int) || command.Name == "Main")
             {
-                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language]");
+                Console.Error.WriteLine("usage: LabelHost compare <first label> <second label> [LCID] | dman [language] | form <file.xmf>");
                 return 2;
             }
             System.Windows.Forms.Application.EnableVisualStyles();
