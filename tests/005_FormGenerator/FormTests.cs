@@ -129,11 +129,15 @@ namespace Tests.Forms
             Form delivery = Window("Delivery");
             Assert.Equal("Kim", delivery.Controls["Operator"].Text);
             Assert.Equal("ACME Ltd", delivery.Controls["Customer"].Text);
+            var size = (ComboBox)delivery.Controls["Size"];
+            Assert.Equal("Medium", size.SelectedItem);
+            size.SelectedItem = "Small";
+            Assert.Equal("Small", HostValue("Size"));
             Assert.Empty(Spooled());
 
             delivery.Close();
 
-            Assert.Single(Spooled());
+            Assert.Contains("Size=Small", Assert.Single(Spooled()));
             Assert.Equal(0, _app.Documents.Count);
         }
 
