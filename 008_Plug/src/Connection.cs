@@ -1041,14 +1041,11 @@ namespace Plug
                         int microsoftDeviceCapRascaps = 12;//get capabilities of display driver
                         // Outside Windows there is no screen DC: the preview then comes from GetPreview.
                         int nValue = 0x10;
-                        try
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                         {
                             IntPtr Handle = GetDC(IntPtr.Zero);
                             nValue = GetDeviceCaps(Handle, microsoftDeviceCapRascaps);
                             ReleaseDC(IntPtr.Zero, Handle);
-                        }
-                        catch (Exception)
-                        {
                         }
 
                         if ((nValue >= 0x10) && (nValue != 0x0018))

@@ -623,17 +623,15 @@ namespace FormDescriptorNameSpace
         /// </summary>
         public ThreadInfo()
         {
-          try
+          if (Environment.OSVersion.Platform == PlatformID.Win32NT)
           {
            IntPtr hdc = GetDC(IntPtr.Zero);
            ScreenMonitorSize = new Size(GetDeviceCaps(hdc, HORZSIZE) * 100, GetDeviceCaps(hdc, VERTSIZE) * 100);            
            ReleaseDC(IntPtr.Zero, hdc);
           }
-          catch (Exception)
-          {
+          else
            // Outside Windows there is no screen DC: the screen's size at 96 dpi, in hundredths of a millimetre.
            ScreenMonitorSize = new Size(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width * 2540 / 96, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * 2540 / 96);
-          }
         }
 
         Size ScreenMonitorSize;
