@@ -96,7 +96,8 @@ namespace Tests.FormDesigner
 
             GridItem type = Item("Contents", "Type");
             TypeConverter converter = type.PropertyDescriptor.Converter;
-            string variable = (string)converter.GetStandardValues((ITypeDescriptorContext)type)[1];
+            // The grid hands back the text of the entry chosen, a string of its own.
+            string variable = new string(((string)converter.GetStandardValues((ITypeDescriptorContext)type)[1]).ToCharArray());
             type.PropertyDescriptor.SetValue(element.Contents, converter.ConvertFrom((ITypeDescriptorContext)type, null, variable));
             Assert.Equal(Contents.TypeContents.Variable, element.Contents.Type);
 

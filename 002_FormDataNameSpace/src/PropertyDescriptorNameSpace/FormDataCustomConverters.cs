@@ -142,9 +142,8 @@ namespace PropertyDescriptorNameSpace
 			{
 				for(int i=0; i<ContentsType.Count; i++)
 				{
-					// The == on object compares references, so only a string that is the same
-					// instance as the listed one matches. Any other string becomes Fixed.
-					if(ContentsType[i] == value)
+					// Compared as strings: the grid hands back the chosen entry's text.
+					if((string)ContentsType[i] == (string)value)
 						return (Contents.TypeContents) i;
 				}
 			}
