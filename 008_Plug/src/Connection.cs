@@ -927,6 +927,9 @@ namespace Plug
 			if (Doc != null)
 			{
 				//Get screen surface size
+				if (ScreenMonitorSize == Size.Empty && Environment.OSVersion.Platform != PlatformID.Win32NT)
+					// Outside Windows there is no screen DC: the screen's size at 96 dpi, in hundredths of a millimetre.
+					ScreenMonitorSize = new Size(Screen.PrimaryScreen.Bounds.Width * 2540 / 96, Screen.PrimaryScreen.Bounds.Height * 2540 / 96);
 				if (ScreenMonitorSize == Size.Empty)
 				{
 					// The physical screen size is read once and cached. GetDeviceCaps returns
