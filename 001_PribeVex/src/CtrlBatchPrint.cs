@@ -2396,7 +2396,8 @@ namespace PribeVex
 						Marshal.ReleaseComObject(doc);doc = null ;
 					}
 					doc = CsApp.ActiveDocument ;
-					if ((doc == null) && (docs != null))
+					// With no document open and none chosen, each row is marked as an error below.
+					if ((doc == null) && (docs != null) && !String.IsNullOrEmpty(m_DocumentName))
 					{
 						doc = docs.Open(m_DocumentName, false);
 					}

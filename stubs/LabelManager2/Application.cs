@@ -36,7 +36,8 @@ namespace LabelManager2
     }
 
     /// <summary>
-    /// The open documents of the application; Item takes a 1-based index or a document name.
+    /// The open documents of the application; Item takes a 1-based index or a document name (null
+    /// when no document has it: its callers test for null).
     /// </summary>
     public partial class Documents : IEnumerable
     {
@@ -60,7 +61,6 @@ namespace LabelManager2
                 ? _list.Find(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)
                                   || string.Equals(d.FullName, name, StringComparison.OrdinalIgnoreCase))
                 : (Convert.ToInt32(index) >= 1 && Convert.ToInt32(index) <= _list.Count ? _list[Convert.ToInt32(index) - 1] : null);
-            if (doc == null) throw new ArgumentException("No such document: " + index);
             return doc;
         }
 

@@ -145,6 +145,36 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void WithNoLabelOpenTheRecordIsMarkedFailedAndNothingPrints()
+        {
+            LabelManager2.Application app = Host();
+            app.Documents.CloseAll(false);
+            formDManNet form = Start(app);
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                // The message that tells of it, once per record, is closed as a user would.
+                Thread message = new Thread(() =>
+                {
+                    Form box = null;
+                    for (int i = 0; i < 400 && box == null; i++)
+                    {
+                        Thread.Sleep(50);
+                        box = System.Windows.Forms.Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    }
+                    box.Invoke(new Action(box.Close));
+                });
+                message.IsBackground = true;
+                message.Start();
+                Print(form, rows, "roSelection", "2");
+                Assert.True(message.Join(20000));
+                Assert.Empty(Spooled());
+                Assert.Equal(new[] { 0, 4, 0, 0 }, States(rows));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void TheRecordRangePrintsThoseRecordsOnly()
         {
             formDManNet form = Start(Host());
