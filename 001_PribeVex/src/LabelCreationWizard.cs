@@ -601,7 +601,13 @@ namespace PribeVex
 			}
 			else if(index==1)
 			{
-				return ValidatetabPageCreateFields();
+				if(!ValidatetabPageCreateFields())
+					return false;
+				// The objects page, once built, lists the variables ticked here again, as they
+				// may have changed since.
+				if(tableGridCreateObjects.RowCount>0)
+					FillObjectList();
+				return true;
 			}
 			return true;
 		}

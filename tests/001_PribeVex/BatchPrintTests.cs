@@ -224,6 +224,11 @@ namespace Tests.PribeVex
                 }, dialog =>
                 {
                     TableGrid variables = (TableGrid)dialog.Controls.Find("tableGridVariableField", true)[0];
+                    variables[0, 1] = true;
+                    Click(dialog, "bnNext");
+                }, dialog => Click(dialog, "bnBack"), dialog =>
+                {
+                    TableGrid variables = (TableGrid)dialog.Controls.Find("tableGridVariableField", true)[0];
                     for (int i = 1; i < variables.RowCount; i++)
                         variables[0, i] = (string)variables[1, i] != "Qty";
                     Click(dialog, "bnNext");
