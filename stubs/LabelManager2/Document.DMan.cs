@@ -148,8 +148,11 @@ namespace LabelManager2
             _variables = variables;
         }
 
+        /// <summary>Adds a form variable; null when the document has a variable of that name already.</summary>
         public Free Add(string name)
         {
+            if (_variables._Item(name) != null)
+                return null;
             return (Free)_variables.Add(enumDataSource.lppxDataSourceForm, name);
         }
 
