@@ -2396,8 +2396,7 @@ namespace PribeVex
 						Marshal.ReleaseComObject(doc);doc = null ;
 					}
 					doc = CsApp.ActiveDocument ;
-					// With no document open and none chosen, each row is marked as an error below.
-					if ((doc == null) && (docs != null) && !String.IsNullOrEmpty(m_DocumentName))
+					if ((doc == null) && (docs != null))
 					{
 						doc = docs.Open(m_DocumentName, false);
 					}

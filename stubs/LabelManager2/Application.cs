@@ -64,9 +64,14 @@ namespace LabelManager2
             return doc;
         }
 
-        /// <summary>Opens a label file (or finds it already open) and makes it the active document.</summary>
+        /// <summary>
+        /// Opens a label file (or finds it already open) and makes it the active document; null
+        /// when no file is named.
+        /// </summary>
         public Document Open(string fileName, bool readOnly)
         {
+            if (string.IsNullOrEmpty(fileName))
+                return null;
             Document doc = _list.Find(d => string.Equals(d.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase));
             if (doc != null)
             {

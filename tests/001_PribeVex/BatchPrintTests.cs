@@ -52,21 +52,37 @@ namespace Tests.PribeVex
             return (DataBaseControl)form.batchPrint.Controls.Find("DatabaseControl", true)[0];
         }
 
-        /// <summary>Answers the next dialog of type T, on its own thread, as a user would: step by step, each on the dialog's thread.</summary>
-        static Thread Answer<T>(params Action<T>[] steps) where T : Form
+        /// <summary>
+        /// Answers the next window of type T that matches, on a thread of its own, as a user would:
+        /// step by step, each on the window's thread. A failure ends the thread; the test then fails.
+        /// </summary>
+        static Thread Answer<T>(Func<T, bool> which, params Action<T>[] steps) where T : Form
         {
             Thread thread = new Thread(() =>
             {
-                T dialog = null;
-                for (int i = 0; i < 400 && dialog == null; i++)
+                try
                 {
-                    Thread.Sleep(50);
-                    dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
+                    T window = null;
+                    for (int i = 0; i < 400 && window == null; i++)
+                    {
+                        Thread.Sleep(50);
+                        try
+                        {
+                            window = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && which(f));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // the list of windows changed while it was read
+                        }
+                    }
+                    foreach (Action<T> step in steps)
+                    {
+                        window.Invoke(new Action(() => step(window)));
+                        Thread.Sleep(100);
+                    }
                 }
-                foreach (Action<T> step in steps)
+                catch (Exception)
                 {
-                    dialog.Invoke(new Action(() => step(dialog)));
-                    Thread.Sleep(100);
                 }
             });
             thread.IsBackground = true;
@@ -77,7 +93,7 @@ namespace Tests.PribeVex
         /// <summary>Print, answering the record choice with the given option; waits for the run to end.</summary>
         void Print(formDManNet form, DataTable rows, string option, string range = "")
         {
-            Thread answer = Answer<formPrintOption>(dialog =>
+            Thread answer = Answer<formPrintOption>(dialog => true, dialog =>
             {
                 ((RadioButton)dialog.Controls.Find(option, true)[0]).Checked = true;
                 dialog.Controls.Find("tbRecordSelection", true)[0].Text = range;
@@ -154,18 +170,7 @@ namespace Tests.PribeVex
             {
                 DataTable rows = OpenLabels(form);
                 // The message that tells of it, once per record, is closed as a user would.
-                Thread message = new Thread(() =>
-                {
-                    Form box = null;
-                    for (int i = 0; i < 400 && box == null; i++)
-                    {
-                        Thread.Sleep(50);
-                        box = System.Windows.Forms.Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    }
-                    box.Invoke(new Action(box.Close));
-                });
-                message.IsBackground = true;
-                message.Start();
+                Thread message = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => box.Close());
                 Print(form, rows, "roSelection", "2");
                 Assert.True(message.Join(20000));
                 Assert.Empty(Spooled());
@@ -217,7 +222,7 @@ namespace Tests.PribeVex
                 OpenLabels(form);
                 string barcode = new ResMgr("DaldaNix.Resource", typeof(formDManNet).Assembly).GetString("Barcode");
                 string summary = null;
-                Thread answer = Answer<LabelCreationWizardDlg>(dialog =>
+                Thread answer = Answer<LabelCreationWizardDlg>(dialog => true, dialog =>
                 {
                     dialog.Controls.Find("tbNewFileName", true)[0].Text = "shelf";
                     Click(dialog, "bnNext");
