@@ -134,7 +134,7 @@ namespace LabelManager2
     public partial class OLEObjects : DocObjectCollection<OLEObject> { internal OLEObjects(DocObjects o) : base(o, "OLEObject") { } }
 
     /// <summary>
-    /// An object on the label: kind, name, place and size (thousandths of a millimetre), and its
+    /// An object on the label: kind, name, place and size (hundredths of a millimetre), and its
     /// value, either its own or that of the variable it is bound to.
     /// </summary>
     public partial class DocObject : LabelItem
@@ -148,7 +148,7 @@ namespace LabelManager2
         public int Top { get { return GetInt("Top"); } set { SetInt("Top", value); } }
         public int Width { get { return GetInt("Width"); } set { SetInt("Width", value); } }
         public int Height { get { return GetInt("Height"); } set { SetInt("Height", value); } }
-        /// <summary>Rotation in degrees.</summary>
+        /// <summary>Rotation in tenths of a degree.</summary>
         public int Rotation { get { return GetInt("Rotation"); } set { SetInt("Rotation", value); } }
         public bool Visible { get { return GetBool("Visible", true); } set { SetBool("Visible", value); } }
 

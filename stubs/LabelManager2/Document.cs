@@ -93,12 +93,12 @@ namespace LabelManager2
     }
 
     /// <summary>
-    /// Page format of a document; sizes in thousandths of a millimetre.
+    /// Page format of a document; sizes in hundredths of a millimetre.
     /// </summary>
     public partial class Format : LabelItem
     {
-        public int LabelWidth { get { return GetInt("LabelWidth", 50000); } set { SetInt("LabelWidth", value); } }
-        public int LabelHeight { get { return GetInt("LabelHeight", 30000); } set { SetInt("LabelHeight", value); } }
+        public int LabelWidth { get { return GetInt("LabelWidth", 5000); } set { SetInt("LabelWidth", value); } }
+        public int LabelHeight { get { return GetInt("LabelHeight", 3000); } set { SetInt("LabelHeight", value); } }
         public int PageWidth { get { return GetInt("PageWidth", LabelWidth); } set { SetInt("PageWidth", value); } }
         public int PageHeight { get { return GetInt("PageHeight", LabelHeight); } set { SetInt("PageHeight", value); } }
         public int MarginLeft { get { return GetInt("MarginLeft"); } set { SetInt("MarginLeft", value); } }

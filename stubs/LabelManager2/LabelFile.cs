@@ -4,7 +4,7 @@
 //   - blank lines and lines starting with '#' are ignored;
 //   - "[Section]" starts a section; "Key=Value" lines belong to the section above them;
 //   - in values, "\n" stands for a line break and "\\" for a backslash;
-//   - positions and sizes are in thousandths of a millimetre, angles in degrees.
+//   - positions and sizes are in hundredths of a millimetre, angles in tenths of a degree.
 // Sections:
 //   [Format]                    page format: LabelWidth, LabelHeight, PageWidth, PageHeight, MarginLeft,
 //                               MarginTop, RowCount, ColumnCount, HorizontalGap, VerticalGap, Portrait...

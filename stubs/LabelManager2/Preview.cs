@@ -12,8 +12,11 @@ namespace LabelManager2
 {
     public partial class Document
     {
-        /// <summary>Screen pixels per thousandth of a millimetre at 100 % (96 dpi).</summary>
-        public const double PixelsPerUnitAt100 = 96.0 / 25400.0;
+        /// <summary>Document units (hundredths of a millimetre) per inch.</summary>
+        public const int UnitsPerInch = 2540;
+
+        /// <summary>Screen pixels per document unit at 100 % (96 dpi).</summary>
+        public const double PixelsPerUnitAt100 = 96.0 / UnitsPerInch;
 
         /// <summary>
         /// Preview of the label as PNG bytes, at <paramref name="percent"/> % of its size on a
@@ -76,11 +79,11 @@ namespace LabelManager2
             if (o.Rotation != 0)
             {
                 g.TranslateTransform(r.Left, r.Top);
-                g.RotateTransform(-o.Rotation);
+                g.RotateTransform(-o.Rotation / 10f);
                 g.TranslateTransform(-r.Left, -r.Top);
             }
             Color color = ParseColor(o.Properties.ContainsKey("ForeColor") ? o.Properties["ForeColor"] : null);
-            using (var pen = new Pen(color, Math.Max(1f, (float)(250 * scale))))
+            using (var pen = new Pen(color, Math.Max(1f, (float)(UnitsPerInch / 100 * scale))))
             using (var brush = new SolidBrush(color))
             {
                 switch (o.Kind)
@@ -151,8 +154,8 @@ namespace LabelManager2
             FontStyle style = FontStyle.Regular;
             if (parts.Length > 2)
                 try { style = (FontStyle)Enum.Parse(typeof(FontStyle), parts[2].Replace(' ', ','), true); } catch (ArgumentException) { }
-            // One point is 352.78 thousandths of a millimetre.
-            float pixels = Math.Max(1f, (float)(size * 352.78 * scale));
+            // One point is 1/72 inch.
+            float pixels = Math.Max(1f, (float)(size * UnitsPerInch / 72 * scale));
             return new System.Drawing.Font(parts[0], pixels, style, GraphicsUnit.Pixel);
         }
 

@@ -134,7 +134,7 @@ namespace LabelManager2
     {
         public int Device { get { return GetInt("Device"); } set { SetInt("Device", value); } }
         public int NarrowBarWidthDot { get { return GetInt("NarrowBarWidthDot", 2); } set { SetInt("NarrowBarWidthDot", value); } }
-        public int BarHeight { get { return GetInt("BarHeight", 10000); } set { SetInt("BarHeight", value); } }
+        public int BarHeight { get { return GetInt("BarHeight", 1000); } set { SetInt("BarHeight", value); } }
         public int Option { get { return GetInt("Option"); } set { SetInt("Option", value); } }
         public short Ratio { get { return (short)GetInt("Ratio", 3); } set { SetInt("Ratio", value); } }
         public string HROutputMask { get { return GetText("HROutputMask"); } set { SetText("HROutputMask", value); } }

@@ -82,8 +82,8 @@ namespace Tests.LabelComparator
 
             changes[5].FirstObject.GetDifferentProperties(changes[5].SecondObject, out first, out second);
             Assert.Equal(new[] { "Label height", "Page height" }, first.List.Cast<CustomProperty>().Select(p => p.Name).ToArray());
-            Assert.Equal(new object[] { "40000", "40000" }, first.List.Cast<CustomProperty>().Select(p => p.Value).ToArray());
-            Assert.Equal(new object[] { "45000", "45000" }, second.List.Cast<CustomProperty>().Select(p => p.Value).ToArray());
+            Assert.Equal(new object[] { "4000", "4000" }, first.List.Cast<CustomProperty>().Select(p => p.Value).ToArray());
+            Assert.Equal(new object[] { "4500", "4500" }, second.List.Cast<CustomProperty>().Select(p => p.Value).ToArray());
         }
 
         [Fact]
