@@ -1035,8 +1035,10 @@ namespace DorvaRen.Client.LabelComparator.UI
                                             };
 
                 // SetButtonsState and LoadLabels touch controls, so they are marshalled to the UI
-                // thread.
-                Invoke(method);
+                // thread. Under Mono, Load runs while the window is still being created, before the
+                // form knows its thread, and Invoke would run them here; BeginInvoke posts them to
+                // the window's thread and EndInvoke waits for them.
+                EndInvoke(BeginInvoke(method));
             }
             catch
             {
