@@ -1037,8 +1037,9 @@ namespace DorvaRen.Client.LabelComparator.UI
                 // SetButtonsState and LoadLabels touch controls, so they are marshalled to the UI
                 // thread. Under Mono, Load runs while the window is still being created, before the
                 // form knows its thread, and Invoke would run them here; BeginInvoke posts them to
-                // the window's thread and EndInvoke waits for them.
-                EndInvoke(BeginInvoke(method));
+                // the window's thread. This thread does not wait for them, so FormClosing's Join
+                // cannot deadlock with a start-up that is still being marshalled.
+                BeginInvoke(method);
             }
             catch
             {
