@@ -227,6 +227,7 @@ namespace VelreDex {
                 new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_SqlServer"), DatabaseConnectionType.SqlServer,   Wizards.GetImage("IcoDbTypeMsSQL.png")),
                 new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_Odbc"),	    DatabaseConnectionType.Odbc,	    Wizards.GetImage("IcoDbTypeODBC.png")),
                 new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_Excel"),	    DatabaseConnectionType.Excel,	    Wizards.GetImage("IcoDbTypeExcel.png")),
+                new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_Text"),	    DatabaseConnectionType.Text,	    Wizards.GetImage("IcoDbTypeText.png")),
                 new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_Oracle"),    DatabaseConnectionType.Oracle,		Wizards.GetImage("IcoDbTypeOracle.png")),
                 new GenericItemData<DatabaseConnectionType>(Wizards.GetString("DB_ConnType_OleDb"),	    DatabaseConnectionType.OleDb,	    Wizards.GetImage("IcoDbTypeOLEDB.png")),
             };
