@@ -32,19 +32,9 @@ namespace Dravenex.Utilities
         public static string[] GetIniEntries(string fileName, string section)
         {
             List<string> keys = new List<string>();
-            bool inSection = false;
-            foreach (string line in ReadLines(fileName))
-            {
-                string name = SectionName(line);
-                if (name != null)
-                {
-                    inSection = Same(name, section);
-                    continue;
-                }
-                string key, value;
-                if (inSection && SplitEntry(line, out key, out value) && !keys.Exists(k => Same(k, key)))
-                    keys.Add(key);
-            }
+            foreach (KeyValuePair<string, string> entry in Entries(fileName, section))
+                if (!keys.Exists(k => Same(k, entry.Key)))
+                    keys.Add(entry.Key);
             return keys.ToArray();
         }
 
@@ -52,6 +42,24 @@ namespace Dravenex.Utilities
         /// Value of an entry (without enclosing quotes), or the default when there is none.
         /// </summary>
         public static string GetIniString(string fileName, string section, string key, string defaultValue)
+        {
+            foreach (KeyValuePair<string, string> entry in Entries(fileName, section))
+            {
+                if (Same(entry.Key, key))
+                {
+                    string value = entry.Value;
+                    if (value.Length >= 2 && (value[0] == '"' || value[0] == '\'') && value[value.Length - 1] == value[0])
+                        value = value.Substring(1, value.Length - 2);
+                    return value;
+                }
+            }
+            return defaultValue;
+        }
+
+        /// <summary>
+        /// The entries (key, value) of a section, in file order.
+        /// </summary>
+        private static IEnumerable<KeyValuePair<string, string>> Entries(string fileName, string section)
         {
             bool inSection = false;
             foreach (string line in ReadLines(fileName))
@@ -62,15 +70,10 @@ namespace Dravenex.Utilities
                     inSection = Same(name, section);
                     continue;
                 }
-                string entryKey, value;
-                if (inSection && SplitEntry(line, out entryKey, out value) && Same(entryKey, key))
-                {
-                    if (value.Length >= 2 && (value[0] == '"' || value[0] == '\'') && value[value.Length - 1] == value[0])
-                        value = value.Substring(1, value.Length - 2);
-                    return value;
-                }
+                string key, value;
+                if (inSection && SplitEntry(line, out key, out value))
+                    yield return new KeyValuePair<string, string>(key, value);
             }
-            return defaultValue;
         }
 
         /// <summary>
