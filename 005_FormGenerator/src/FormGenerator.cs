@@ -93,11 +93,7 @@ namespace FormGenerator
 
 			FormToRun.Mode = FormDocumentDescriptor.Modes.Windows;
 
-			FormToRun.CreateUIControls();
-			// The parent is used only when it is an MDI container; otherwise the form opens as a
-			// top-level window.
-			if (Parent != null && Parent.IsMdiContainer)
-				FormToRun.FormWindowElement.WinUIForm.MdiParent = Parent;
+			CreateUIControls(FormToRun);
 
 			FormExecutionContext NewFormExecutionContext = new FormExecutionContext(FormToRun, this, 
 				typeFormPlugin, typeConnection, FormPlugin, Connection);
@@ -143,9 +139,7 @@ namespace FormGenerator
 
 				FormToRun.Mode = FormDocumentDescriptor.Modes.Windows;
 
-				FormToRun.CreateUIControls();
-				if (Parent != null && Parent.IsMdiContainer)
-					FormToRun.FormWindowElement.WinUIForm.MdiParent = Parent;
+				CreateUIControls(FormToRun);
 			
  				FormExecutionContext NewFormExecutionContext 
 					= new FormExecutionContext(FormToRun, this, typeFormPlugin, typeConnection, FormPlugin, Connection);
@@ -171,9 +165,7 @@ namespace FormGenerator
 				FormPlugin = Activator.CreateInstance(typeFormPlugin, new object[]{Connection});
 
 			Form.RunMode = FormDocumentDescriptor.RunModes.Execution;
-			Form.CreateUIControls();
-			if (Parent != null && Parent.IsMdiContainer)
-				Form.FormWindowElement.WinUIForm.MdiParent = Parent;
+			CreateUIControls(Form);
 			// Manual start position is needed for the given Location to take effect.
 			Form.FormWindowElement.WinUIForm.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			Form.FormWindowElement.WinUIForm.Location = StartLocation;
@@ -185,6 +177,22 @@ namespace FormGenerator
 			return NewFormExecutionContext;			
 		}
 		
+		/// <summary>
+		/// Builds the form's window and controls. The parent is used only when it is an MDI
+		/// container, else the form opens as a top-level window; the window has its parent before
+		/// its controls are made, since under Mono a window given one afterwards stacks them in
+		/// reverse (a group box over the controls in it).
+		/// </summary>
+		void CreateUIControls(FormDocumentDescriptor Form)
+		{
+			if (Parent != null && Parent.IsMdiContainer)
+			{
+				Form.FormWindowElement.WinUIForm = new FormPreview();
+				Form.FormWindowElement.WinUIForm.MdiParent = Parent;
+			}
+			Form.CreateUIControls();
+		}
+
 		/// <summary>
 		/// Always closes and removes the first entry until the list is empty, so the loop ends even
 		/// if closing adds nothing back.
