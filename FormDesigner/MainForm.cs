@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Resources;
@@ -24,8 +25,9 @@ namespace FormDesigner
 		ControlType[]				Kinds;
 		PropertyGrid				Grid			= new PropertyGrid();
 		FormDocument				ActiveDocument;
+		string						ElementName;
 
-		public MainForm()
+		public MainForm(Plug.Connection Connection)
 		{
 			// The form system's shared context: the designer, its texts, the actions the plug-in
 			// offers and the images of the property grid (blank placeholders).
@@ -35,8 +37,7 @@ namespace FormDesigner
 			SharedDatas.imgLtIcon			= new ImageList();
 			for (int i = 0; i < 4; i++)
 				SharedDatas.imgLtIcon.Images.Add(new Bitmap(16, 16));
-			// The plug-in's connection asks the secure component for the label-design application.
-			Connection				= new Plug.Connection();
+			this.Connection			= Connection;
 			FormDatas.Connection	= Connection;
 
 			Text			= "Form Designer";
@@ -99,9 +100,19 @@ namespace FormDesigner
 
 		public void Open(string FileName)
 		{
+			FormDocument	document;
+			try
+			{
+				document	= new FormDocument(FileName);
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(this, "Unable to open document: " + FileName, "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			if (ActiveDocument != null)
 				ActiveDocument.View.Window.Dispose();
-			ActiveDocument	= new FormDocument(FileName);
+			ActiveDocument	= document;
 			ActiveDocument.View.SelectionChanged	+= new EventHandler(View_SelectionChanged);
 			ActiveDocument.View.ControlAdded		+= new EventHandler(View_ControlAdded);
 			ActiveDocument.View.Show(this);
@@ -124,6 +135,7 @@ namespace FormDesigner
 		void View_SelectionChanged(object sender, EventArgs e)
 		{
 			FormControlElementCollection	selection	= ActiveDocument.View.Selection;
+			ElementName	= selection.Count > 0 ? selection[0].Name : null;
 			if (selection.Count > 0)
 				Grid.SelectedObject	= selection[0];
 			else
@@ -142,8 +154,22 @@ namespace FormDesigner
 				ActiveDocument.View.Kind	= ToolBox.ListV.SelectedIndices.Count > 0 ? Kinds[ToolBox.ListV.SelectedIndices[0]] : ControlType.Pointer;
 		}
 
+		/// <summary>
+		/// Mono's grid sets a text property with the text itself, not through the property's
+		/// converter as on Windows, and gives the new value as the old one; so a control's new
+		/// name goes through its converter here, from the name it had (the converter refuses a
+		/// name another control has and gives back the old one).
+		/// </summary>
 		void Grid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
+			TypeConverter	converter	= e.ChangedItem.PropertyDescriptor.Converter;
+			if (converter is PropertyDescriptorNameSpace.FormControlElementNameConverter)
+			{
+				FormControlElement	element	= (FormControlElement)Grid.SelectedObject;
+				string				text	= element.Name;
+				element.Name	= ElementName;
+				element.Name	= ElementName	= (string)converter.ConvertFrom((ITypeDescriptorContext)e.ChangedItem, null, text);
+			}
 			ActiveDocument.View.UpdateWindow();
 		}
 
@@ -181,8 +207,15 @@ namespace FormDesigner
 		[STAThread]
 		static void Main(string[] args)
 		{
+			// The plug-in's connection asks the secure component for the label-design application.
+			Plug.Connection	connection	= new Plug.Connection();
+			if (!connection.IsLicenseFD())
+			{
+				MessageBox.Show("The form designer is not licensed.", "Form Designer");
+				return;
+			}
 			Application.EnableVisualStyles();
-			MainForm	designer	= new MainForm();
+			MainForm	designer	= new MainForm(connection);
 			designer.Show();
 			if (args.Length > 0)
 				designer.Open(Path.GetFullPath(args[0]));

@@ -7,7 +7,7 @@ namespace FormViewer
 {
 	/// <summary>
 	/// Start of the form viewer: the folder given on the command line, else the default document
-	/// folder of the form settings.
+	/// folder of the form settings; the viewer opens only when its licence allows it.
 	/// </summary>
 	public class Program
 	{
@@ -25,6 +25,16 @@ namespace FormViewer
 				// Without a settings file the settings take their defaults with the connection.
 				FormDatas.Connection = connection;
 				folder = FormDatas.FormSettings.DefaultFolders["Document"].Path;
+			}
+			if (!System.IO.Directory.Exists(folder))
+			{
+				MessageBox.Show("The folder " + folder + " does not exist.", "Form viewer");
+				return;
+			}
+			if (!connection.IsLicenseFV())
+			{
+				MessageBox.Show("The form viewer is not licensed.", "Form viewer");
+				return;
 			}
 
 			Application.EnableVisualStyles();

@@ -21,8 +21,8 @@ namespace FormViewer
 		private string[] fileNames = new string[0];
 
 		/// <summary>
-		/// The label previews come from the host through the plug-in's connection; without the
-		/// host there are none.
+		/// The thumbnails' label previews and the forms run reach the host through the start's
+		/// connection; without the host there are none.
 		/// </summary>
 		public ViewerForm(string folder, Plug.Connection connection)
 		{
@@ -119,7 +119,7 @@ namespace FormViewer
 		{
 			int index = this.thumbnailsView.SelectedIndex;
 			if (index >= 0 && index < this.fileNames.Length)
-				this.formGenerator.Execute(this.fileNames[index]);
+				this.formGenerator.Execute(this.fileNames[index], this.connection);
 		}
 
 		private void watcher_Changed(object sender, FileSystemEventArgs e)

@@ -15,21 +15,28 @@ using Xunit;
 namespace Tests.FormDesigner
 {
     /// <summary>
-    /// The form designer on a copy of samples/order.xmf: clicks and drags reach the design view as
-    /// the mouse's, edits go through the property grid's items and their converters and editors.
+    /// The form designer on a copy of samples/order.xmf, with a host stand-in that the test
+    /// licenses (its label, samples/order.lab, is named relative to the repository root, the
+    /// current folder while a test runs): clicks and drags reach the design view as the mouse's,
+    /// edits go through the property grid's items and their converters and editors.
     /// </summary>
     [Collection("WinForms")]
     public class DesignerTests : IDisposable
     {
+        private readonly string _oldDirectory = Environment.CurrentDirectory;
         private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xmf");
-        private readonly MainForm _designer = new MainForm();
+        private readonly MainForm _designer;
 
         public DesignerTests()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "samples", "order.xmf")))
                 dir = dir.Parent;
+            Environment.CurrentDirectory = dir.FullName;
             File.Copy(Path.Combine(dir.FullName, "samples", "order.xmf"), _file);
+            var app = new LabelManager2.Application();
+            app.ProductInfos.Licensed = true;
+            _designer = new MainForm(new Plug.Connection(app));
             _designer.Show();
             _designer.Open(_file);
         }
@@ -40,6 +47,32 @@ namespace Tests.FormDesigner
                 form.Close();
             _designer.Close();
             File.Delete(_file);
+            Environment.CurrentDirectory = _oldDirectory;
+        }
+
+        /// <summary>Runs <paramref name="action"/>, which shows a message box: closes it and gives its text.</summary>
+        internal static string Message(System.Action action)
+        {
+            string text = null;
+            EventHandler idle = delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                    box.Close();
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+            return text;
         }
 
         private FormView View
@@ -81,7 +114,7 @@ namespace Tests.FormDesigner
         }
 
         [Fact]
-        public void TextBoxAddedFromTheToolboxOffersTheFormsVariablesOnceItsContentsIsVariable()
+        public void TextBoxAddedFromTheToolboxOffersTheFormsAndLabelsVariablesOnceItsContentsIsVariable()
         {
             ListView toolbox = _designer.Controls.OfType<Panel>().Single().Controls.OfType<ListView>().Single();
             ListViewItem textBox = toolbox.Items.Cast<ListViewItem>().Single(i => i.Text == "TextBox");
@@ -103,7 +136,7 @@ namespace Tests.FormDesigner
 
             GridItem value = Item("Contents", "Value");
             Assert.True(value.PropertyDescriptor.Converter.GetStandardValuesSupported((ITypeDescriptorContext)value));
-            Assert.Equal(new object[] { "Operator" }, value.PropertyDescriptor.Converter.GetStandardValues((ITypeDescriptorContext)value).Cast<object>().ToArray());
+            Assert.Equal(new object[] { "Operator", "Customer", "Express", "Size", "Product", "Code" }, value.PropertyDescriptor.Converter.GetStandardValues((ITypeDescriptorContext)value).Cast<object>().ToArray());
             value.PropertyDescriptor.SetValue(element.Contents, value.PropertyDescriptor.Converter.ConvertFrom((ITypeDescriptorContext)value, null, "Operator"));
             // In design mode the text box shows the name of its variable.
             Assert.Equal("Operator", element.Control.Text);
@@ -157,7 +190,7 @@ namespace Tests.FormDesigner
 
             Assert.Equal(1, step);
             Assert.Equal(SharedDatas.Resources.GetString("DuplicatedVariableName"), refused);
-            Assert.Equal(new[] { "Operator", "Shift" }, variables.Cast<Variable>().Select(v => v.Name).ToArray());
+            Assert.Equal(new[] { "Operator", "Shift", "Customer", "Express", "Size", "Product", "Code" }, variables.Cast<Variable>().Select(v => v.Name).ToArray());
             Assert.Same(variables, _designer._ActiveDocument.FormDescriptor.FormDatas.Variables);
         }
 
@@ -171,6 +204,30 @@ namespace Tests.FormDesigner
             grid.OpenEditor(1, row);
             grid.Controls.OfType<TextBox>().Single().Text = name;
             grid.CloseEditor(true);
+        }
+
+        [Fact]
+        public void ControlRenamedInTheGridToAnotherControlsNameIsRefused()
+        {
+            FormControlElement customer = _designer._ActiveDocument.FormDescriptor.FormWindowElement.FormControlElements[1];
+            View.Select(customer);
+            Item("Name").Select();
+            Control view = Child<Control>(_designer.PropertyGrid, "property_grid_view");
+            Child<TextBox>(Child<Control>(view, "grid_textbox"), "textbox").Text = "Operator";
+
+            string message = Message(() => typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { Keys.Enter }));
+
+            Assert.Equal(SharedDatas.Resources.GetString("ElementNameExistAlready"), message);
+            Assert.Equal("Customer", customer.Name);
+        }
+
+        [Fact]
+        public void FileThatCannotBeOpenedIsReportedAndTheDesignStays()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xmf");
+
+            Assert.Equal("Unable to open document: " + missing, Message(() => _designer.Open(missing)));
+            Assert.Equal(_file, _designer._ActiveDocument.FileName);
         }
 
         [Fact]
