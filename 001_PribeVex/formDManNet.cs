@@ -247,7 +247,12 @@ namespace PribeVex
 		public void ShowView(View view)
 		{
 			if ((int)view < 0 || (int)view >= bnViews.Length || !bnViews[(int)view].Enabled)
-				view = (View)Array.FindIndex(bnViews, b => b.Enabled);
+			{
+				view = (View)(-1);
+				for (int i = bnViews.Length - 1; i >= 0; i--)
+					if (bnViews[i].Enabled)
+						view = (View)i;
+			}
 			if ((int)view < 0)
 				return;
 			m_CurrentView = view;
