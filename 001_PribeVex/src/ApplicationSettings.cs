@@ -20,7 +20,7 @@ namespace PribeVex
 
         public ApplicationSettings()
         {
-            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\OBTETRA\\DMan\\";
+            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\OBTETRA\\DMan\\";
 
             if (!Directory.Exists(folder))
             {

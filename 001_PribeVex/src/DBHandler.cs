@@ -23,9 +23,9 @@ namespace PribeVex
         {
             TableSvgCollection = new TableSvgCollection();
 
-            // The settings and query archive share this folder under ApplicationData with
+            // The settings and query archive share this folder under CommonApplicationData with
             // ApplicationSettings.
-            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\OBTETRA\\DMan\\";
+            folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\OBTETRA\\DMan\\";
 
             if (!Directory.Exists(folder))
             {

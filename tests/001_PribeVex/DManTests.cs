@@ -18,20 +18,25 @@ namespace Tests.PribeVex
 
     /// <summary>
     /// The database manager started as the host starts it (Connect on a new host stand-in), on a
-    /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
+    /// SQLite file of the test's own. Its settings and query archive folder starts empty: the
+    /// files there are kept in the test's folder and put back afterwards.
     /// </summary>
     [Collection("DMan")]
     public partial class DManTests : IDisposable
     {
         readonly string dir;
         readonly string file;
-        readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "OBTETRA", "DMan");
+        readonly string kept;
 
         public DManTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "dman-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            kept = Path.Combine(dir, "kept");
+            Directory.CreateDirectory(kept);
+            Directory.CreateDirectory(settings);
+            foreach (string f in Directory.GetFiles(settings))
+                File.Move(f, Path.Combine(kept, Path.GetFileName(f)));
             file = Path.Combine(dir, "shop.db");
             Sql("CREATE TABLE Items (Id INTEGER PRIMARY KEY, Name TEXT, Price REAL);"
                 + "INSERT INTO Items (Name, Price) VALUES ('bolt', 0.5), ('lamp', 12), ('chair', 40);"
@@ -40,7 +45,10 @@ namespace Tests.PribeVex
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            foreach (string f in Directory.GetFiles(settings))
+                File.Delete(f);
+            foreach (string f in Directory.GetFiles(kept))
+                File.Move(f, Path.Combine(settings, Path.GetFileName(f)));
             Directory.Delete(dir, true);
         }
 
@@ -107,7 +115,7 @@ namespace Tests.PribeVex
         [Fact]
         public void TheQueryArchiveIsReadWhenOneOfItsTwoFilesIsMissing()
         {
-            string archive = Path.Combine(dir, "OBTETRA", "DMan", "QueryStringArchive");
+            string archive = Path.Combine(settings, "QueryStringArchive");
             NewHandler();
             File.Delete(archive + ".xml");
             NewHandler().AddQuery("shop", "Items", "Dear", "Price > 1");
