@@ -170,6 +170,31 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void ApplyWritesTheEditsOfATableWithARealColumnAtFullPrecision()
+        {
+            Sql("UPDATE Items SET Price = 7.8 WHERE Id = 2");
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.EditData);
+                });
+                Do(form, () =>
+                {
+                    form.editDatabase.dataBaseControl.DataTable.Rows[0]["Price"] = 0.65;
+                    form.editDatabase.dataBaseControl.DataTable.Rows[1]["Name"] = "lantern";
+                    Click(form.editDatabase, "bnApply");
+                });
+                Assert.Equal("0.65", Sql("SELECT CAST(Price AS TEXT) FROM Items WHERE Id = 1"));
+                Assert.Equal("lantern", Sql("SELECT Name FROM Items WHERE Id = 2"));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void ASavedQueryFiltersTheRowsAndIsKeptForTheNextStart()
         {
             formDManNet form = Start();
@@ -219,6 +244,47 @@ namespace Tests.PribeVex
                     form.editDatabase.dataBaseControl.DataTable.Rows.Cast<DataRow>().Select(r => (string)r["Name"]).ToArray());
                 Do(form, () => form.cbQuery.SelectedIndex = 0);
                 Assert.Equal(3, form.editDatabase.dataBaseControl.DataTable.Rows.Count);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AWrongFilterIsToldOnceShowsNoRowsAndDoesNotStopTheNextStart()
+        {
+            string told = null;
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.Queries);
+                    form.DBHandler.AddQuery(form.DBHandler.DataBase.Name, "Items", "Wrong", "");
+                    form.LoadQueryList();
+                    form.cbQuery.SelectedItem = "Wrong";
+                });
+                Thread answer = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
+                Do(form, () =>
+                {
+                    form.editQuery.selectQueryControl.QueryString = "[Price] <<< 'x'";
+                    Click(form.editQuery, "buttonQueryValidation");
+                });
+                Assert.True(answer.Join(20000));
+                Assert.Equal("Database", told);
+                Assert.Empty(((global::Dravenex.Database.Forms.DataBaseControl)form.editQuery.Controls.Find("dataBaseControl", true)[0]).DataTable.Rows);
+            }
+            finally { Close(form); }
+
+            // Closing kept it as the default query: the next start tells of it once, in each view no row.
+            told = null;
+            Thread atStart = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
+            form = Start();
+            try
+            {
+                Assert.True(atStart.Join(20000));
+                Assert.Equal("Database", told);
+                Assert.Empty(form.editDatabase.dataBaseControl.DataTable.Rows);
             }
             finally { Close(form); }
         }

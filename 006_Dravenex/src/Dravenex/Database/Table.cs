@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 
 namespace Dravenex.Database
@@ -17,6 +18,7 @@ namespace Dravenex.Database
         private bool exists = false;
         private string filter = "";
         private string defaultFilter = "";
+        private string wrongFilter = null;
         private FieldCollection fields = new FieldCollection();
         private DataSet dataSet = null;
 
@@ -57,7 +59,7 @@ namespace Dravenex.Database
         public string Filter
         {
             get { return filter; }
-            set { filter = value; }
+            set { filter = value; wrongFilter = null; }
         }
 
         public string DefaultFilter
@@ -107,8 +109,25 @@ namespace Dravenex.Database
             }
             using (SqliteConnection connection = dataBase.Open())
             {
-                SqliteDataAdapter adapter = new SqliteDataAdapter("SELECT * FROM " + DataBase.Quote(name), connection);
-                adapter.Fill(ds, name);
+                SqliteCommand command = new SqliteCommand("SELECT * FROM " + DataBase.Quote(name), connection);
+                // The provider reads REAL columns as Single: they are read as Double, so that
+                // values keep their precision and an update finds its rows.
+                using (SqliteDataReader reader = command.ExecuteReader())
+                {
+                    DataTable dataTable = ds.Tables.Add(name);
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        dataTable.Columns.Add(reader.GetName(i), reader.GetFieldType(i) == typeof(float) ? typeof(double) : reader.GetFieldType(i));
+                    object[] values = new object[reader.FieldCount];
+                    while (reader.Read())
+                    {
+                        reader.GetValues(values);
+                        for (int i = 0; i < values.Length; i++)
+                            if (values[i] is float)
+                                values[i] = reader.GetDouble(i);
+                        dataTable.Rows.Add(values);
+                    }
+                    dataTable.AcceptChanges();
+                }
             }
             Select(ds.Tables[name], filter);
             Select(ds.Tables[name], query);
@@ -218,14 +237,25 @@ namespace Dravenex.Database
 
         /// <summary>
         /// Takes out of dataTable the rows that expression does not select; they stay in the file.
+        /// A wrong expression selects no row; the user is told of it once, not by every view that
+        /// reads the rows, until the filter is set again.
         /// </summary>
-        private static void Select(DataTable dataTable, string expression)
+        private void Select(DataTable dataTable, string expression)
         {
             if (expression == null || expression.Trim().Length == 0)
                 return;
             Hashtable selected = new Hashtable();
-            foreach (DataRow row in dataTable.Select(expression))
-                selected[row] = row;
+            try
+            {
+                foreach (DataRow row in dataTable.Select(expression))
+                    selected[row] = row;
+            }
+            catch (InvalidExpressionException ex)
+            {
+                if (expression != wrongFilter)
+                    MessageBox.Show("The filter " + expression + " is wrong: " + ex.Message, "Database", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                wrongFilter = expression;
+            }
             for (int i = dataTable.Rows.Count - 1; i >= 0; i--)
                 if (!selected.ContainsKey(dataTable.Rows[i]))
                     dataTable.Rows.RemoveAt(i);
