@@ -106,6 +106,19 @@ namespace LabelManager2
         {
             return index >= 1 && index <= _items.Count ? _items[index - 1] : null;
         }
+
+        /// <summary>An opened file becomes the first recent file.</summary>
+        internal void Add(string fullName)
+        {
+            _items.RemoveAll(f => Path.Combine(f.Path, f.Name) == fullName);
+            _items.Insert(0, new RecentFile { Name = Path.GetFileName(fullName), Path = Path.GetDirectoryName(fullName) });
+        }
+
+        /// <summary>The most recent file of that name (without folder); null when there is none.</summary>
+        internal RecentFile Find(string name)
+        {
+            return _items.Find(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
     }
 
     public partial class RecentFile

@@ -65,21 +65,28 @@ namespace LabelManager2
         }
 
         /// <summary>
-        /// Opens a label file (or finds it already open) and makes it the active document; null
-        /// when no file is named.
+        /// Opens a label file (or finds it already open) and makes it the active document; a name
+        /// without a folder is looked for among the recent files. Null when no file is named or
+        /// the file is not found.
         /// </summary>
         public Document Open(string fileName, bool readOnly)
         {
             if (string.IsNullOrEmpty(fileName))
                 return null;
+            RecentFile recent = _application.RecentFiles.Find(fileName);
+            if (recent != null && Path.GetFileName(fileName) == fileName)
+                fileName = Path.Combine(recent.Path, fileName);
             Document doc = _list.Find(d => string.Equals(d.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase));
             if (doc != null)
             {
                 doc.Activate();
                 return doc;
             }
+            if (!File.Exists(fileName))
+                return null;
             doc = Document.Load(_application, fileName, readOnly);
             _list.Add(doc);
+            _application.RecentFiles.Add(doc.FullName);
             doc.Activate();
             return doc;
         }

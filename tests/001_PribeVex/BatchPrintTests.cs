@@ -105,6 +105,14 @@ namespace Tests.PribeVex
                 Thread.Sleep(50);
         }
 
+        /// <summary>A button of the document bar (0 new, 3 close), as a click raises it.</summary>
+        static void PressDocumentButton(formDManNet form, int button)
+        {
+            ToolBar documents = (ToolBar)form.batchPrint.Controls.Find("toolBarDocuments", true)[0];
+            MethodInfo click = typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic);
+            Do(form, () => click.Invoke(documents, new object[] { new ToolBarButtonClickEventArgs(documents.Buttons[button]) }));
+        }
+
         static int[] States(DataTable rows)
         {
             return rows.Rows.Cast<DataRow>().Select(r => ((object2)r["BoolForPrint"]).iImage).ToArray();
@@ -180,6 +188,20 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void AfterTheLabelIsClosedPrintOpensItAgainFromTheRecentFiles()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                PressDocumentButton(form, 3);
+                Print(form, rows, "roSelection", "2");
+                Assert.Equal(new[] { "item.lab\tName=lamp\tPrice=12" }, Spooled());
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void TheRecordRangePrintsThoseRecordsOnly()
         {
             formDManNet form = Start(Host());
@@ -249,10 +271,7 @@ namespace Tests.PribeVex
                     summary = dialog.Controls.Find("tbSummary", true)[0].Text;
                     Click(dialog, "bnFinish");
                 });
-                // The tool bar's New button, as a click raises it.
-                ToolBar documents = (ToolBar)form.batchPrint.Controls.Find("toolBarDocuments", true)[0];
-                MethodInfo click = typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                Do(form, () => click.Invoke(documents, new object[] { new ToolBarButtonClickEventArgs(documents.Buttons[0]) }));
+                PressDocumentButton(form, 0);
                 Assert.True(answer.Join(20000));
                 Assert.Contains("shelf", summary);
 
