@@ -350,6 +350,7 @@ namespace PribeVex
 				Wizard.ShowDialog(this) ;
 				LoadDocumentsList() ;
 				RefreshActiveDocument() ;
+				RefreshActivePrinter() ;
 				UpdatePreview();
 			}
 			else if (tbnOpen == e.Button)
