@@ -107,7 +107,7 @@ namespace LabelManager2
             return index >= 1 && index <= _items.Count ? _items[index - 1] : null;
         }
 
-        /// <summary>An opened file becomes the first recent file.</summary>
+        /// <summary>A file opened or saved becomes the first recent file.</summary>
         internal void Add(string fullName)
         {
             _items.RemoveAll(f => Path.Combine(f.Path, f.Name) == fullName);

@@ -82,6 +82,7 @@ namespace LabelManager2
             FullName = Path.GetFullPath(fileName);
             ReadOnly = false;
             IsModified = false;
+            if (_application != null) _application.RecentFiles.Add(FullName);
         }
 
         /// <summary>Closes the document, saving it first when asked to.</summary>
