@@ -59,12 +59,6 @@ namespace PribeVex
 			this.ResumeLayout(false);
 		}
 
-		public string QueryName
-		{
-			get { return tbQueryName.Text; }
-			set { tbQueryName.Text = value; }
-		}
-
 		/// <summary>
 		/// Only an OK close is checked: the name must be given and new for this table.
 		/// </summary>

@@ -187,11 +187,6 @@ namespace PribeVex
 			}
 		}
 
-		public DBHandler DBHandler
-		{
-			get { return m_DBHandler; }
-		}
-
 		/// <summary>
 		/// The name of the query that LoadQueryList selects next.
 		/// </summary>
@@ -256,11 +251,6 @@ namespace PribeVex
 				panelView[i].Visible = (i == (int)view);
 				bnViews[i].FlatStyle = (i == (int)view) ? FlatStyle.Flat : FlatStyle.Standard;
 			}
-		}
-
-		public View CurrentView
-		{
-			get { return m_CurrentView; }
 		}
 
 		private void bnView_Click(object sender, System.EventArgs e)

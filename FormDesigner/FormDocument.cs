@@ -26,11 +26,6 @@ namespace FormDesigner
 			get { return formDescriptor; }
 		}
 
-		public string FileName
-		{
-			get { return fileName; }
-		}
-
 		public FormView View
 		{
 			get { return view; }

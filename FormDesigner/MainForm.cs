@@ -92,11 +92,6 @@ namespace FormDesigner
 			get { return ActiveDocument; }
 		}
 
-		public PropertyGrid PropertyGrid
-		{
-			get { return Grid; }
-		}
-
 		public void Open(string FileName)
 		{
 			if (ActiveDocument != null)

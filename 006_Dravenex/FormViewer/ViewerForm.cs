@@ -67,11 +67,6 @@ namespace FormViewer
 			ListForms();
 		}
 
-		public ThumbnailsView ThumbnailsView
-		{
-			get	{	return thumbnailsView;	}
-		}
-
 		/// <summary>
 		/// One thumbnail per form document of the folder, in the order of their names.
 		/// </summary>

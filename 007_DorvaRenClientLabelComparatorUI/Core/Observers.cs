@@ -87,7 +87,6 @@ namespace DorvaRen.Client.LabelComparator.Core
         }
 
         public bool IsEmpty { get { return _items.Count == 0; } }
-        public bool IsBeforeFirst { get { return _position < 0; } }
         public bool IsAfterLast { get { return _position >= _items.Count; } }
         public bool HasNext { get { return _position + 1 < _items.Count; } }
         public bool HasPrevious { get { return _position > 0; } }

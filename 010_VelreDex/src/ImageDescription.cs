@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -53,7 +52,6 @@ namespace VelreDex
         private bool _negative;
         private string _defaultFormat = "BMP";
         private string _defaultFolder = string.Empty;
-        private readonly List<string> _tempFiles = new List<string>();
 
         public ImageDescription(Wizard wizard)
             : base(wizard)
@@ -164,21 +162,10 @@ namespace VelreDex
         }
 
         /// <summary>
-        /// Keeps a temporary file to delete when the wizard ends.
+        /// The image wizard makes no temporary files of its own: nothing to delete.
         /// </summary>
-        public void StoreTempFileName(string fileName)
-        {
-            _tempFiles.Add(fileName);
-        }
-
         public void DeleteAllTempFiles()
         {
-            foreach (string fileName in _tempFiles)
-            {
-                try { File.Delete(fileName); }
-                catch (Exception) { }
-            }
-            _tempFiles.Clear();
         }
 
         /// <summary>

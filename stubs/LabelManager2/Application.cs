@@ -1,7 +1,6 @@
 // Stand-in for the label-design host (LabelManager2): the host application with its open
 // documents. There is no host program here; this object is what the host hands to its plug-ins.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -39,7 +38,7 @@ namespace LabelManager2
     /// The open documents of the application; Item takes a 1-based index or a document name (null
     /// when no document has it: its callers test for null).
     /// </summary>
-    public partial class Documents : IEnumerable
+    public partial class Documents
     {
         private readonly Application _application;
         private readonly List<Document> _list = new List<Document>();
@@ -104,11 +103,6 @@ namespace LabelManager2
             _list.Remove(doc);
             if (_application.ActiveDocument == doc)
                 _application.ActiveDocument = _list.Count > 0 ? _list[_list.Count - 1] : null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 }

@@ -24,10 +24,6 @@ namespace LabelManager2
             OLEObjects = new OLEObjects(this);
         }
 
-        public Document Document { get { return _document; } }
-
-        public int Count { get { return List.Count; } }
-
         public Texts Texts { get; private set; }
         public Barcodes Barcodes { get; private set; }
         public Images Images { get; private set; }

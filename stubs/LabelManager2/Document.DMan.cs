@@ -124,8 +124,6 @@ namespace LabelManager2
     {
         private readonly List<object> _items = new List<object>();
 
-        public int Count { get { return _items.Count; } }
-
         public void Add(object item)
         {
             if (!_items.Contains(item))

@@ -2,7 +2,6 @@
 // document properties and background. Documents open and save the stand-in's label files
 // (LabelFile.cs).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -113,7 +112,7 @@ namespace LabelManager2
     /// <summary>
     /// The document's properties (title, author, ...), by name.
     /// </summary>
-    public partial class DocumentProperties : LabelItem, IEnumerable
+    public partial class DocumentProperties : LabelItem
     {
         public int Count { get { return Properties.Count; } }
 
@@ -133,12 +132,6 @@ namespace LabelManager2
         internal void Set(string name, string value)
         {
             SetText(name, value);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            foreach (string name in new List<string>(Properties.Keys))
-                yield return new DocumentProperty(this, name);
         }
     }
 

@@ -14,25 +14,25 @@ namespace LabelManager2
         TKX_CNT_BASE_HEXAALPHA = 7,
     }
 
-    public enum enmVarCounter { vcDisabled = 0, vcEnabled = 1, vcbCustom = 6 }
+    public enum enmVarCounter { vcDisabled = 0, vcbCustom = 6 }
 
-    public enum enumThree { enumThreeNo = 0, enumThreeYes = 1, enumThreeUndefined = 2 }
+    public enum enumThree { enumThreeNo = 0 }
 
     public enum enumDateType { lpComputerDate = 0, lpPrinterDate = 1, lpDatePrinter = 1 }
 
     public enum enumLanguage
     {
-        lpEnglish = 0, enLanguageEnglish = 0,
+        lpEnglish = 0,
         lpFrench, lpGerman, lpItalian, lpSpanish, lpPortuguese, lpBrazilian, lpDutch, lpDanish, lpSwedish,
         lpNorwegian, lpFinnish, lpPolish, lpCzech, lpHungarian, lpRussian, lpTurkish, lpGreek, lpJapanese,
         lpKorean, lpSimplifiedChinese, lpTraditionalChinese, lpArabic, lpHebrew, lpCroatian, lpSlovenian,
-        lpRomanian, lpEstonian, lpLatvian, lpLithuanian, lpThai, lpSlovak, lpBulgarian,
+        lpRomanian, lpEstonian, lpLatvian, lpLithuanian,
         enLanguageFrench = lpFrench, enLanguageGerman = lpGerman, enLanguageItalian = lpItalian,
         enLanguageSpanish = lpSpanish, enLanguagePortuguese = lpPortuguese, enLanguageBrazilian = lpBrazilian,
         enLanguageDutch = lpDutch, enLanguageDanish = lpDanish, enLanguageSwedish = lpSwedish,
         enLanguageNorwegian = lpNorwegian, enLanguageFinnish = lpFinnish, enLanguagePolish = lpPolish,
         enLanguageCzech = lpCzech, enLanguageHungarian = lpHungarian, enLanguageRussian = lpRussian,
-        enLanguageTurkish = lpTurkish, enLanguageGreek = lpGreek, enLanguageJapanese = lpJapanese,
+        enLanguageTurkish = lpTurkish, enLanguageJapanese = lpJapanese,
         enLanguageKorean = lpKorean, enLanguageSimplifiedChinese = lpSimplifiedChinese,
         enLanguageTraditionalChinese = lpTraditionalChinese, enLanguageArabic = lpArabic,
         enLanguageHebrew = lpHebrew, enLanguageCroatian = lpCroatian, enLanguageSlovenian = lpSlovenian,
@@ -42,16 +42,16 @@ namespace LabelManager2
 
     public enum enumMeasureSystem { lppaMeasureMetric = 0, lppaMeasureUs = 1 }
 
-    public enum enumViewMode { lppViewModeNormal = 0, lppViewMode1to1 = 1, Graphic = 1, enumViewObjects = 2, emPreview = 3 }
+    public enum enumViewMode { lppViewMode1to1 = 1, Graphic = 1, enumViewObjects = 2, emPreview = 3 }
 
     [System.Flags]
-    public enum enumFontStyle { ptStyleNone = 0, ptStyleBold = 1, ptStyleItalic = 2, ptStyleBoldItalic = 4 }
+    public enum enumFontStyle { ptStyleBold = 1, ptStyleItalic = 2, ptStyleBoldItalic = 4 }
 
     public enum enumPaperType { ptUserDef = 256 }
 
     public enum enumPaperColumns { pcNAME = 0, pcTYPE = 1, pcWIDTH = 2, pcHEIGHT = 3 }
 
-    public enum enumReturns { returnOK = 1, returnCancel = 2 }
+    public enum enumReturns { returnOK = 1 }
 
     public enum enumBarcodeCategory { _LINEAR = 0, _STACKED = 1, _MATRIX = 2 }
 
@@ -61,7 +61,7 @@ namespace LabelManager2
 
     public enum enumAlignment { lppAlignLeft = 0, lppAlignCenter = 1, lppAlignRight = 2, lppAlignJustify = 3 }
 
-    public enum enumCheckMode { lppCheckNone = 0, lppCheckAuto = 1 }
+    public enum enumCheckMode { lppCheckNone = 0 }
 
     public enum EnumImageFilter { IF_Normal = 0 }
 }

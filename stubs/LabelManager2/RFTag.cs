@@ -20,8 +20,6 @@ namespace LabelManager2
         /// <summary>Whether the label has an RF tag at all.</summary>
         public bool Present { get; set; }
 
-        public string Type { get { return GetText("Type"); } set { SetText("Type", value); } }
-
         public RFTagBlocks Blocks { get; private set; }
     }
 
@@ -35,8 +33,6 @@ namespace LabelManager2
         {
             _tag = tag;
         }
-
-        public int Count { get { return _list.Count; } }
 
         /// <summary>The block with this index; null when there is none.</summary>
         public RFTagBlock Item(int index)

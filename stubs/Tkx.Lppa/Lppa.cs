@@ -18,7 +18,6 @@ namespace Tkx.Lppa
     [Flags]
     public enum DialogAttributes
     {
-        DialogAttrNone = 0,
         DialogAttrLabelArchive = 1
     }
 
@@ -88,8 +87,6 @@ namespace Tkx.Lppa
             _application = application;
         }
 
-        public int Count { get { return _application.Host.Documents.Count; } }
-
         public Document Open(string fileName, bool readOnly)
         {
             return new Document(_application.Host.Documents.Open(fileName, readOnly));
@@ -108,7 +105,6 @@ namespace Tkx.Lppa
         public LabelManager2.Document Native { get; private set; }
 
         public string FullName { get { return Native.FullName; } }
-        public string Name { get { return Native.Name; } }
         public LabelManager2.Format Format { get { return Native.Format; } }
         public LabelManager2.DocumentProperties DocumentProperties { get { return Native.DocumentProperties; } }
         public LabelManager2.Background Background { get { return Native.Background; } }

@@ -196,16 +196,12 @@ namespace Tests.PribeVex
         [Fact]
         public void WithAQuerySelectedOnlyItsRecordsPrint()
         {
+            NewHandler().AddQuery("shop", "Labels", "Dear", "[Price] > 20");
             formDManNet form = Start(Host());
             try
             {
                 OpenLabels(form);
-                Do(form, () =>
-                {
-                    form.DBHandler.AddQuery(form.DBHandler.DataBase.Name, "Labels", "Dear", "[Price] > 20");
-                    form.LoadQueryList();
-                    form.cbQuery.SelectedItem = "Dear";
-                });
+                Do(form, () => form.cbQuery.SelectedItem = "Dear");
                 DataTable rows = Records(form).DataTable;
                 Print(form, rows, "roAllRecords");
                 Assert.Equal(new[] { "item.lab\tName=chair\tPrice=40", "item.lab\tName=desk\tPrice=90" }, Spooled());

@@ -184,7 +184,7 @@ namespace Tests.PribeVex
                     }
                     dialog.Invoke(new Action(() =>
                     {
-                        dialog.QueryName = "Dear";
+                        dialog.Controls.Find("tbQueryName", true)[0].Text = "Dear";
                         ((Button)dialog.AcceptButton).PerformClick();
                     }));
                 });
@@ -198,7 +198,7 @@ namespace Tests.PribeVex
                     form.editQuery.selectQueryControl.QueryString = "Price > 1";
                     Click(form.editQuery, "buttonQueryValidation");
                 });
-                Assert.Equal(2, form.DBHandler.DataTable.Rows.Count);
+                Assert.Equal(2, ((global::Dravenex.Database.Forms.DataBaseControl)form.editQuery.Controls.Find("dataBaseControl", true)[0]).DataTable.Rows.Count);
             }
             finally { Close(form); }
 
@@ -258,7 +258,7 @@ namespace Tests.PribeVex
             form = Start();
             try
             {
-                Assert.Equal(formDManNet.View.Structure, form.CurrentView);
+                Assert.True(form.databaseStructure.Visible);
                 Assert.Equal("Notes", form.cbTable.SelectedItem);
                 Assert.Equal(new System.Drawing.Size(720, 530), form.Size);
             }

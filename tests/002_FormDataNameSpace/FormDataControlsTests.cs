@@ -53,7 +53,7 @@ namespace Tests.FormData
         }
 
         [Fact]
-        public void VariablesDialogAddsAFormVariableAndRebuildsTheCollectionOnOk()
+        public void VariablesDialogAddsAndDeletesFormVariablesAndRebuildsTheCollectionOnOk()
         {
             VariableCollection variables = new VariableCollection();
             variables.Add(NewVariable("Qty", true, "1"));
@@ -76,12 +76,17 @@ namespace Tests.FormData
                 formGrid.CloseEditor(true);
                 Assert.Equal("VarForm0", formGrid[1, 2]);
 
+                // Deleting the first form variable moves the next one up.
+                formGrid.Row = 1;
+                Child<Button>(control, "buttonDeleteFormVar").PerformClick();
+                Assert.Equal("VarForm0", formGrid[1, 1]);
+
                 Child<Button>(control, "buttonOK").PerformClick();
             }
             Assert.Equal(DialogResult.OK, control.ControlResult);
-            Assert.Equal(3, variables.Count);
+            Assert.Equal(2, variables.Count);
             Assert.True(variables["VarForm0"].IsFormVariable);
-            Assert.Equal("1", variables["Qty"].Value);
+            Assert.Null(variables["Qty"]);
             Assert.False(variables["Code"].IsFormVariable);
             Assert.False(variables["Code"].IsImported);
             Assert.Equal("B", variables["Code"].Value);

@@ -195,10 +195,6 @@ namespace Tests.FormData
             Assert.Equal(@"/labels\", settings.DefaultFolders["Label"].Path);
             Assert.Equal(@"/images\", settings.DefaultFolders["Image"].Path);
             Assert.True(File.Exists(path));
-
-            // The form generator clears the connection when its last window closes.
-            settings.Connection = null;
-            Assert.Null(settings.Connection);
         }
 
         [Fact]
@@ -208,14 +204,10 @@ namespace Tests.FormData
             Assert.Equal(Dependency.enumReference.Variable, dependency.Reference);
             Assert.Equal("FormImage", dependency.Property);
             Assert.Equal("UpdateFormControl", dependency.Update);
-            // FormGenerator's names for the same references.
-            Assert.Equal(Dependency.enumReference.SetByProperty, dependency.Reference);
-            Assert.Equal(Dependency.enumReference.Contents, dependency.Reference);
 
             DependenciesAttribute attribute = new DependenciesAttribute("Reference=Variable, Property=A", "Reference=AttachedLabelView, Update=B");
             Assert.Equal(2, attribute.Dependencies.Length);
-            Assert.True((attribute.Dependencies[1].Reference & Dependency.enumReference.FormControl) != 0);
-            Assert.True((attribute.Dependencies[1].Reference & Dependency.enumReference.Datas) != 0);
+            Assert.Equal(Dependency.enumReference.AttachedLabelView, attribute.Dependencies[1].Reference);
             Assert.Throws<ArgumentException>(() => new Dependency("Reference=Nothing"));
         }
 

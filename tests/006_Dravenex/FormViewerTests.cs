@@ -48,13 +48,14 @@ namespace Tests.Dravenex
             {
                 viewer.Show();
                 Application.DoEvents();
-                ThumbnailCollection thumbnails = viewer.ThumbnailsView.ThumbnailList;
+                ThumbnailsView view = viewer.Controls.OfType<ThumbnailsView>().Single();
+                ThumbnailCollection thumbnails = view.ThumbnailList;
                 Assert.Equal(2, thumbnails.Count);
                 Assert.Equal("order.xmf", thumbnails[1].FileName);
                 Assert.Equal("Order label", thumbnails[1].Descriptions[0]);
 
-                viewer.ThumbnailsView.SelectedIndex = 1;
-                viewer.ThumbnailsView.ContextMenu.MenuItems[1].PerformClick();
+                view.SelectedIndex = 1;
+                view.ContextMenu.MenuItems[1].PerformClick();
                 Application.DoEvents();
 
                 Form child = viewer.MdiChildren.Single();
@@ -63,12 +64,12 @@ namespace Tests.Dravenex
 
                 // The folder changes: the viewer lists it again.
                 File.Copy(Path.Combine(_folder, "order.xmf"), Path.Combine(_folder, "copy.xmf"));
-                for (int i = 0; i < 100 && viewer.ThumbnailsView.ThumbnailList.Count != 3; i++)
+                for (int i = 0; i < 100 && view.ThumbnailList.Count != 3; i++)
                 {
                     System.Threading.Thread.Sleep(50);
                     Application.DoEvents();
                 }
-                Assert.Equal("copy.xmf", viewer.ThumbnailsView.ThumbnailList[0].FileName);
+                Assert.Equal("copy.xmf", view.ThumbnailList[0].FileName);
             }
         }
     }

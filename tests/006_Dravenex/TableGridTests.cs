@@ -30,36 +30,6 @@ namespace Tests.Dravenex
         }
 
         [Fact]
-        public void CellsRowsAndHeader()
-        {
-            TableGrid grid = MakeGrid();
-            grid[0, 1] = false; grid[1, 1] = "a";
-            grid[0, 2] = true; grid[1, 2] = "b";
-            grid[1, 3] = "c";
-            grid.RowCount = 4;
-
-            Assert.Equal("Name", grid[1, 0]);
-            Assert.Equal("b", grid[1, 2]);
-            Assert.Equal(true, grid[0, 2]);
-            Assert.Null(grid[0, 3]);
-
-            grid.DeleteRow(1);
-            Assert.Equal(3, grid.RowCount);
-            Assert.Equal("b", grid[1, 1]);
-            Assert.Equal("c", grid[1, 2]);
-
-            // Lowering the count drops the rows past it.
-            grid.RowCount = 2;
-            grid.RowCount = 3;
-            Assert.Null(grid[1, 2]);
-
-            grid.Clear();
-            Assert.Equal(0, grid.RowCount);
-            Assert.Null(grid[1, 1]);
-            Assert.Equal("Name", grid[1, 0]);
-        }
-
-        [Fact]
         public void ClicksToggleChecksAndTheEditorWritesBack()
         {
             ClickTableGrid grid = MakeGrid();

@@ -21,7 +21,7 @@ namespace Tests.Dravenex
         {
             ThumbnailCollection list = new ThumbnailCollection();
             for (int i = 0; i < 3; i++)
-                list.Add(new Thumbnail("form" + i + ".xmf", new string[] { "line 1", "line 2" }, new Bitmap(40, 40)));
+                list.Add(new Thumbnail { FileName = "form" + i + ".xmf", Descriptions = new string[] { "line 1", "line 2" }, Preview = new Bitmap(40, 40) });
 
             using (Form form = new Form())
             {

@@ -42,7 +42,6 @@ namespace Tests.LabelComparator
             using (var comparator = new CSLabelComparator())
             {
                 var changes = comparator.Compare(new FileLabelAccessor(Sample("first.lab")), new FileLabelAccessor(Sample("second.lab")));
-                Assert.True(changes.IsBeforeFirst);
                 Assert.NotNull(comparator.FirstDocImage);
                 return changes.Items.ToList();
             }

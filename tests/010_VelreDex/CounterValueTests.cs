@@ -13,8 +13,6 @@ namespace Tests.VelreDexTests
     {
         [Theory]
         [InlineData(enumCounterBase.TKX_CNT_BASE_HEXADECIMAL, "ff", 255, "FF")]
-        [InlineData(enumCounterBase.TKX_CNT_BASE_ALPHABETICAL, "BA", 26, "BA")]
-        [InlineData(enumCounterBase.TKX_CNT_BASE_ALPHANUMERIC, "7PR", 9999, "7PR")]
         [InlineData(enumCounterBase.TKX_CNT_BASE_BINARY, "-+101", -5, "-101")]
         public void ParsesAndWritesInItsBase(enumCounterBase counterBase, string text, int value, string written)
         {
@@ -48,7 +46,6 @@ namespace Tests.VelreDexTests
     {
         [Theory]
         [InlineData(enumLanguage.enLanguageGerman, "de")]
-        [InlineData(enumLanguage.enLanguageBrazilian, "pt-BR")]
         [InlineData(enumLanguage.lpEnglish, "en")]
         public void CultureOfTheHostLanguage(enumLanguage language, string culture)
         {

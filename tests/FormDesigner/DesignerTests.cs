@@ -47,6 +47,11 @@ namespace Tests.FormDesigner
             get { return _designer._ActiveDocument.View; }
         }
 
+        private PropertyGrid Grid()
+        {
+            return _designer.Controls.OfType<PropertyGrid>().Single();
+        }
+
         private static void Mouse(Control control, string what, int x, int y)
         {
             typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
@@ -56,7 +61,7 @@ namespace Tests.FormDesigner
         /// <summary>The grid item of a property, found by name under the grid's root.</summary>
         private GridItem Item(params string[] path)
         {
-            GridItem item = _designer.PropertyGrid.SelectedGridItem;
+            GridItem item = Grid().SelectedGridItem;
             while (item.Parent != null)
                 item = item.Parent;
             foreach (string name in path)
@@ -88,7 +93,7 @@ namespace Tests.FormDesigner
             textBox.Selected = true;
             Mouse(View.Window, "Down", 300, 400);
 
-            FormControlElement element = (FormControlElement)_designer.PropertyGrid.SelectedObject;
+            FormControlElement element = (FormControlElement)Grid().SelectedObject;
             Assert.Equal("TextBox1", element.Name);
             Assert.IsType<FormTextBox>(element.FormControl);
             Assert.Equal(new Point(300, 400), element.FormControl.Location);

@@ -101,14 +101,5 @@ namespace FormDescriptorNameSpace
 			formControl.UpdateControlWithDatas(Form, control);
 			formControl.UpdateControlWithContents(Form, contents, control);
 		}
-
-		/// <summary>
-		/// Copies the control's layout and contents back into the element.
-		/// </summary>
-		public void UpdateFormControlElementWithControl(FormDocumentDescriptor Form)
-		{
-			formControl.UpdateFormControlWithControl(Form, control);
-			formControl.UpdateContentsWithControl(Form, contents, control);
-		}
 	}
 }

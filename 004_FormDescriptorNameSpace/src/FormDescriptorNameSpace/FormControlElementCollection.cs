@@ -22,20 +22,5 @@ namespace FormDescriptorNameSpace
 		{
 			return(List.Add(value));
 		}
-
-		public int IndexOf(FormControlElement value)
-		{
-			return(List.IndexOf(value));
-		}
-
-		public void Insert(int index, FormControlElement value)
-		{
-			List.Insert(index, value);
-		}
-
-		public void Remove(FormControlElement value)
-		{
-			List.Remove(value);
-		}
 	}
 }

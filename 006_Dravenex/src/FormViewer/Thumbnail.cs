@@ -12,17 +12,6 @@ namespace FormViewer
 		private string[] descriptions;
 		private Image preview;
 
-		public Thumbnail()
-		{
-		}
-
-		public Thumbnail(string fileName, string[] descriptions, Image preview)
-		{
-			this.fileName = fileName;
-			this.descriptions = descriptions;
-			this.preview = preview;
-		}
-
 		public string FileName
 		{
 			get	{	return fileName;	}

@@ -23,10 +23,5 @@ namespace FormViewer
 		{
 			return List.Add(value);
 		}
-
-		public void Remove(Thumbnail value)
-		{
-			List.Remove(value);
-		}
 	}
 }

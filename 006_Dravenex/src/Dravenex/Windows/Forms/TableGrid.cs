@@ -11,8 +11,7 @@ namespace Dravenex.Windows.Forms
 	public enum BorderStyle
 	{
 		None,
-		Single,
-		Fixed3D
+		Single
 	}
 
 	/// <summary>
@@ -217,8 +216,7 @@ namespace Dravenex.Windows.Forms
 			set
 			{
 				borderStyle = value;
-				base.BorderStyle = value == BorderStyle.None ? System.Windows.Forms.BorderStyle.None
-					: value == BorderStyle.Single ? System.Windows.Forms.BorderStyle.FixedSingle : System.Windows.Forms.BorderStyle.Fixed3D;
+				base.BorderStyle = value == BorderStyle.None ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
 			}
 		}
 
