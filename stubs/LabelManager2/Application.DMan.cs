@@ -75,20 +75,13 @@ namespace LabelManager2
     {
         public Dialog Item(enumDialogType type)
         {
-            return new Dialog(type);
+            return new Dialog();
         }
     }
 
     /// <summary>A dialog of the host; with no host window it closes at once as cancelled.</summary>
     public partial class Dialog
     {
-        internal Dialog(enumDialogType type)
-        {
-            Type = type;
-        }
-
-        public enumDialogType Type { get; private set; }
-
         public short Show(IntPtr hWnd)
         {
             return 2;

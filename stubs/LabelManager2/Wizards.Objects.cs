@@ -273,7 +273,6 @@ namespace LabelManager2
     {
         public BarcodeInfos(enumSymbology symbology)
         {
-            Symbology = symbology;
             Name = symbology.ToString().Replace("enumSYMB_", "").Replace('_', ' ');
             switch (symbology)
             {
@@ -287,7 +286,6 @@ namespace LabelManager2
             }
         }
 
-        public enumSymbology Symbology { get; private set; }
         public string Name { get; private set; }
         public enumBarcodeCategory Category { get; private set; } = enumBarcodeCategory._LINEAR;
         /// <summary>Allowed characters; null for any.</summary>

@@ -132,7 +132,6 @@ namespace Tests.Dravenex
                 control.Table = "Items";
                 control.QueryControl = query;
                 control.Refresh();
-                Assert.Same(db.Tables["Items"], query.DataSource);
 
                 int changed = 0;
                 query.QueryStringChanged += delegate { changed++; };

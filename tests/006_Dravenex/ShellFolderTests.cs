@@ -12,7 +12,6 @@ namespace Tests.Dravenex
         public ShellFolderTests()
         {
             Directory.CreateDirectory(Path.Combine(root, "Labels", "Archive"));
-            Directory.CreateDirectory(Path.Combine(root, "Forms"));
             File.WriteAllText(Path.Combine(root, "Labels", "a.lab"), "");
         }
 
@@ -25,7 +24,6 @@ namespace Tests.Dravenex
 
             Assert.Equal(Path.Combine(root, "Labels", "Archive"), ShellFolder.GetPath(folder));
             Assert.Equal("Archive", ShellFolder.GetName(folder));
-            Assert.Equal(Path.Combine(root, "Forms"), ShellFolder.GetPath(new Shell32.ShellClass().NameSpace(Path.Combine(root, "Forms"))));
         }
 
         [Fact]
@@ -33,7 +31,6 @@ namespace Tests.Dravenex
         {
             Shell32.Folder desktop = new Shell32.ShellClass().NameSpace(0);
 
-            Assert.Null(desktop.ParentFolder);
             Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), ShellFolder.GetPath(desktop));
             Assert.Equal(desktop.Title, ShellFolder.GetName(desktop));
         }

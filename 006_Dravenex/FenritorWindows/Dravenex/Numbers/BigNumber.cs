@@ -68,15 +68,6 @@ namespace Dravenex.Numbers
             return Text;
         }
 
-        /// <summary>
-        /// The value; null when the text is empty.
-        /// </summary>
-        internal decimal? Number
-        {
-            get { return _value; }
-            set { _value = value; }
-        }
-
         public static BigNumber operator +(BigNumber left, BigNumber right)
         {
             BigNumber sum = new BigNumber(left);
