@@ -110,7 +110,7 @@ namespace DorvaRen.Client.LabelComparator.Core
         private static List<LabelObject> Read(Tkx.Lppa.Application application, LabelAccessorBase accessor, out Bitmap preview)
         {
             if (!File.Exists(accessor.Path) && accessor is FileLabelAccessor)
-                throw new FileNotFoundException(accessor.Path, accessor.Path);
+                throw new FileNotFoundException(string.Format(CoreResources.GetText("LabelFileNotFound"), accessor.Path), accessor.Path);
             Tkx.Lppa.Document document = accessor.Open(application);
             try
             {

@@ -20,6 +20,7 @@ namespace LabelHost
             facade.SetLanguage(args.Length > 3 ? int.Parse(args[3], CultureInfo.InvariantCulture) : 1033);
             facade.FirstFilePath = args[1];
             facade.SecondFilePath = args[2];
+            facade.Init(new Tkx.Lppa.LabelArchive());
             facade.ShowCompareDlg(false, true, 0);
             Console.WriteLine(facade.FirstFilePath);
             Console.WriteLine(facade.SecondFilePath);

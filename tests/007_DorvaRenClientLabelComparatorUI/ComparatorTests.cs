@@ -95,6 +95,18 @@ namespace Tests.LabelComparator
         }
 
         [Fact]
+        public void MissingLabelFileIsNamedInTheMessage()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), "nothere.lab");
+            using (var comparator = new CSLabelComparator())
+            {
+                var e = Assert.Throws<FileNotFoundException>(() =>
+                    comparator.Compare(new FileLabelAccessor(missing), new FileLabelAccessor(Sample("second.lab"))));
+                Assert.Equal("The label file " + missing + " cannot be found.", e.Message);
+            }
+        }
+
+        [Fact]
         public void RfTagBlocksDifferInTheChangedBlockOnly()
         {
             LabelObjectChange tag = CompareSamples().Single(c => c.FirstObject is CSRfTagLabelObject);

@@ -78,14 +78,21 @@ namespace Tests.ComparatorFacade
         [Fact]
         public void LanguageSetBeforeShowingGivesTheReportItsCulture()
         {
-            string title = null, compare = null;
+            string title = null, compare = null, pageSetup = null, rfTagTitle = null;
             ShowThroughHost(1036, (form, list) =>
             {
                 title = form.Text;
                 compare = form.Controls.Find("cmp_button", true)[0].Text;
+                pageSetup = list.Groups[4].Header;
+                var subject = (DorvaRen.Client.LabelComparator.Core.IChangesSubject)typeof(LabelComparatorReportForm)
+                    .GetField("_subject", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                using (var blocks = new RfTagData(subject.Changes.Items.Last(), "", ""))
+                    rfTagTitle = blocks.Text;
             });
             Assert.Equal("Comparateur d'étiquettes", title);
             Assert.Equal("Comparer", compare);
+            Assert.Equal("Mise en page", pageSetup);
+            Assert.Equal("Blocs du tag RF", rfTagTitle);
         }
 
         /// <summary>Prints the report as its print button does, each page on a bitmap; returns the page count.</summary>
