@@ -62,7 +62,8 @@ namespace DorvaRen.Client.LabelComparator.UI
             grbSecondRfTag.Text = secondLabelName;
 
             // This must run after the grids are bound, because header texts are set only on
-            // columns that binding has generated.
+            // columns that binding has generated; a grid that binds again (as when the form is
+            // shown) makes new columns and sets their header texts in DataBindingComplete.
             SetStringsData();
         }
 
@@ -134,6 +135,7 @@ namespace DorvaRen.Client.LabelComparator.UI
         {
             // Binding auto-generates the columns from the named table. Columns[0] below needs that
             // table to have at least one column.
+            dataGrid.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(dataGrid_DataBindingComplete);
             dataGrid.DataSource = blocks.Tables[tableName];
             dataGrid.Visible = true;
             noData.Visible = false;
@@ -142,6 +144,14 @@ namespace DorvaRen.Client.LabelComparator.UI
             // The splitter is set on every load, so when both grids load, the last call decides
             // its position.
             splRfTagData.SplitterDistance = spliterDistance;
+        }
+
+        /// <summary>
+        /// Sets the localized header texts of the columns a binding has generated
+        /// </summary>
+        private void dataGrid_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            SetDataGridHeaders((DataGridView)sender);
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace Tests.ComparatorFacade
         [Fact]
         public void LanguageSetBeforeShowingGivesTheReportItsCulture()
         {
-            string title = null, compare = null, pageSetup = null, rfTagTitle = null;
+            string title = null, compare = null, pageSetup = null, rfTagHeader = null;
             ShowThroughHost(1036, (form, list) =>
             {
                 title = form.Text;
@@ -87,12 +87,15 @@ namespace Tests.ComparatorFacade
                 var subject = (DorvaRen.Client.LabelComparator.Core.IChangesSubject)typeof(LabelComparatorReportForm)
                     .GetField("_subject", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 using (var blocks = new RfTagData(subject.Changes.Items.Last(), "", ""))
-                    rfTagTitle = blocks.Text;
+                {
+                    blocks.Show();
+                    rfTagHeader = ((DataGridView)blocks.Controls.Find("dgvFirstRfTag", true)[0]).Columns["DataSource"].HeaderText;
+                }
             });
             Assert.Equal("Comparateur d'étiquettes", title);
             Assert.Equal("Comparer", compare);
             Assert.Equal("Mise en page", pageSetup);
-            Assert.Equal("Blocs du tag RF", rfTagTitle);
+            Assert.Equal("Source de données", rfTagHeader);
         }
 
         /// <summary>Prints the report as its print button does, each page on a bitmap; returns the page count.</summary>
