@@ -30,6 +30,8 @@ namespace VelreDex
                 new DatabaseSqlServerDetailsWizardPage());
             Pages.Add(
                 new DatabaseOracleConnectWizardPage());
+            Pages.Add(
+                new DatabaseOracleDetailsWizardPage());
         }
 
         protected override string WizardCaption
@@ -141,6 +143,10 @@ namespace VelreDex
             {
                 nextPageName = "DatabaseSqlServerDetailsWizardPage";
             }
+            else if (currentPage is DatabaseOracleConnectWizardPage)
+            {
+                nextPageName = "DatabaseOracleDetailsWizardPage";
+            }
 
             if (nextPageName == null)
             {
@@ -175,6 +181,10 @@ namespace VelreDex
             else if (currentPage is DatabaseSqlServerDetailsWizardPage)
             {
                 nextPageName = "DatabaseSqlServerConnectWizardPage";
+            }
+            else if (currentPage is DatabaseOracleDetailsWizardPage)
+            {
+                nextPageName = "DatabaseOracleConnectWizardPage";
             }
 
             if (nextPageName == null)
