@@ -308,7 +308,8 @@ namespace VelreDex
 
         /// <summary>
         /// bIgnoreCatalog decides whether the password is included even when SavePassword is off;
-        /// test and schema lookups pass true so they can log on.
+        /// test and schema lookups pass true so they can log on. The stored string (false) also
+        /// carries the chosen Schema, as SQL Server's carries its database.
         /// </summary>
         public override string CreateConnectionString(bool bIgnoreCatalog)
         {
@@ -328,6 +329,8 @@ namespace VelreDex
             }
             if (_password.Length > 0 && IsUserAccountEnabled)
                 builder.Add("Password", bIgnoreCatalog || SavePassword ? Password : string.Empty);
+            if (!bIgnoreCatalog && !string.IsNullOrEmpty(Schema))
+                builder.Add("Initial Catalog", Schema);
 
             return builder.ConnectionString;
         }
@@ -398,11 +401,10 @@ namespace VelreDex
                 conn.Open();
                 if ((conn.State & System.Data.ConnectionState.Open) != 0)
                 {
-                    // GetSchema without arguments returns the metadata collections, and the first
-                    // column of each row is listed.
-                    DataTable databases = conn.GetSchema();
+                    // The schemata rowset lists the schemas, one SCHEMA_NAME per row.
+                    DataTable databases = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Schemata, null);
                     foreach (DataRow dr in databases.Rows)
-                        sch.Add(dr[0].ToString());
+                        sch.Add(dr["SCHEMA_NAME"].ToString());
                 }
 
             }
