@@ -252,6 +252,7 @@ namespace Tests.PribeVex
         public void AWrongFilterIsToldOnceShowsNoRowsAndDoesNotStopTheNextStart()
         {
             string told = null;
+            NewHandler().AddQuery("shop", "Items", "Wrong", "");
             formDManNet form = Start();
             try
             {
@@ -260,8 +261,6 @@ namespace Tests.PribeVex
                     form.OpenDatabase(file);
                     form.cbTable.SelectedItem = "Items";
                     form.ShowView(formDManNet.View.Queries);
-                    form.DBHandler.AddQuery(form.DBHandler.DataBase.Name, "Items", "Wrong", "");
-                    form.LoadQueryList();
                     form.cbQuery.SelectedItem = "Wrong";
                 });
                 Thread answer = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
@@ -276,7 +275,7 @@ namespace Tests.PribeVex
             }
             finally { Close(form); }
 
-            // Closing kept it as the default query: the next start tells of it once, in each view no row.
+            // Closing kept it as the default query: the next start tells of it once and shows no rows.
             told = null;
             Thread atStart = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
             form = Start();
