@@ -187,11 +187,6 @@ namespace PribeVex
 			}
 		}
 
-		public DBHandler DBHandler
-		{
-			get { return m_DBHandler; }
-		}
-
 		/// <summary>
 		/// The name of the query that LoadQueryList selects next.
 		/// </summary>
@@ -247,7 +242,12 @@ namespace PribeVex
 		public void ShowView(View view)
 		{
 			if ((int)view < 0 || (int)view >= bnViews.Length || !bnViews[(int)view].Enabled)
-				view = (View)Array.FindIndex(bnViews, b => b.Enabled);
+			{
+				view = (View)(-1);
+				for (int i = bnViews.Length - 1; i >= 0; i--)
+					if (bnViews[i].Enabled)
+						view = (View)i;
+			}
 			if ((int)view < 0)
 				return;
 			m_CurrentView = view;
@@ -256,11 +256,6 @@ namespace PribeVex
 				panelView[i].Visible = (i == (int)view);
 				bnViews[i].FlatStyle = (i == (int)view) ? FlatStyle.Flat : FlatStyle.Standard;
 			}
-		}
-
-		public View CurrentView
-		{
-			get { return m_CurrentView; }
 		}
 
 		private void bnView_Click(object sender, System.EventArgs e)

@@ -93,11 +93,6 @@ namespace FormDesigner
 			get { return ActiveDocument; }
 		}
 
-		public PropertyGrid PropertyGrid
-		{
-			get { return Grid; }
-		}
-
 		public void Open(string FileName)
 		{
 			FormDocument	document;

@@ -75,20 +75,13 @@ namespace LabelManager2
     {
         public Dialog Item(enumDialogType type)
         {
-            return new Dialog(type);
+            return new Dialog();
         }
     }
 
     /// <summary>A dialog of the host; with no host window it closes at once as cancelled.</summary>
     public partial class Dialog
     {
-        internal Dialog(enumDialogType type)
-        {
-            Type = type;
-        }
-
-        public enumDialogType Type { get; private set; }
-
         public short Show(IntPtr hWnd)
         {
             return 2;
@@ -105,6 +98,19 @@ namespace LabelManager2
         public RecentFile Item(int index)
         {
             return index >= 1 && index <= _items.Count ? _items[index - 1] : null;
+        }
+
+        /// <summary>A file opened or saved becomes the first recent file.</summary>
+        internal void Add(string fullName)
+        {
+            _items.RemoveAll(f => Path.Combine(f.Path, f.Name) == fullName);
+            _items.Insert(0, new RecentFile { Name = Path.GetFileName(fullName), Path = Path.GetDirectoryName(fullName) });
+        }
+
+        /// <summary>The most recent file of that name (without folder); null when there is none.</summary>
+        internal RecentFile Find(string name)
+        {
+            return _items.Find(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
         }
     }
 

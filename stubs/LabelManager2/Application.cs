@@ -1,7 +1,6 @@
 // Stand-in for the label-design host (LabelManager2): the host application with its open
 // documents. There is no host program here; this object is what the host hands to its plug-ins.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -39,7 +38,7 @@ namespace LabelManager2
     /// The open documents of the application; Item takes a 1-based index or a document name (null
     /// when no document has it: its callers test for null).
     /// </summary>
-    public partial class Documents : IEnumerable
+    public partial class Documents
     {
         private readonly Application _application;
         private readonly List<Document> _list = new List<Document>();
@@ -65,21 +64,28 @@ namespace LabelManager2
         }
 
         /// <summary>
-        /// Opens a label file (or finds it already open) and makes it the active document; null
-        /// when no file is named.
+        /// Opens a label file (or finds it already open) and makes it the active document; a name
+        /// without a folder is looked for among the recent files. Null when no file is named or
+        /// the file is not found.
         /// </summary>
         public Document Open(string fileName, bool readOnly)
         {
             if (string.IsNullOrEmpty(fileName))
                 return null;
+            RecentFile recent = _application.RecentFiles.Find(fileName);
+            if (recent != null && Path.GetFileName(fileName) == fileName)
+                fileName = Path.Combine(recent.Path, fileName);
             Document doc = _list.Find(d => string.Equals(d.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase));
             if (doc != null)
             {
                 doc.Activate();
                 return doc;
             }
+            if (!File.Exists(fileName))
+                return null;
             doc = Document.Load(_application, fileName, readOnly);
             _list.Add(doc);
+            _application.RecentFiles.Add(doc.FullName);
             doc.Activate();
             return doc;
         }
@@ -104,11 +110,6 @@ namespace LabelManager2
             _list.Remove(doc);
             if (_application.ActiveDocument == doc)
                 _application.ActiveDocument = _list.Count > 0 ? _list[_list.Count - 1] : null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 }

@@ -18,20 +18,25 @@ namespace Tests.PribeVex
 
     /// <summary>
     /// The database manager started as the host starts it (Connect on a new host stand-in), on a
-    /// SQLite file of the test's own; its settings and query archive go to a folder of the test.
+    /// SQLite file of the test's own. Its settings and query archive folder starts empty: the
+    /// files there are kept in the test's folder and put back afterwards.
     /// </summary>
     [Collection("DMan")]
     public partial class DManTests : IDisposable
     {
         readonly string dir;
         readonly string file;
-        readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "OBTETRA", "DMan");
+        readonly string kept;
 
         public DManTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "dman-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            kept = Path.Combine(dir, "kept");
+            Directory.CreateDirectory(kept);
+            Directory.CreateDirectory(settings);
+            foreach (string f in Directory.GetFiles(settings))
+                File.Move(f, Path.Combine(kept, Path.GetFileName(f)));
             file = Path.Combine(dir, "shop.db");
             Sql("CREATE TABLE Items (Id INTEGER PRIMARY KEY, Name TEXT, Price REAL);"
                 + "INSERT INTO Items (Name, Price) VALUES ('bolt', 0.5), ('lamp', 12), ('chair', 40);"
@@ -40,7 +45,10 @@ namespace Tests.PribeVex
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            foreach (string f in Directory.GetFiles(settings))
+                File.Delete(f);
+            foreach (string f in Directory.GetFiles(kept))
+                File.Move(f, Path.Combine(settings, Path.GetFileName(f)));
             Directory.Delete(dir, true);
         }
 
@@ -107,7 +115,7 @@ namespace Tests.PribeVex
         [Fact]
         public void TheQueryArchiveIsReadWhenOneOfItsTwoFilesIsMissing()
         {
-            string archive = Path.Combine(dir, "OBTETRA", "DMan", "QueryStringArchive");
+            string archive = Path.Combine(settings, "QueryStringArchive");
             NewHandler();
             File.Delete(archive + ".xml");
             NewHandler().AddQuery("shop", "Items", "Dear", "Price > 1");
@@ -162,6 +170,31 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void ApplyWritesTheEditsOfATableWithARealColumnAtFullPrecision()
+        {
+            Sql("UPDATE Items SET Price = 7.8 WHERE Id = 2");
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.EditData);
+                });
+                Do(form, () =>
+                {
+                    form.editDatabase.dataBaseControl.DataTable.Rows[0]["Price"] = 0.65;
+                    form.editDatabase.dataBaseControl.DataTable.Rows[1]["Name"] = "lantern";
+                    Click(form.editDatabase, "bnApply");
+                });
+                Assert.Equal("0.65", Sql("SELECT CAST(Price AS TEXT) FROM Items WHERE Id = 1"));
+                Assert.Equal("lantern", Sql("SELECT Name FROM Items WHERE Id = 2"));
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void ASavedQueryFiltersTheRowsAndIsKeptForTheNextStart()
         {
             formDManNet form = Start();
@@ -184,7 +217,7 @@ namespace Tests.PribeVex
                     }
                     dialog.Invoke(new Action(() =>
                     {
-                        dialog.QueryName = "Dear";
+                        dialog.Controls.Find("tbQueryName", true)[0].Text = "Dear";
                         ((Button)dialog.AcceptButton).PerformClick();
                     }));
                 });
@@ -198,7 +231,7 @@ namespace Tests.PribeVex
                     form.editQuery.selectQueryControl.QueryString = "Price > 1";
                     Click(form.editQuery, "buttonQueryValidation");
                 });
-                Assert.Equal(2, form.DBHandler.DataTable.Rows.Count);
+                Assert.Equal(2, ((global::Dravenex.Database.Forms.DataBaseControl)form.editQuery.Controls.Find("dataBaseControl", true)[0]).DataTable.Rows.Count);
             }
             finally { Close(form); }
 
@@ -211,6 +244,46 @@ namespace Tests.PribeVex
                     form.editDatabase.dataBaseControl.DataTable.Rows.Cast<DataRow>().Select(r => (string)r["Name"]).ToArray());
                 Do(form, () => form.cbQuery.SelectedIndex = 0);
                 Assert.Equal(3, form.editDatabase.dataBaseControl.DataTable.Rows.Count);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AWrongFilterIsToldOnceShowsNoRowsAndDoesNotStopTheNextStart()
+        {
+            string told = null;
+            NewHandler().AddQuery("shop", "Items", "Wrong", "");
+            formDManNet form = Start();
+            try
+            {
+                Do(form, () =>
+                {
+                    form.OpenDatabase(file);
+                    form.cbTable.SelectedItem = "Items";
+                    form.ShowView(formDManNet.View.Queries);
+                    form.cbQuery.SelectedItem = "Wrong";
+                });
+                Thread answer = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
+                Do(form, () =>
+                {
+                    form.editQuery.selectQueryControl.QueryString = "[Price] <<< 'x'";
+                    Click(form.editQuery, "buttonQueryValidation");
+                });
+                Assert.True(answer.Join(20000));
+                Assert.Equal("Database", told);
+                Assert.Empty(((global::Dravenex.Database.Forms.DataBaseControl)form.editQuery.Controls.Find("dataBaseControl", true)[0]).DataTable.Rows);
+            }
+            finally { Close(form); }
+
+            // Closing kept it as the default query: the next start tells of it once and shows no rows.
+            told = null;
+            Thread atStart = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
+            form = Start();
+            try
+            {
+                Assert.True(atStart.Join(20000));
+                Assert.Equal("Database", told);
+                Assert.Empty(form.editDatabase.dataBaseControl.DataTable.Rows);
             }
             finally { Close(form); }
         }
@@ -258,7 +331,7 @@ namespace Tests.PribeVex
             form = Start();
             try
             {
-                Assert.Equal(formDManNet.View.Structure, form.CurrentView);
+                Assert.True(form.databaseStructure.Visible);
                 Assert.Equal("Notes", form.cbTable.SelectedItem);
                 Assert.Equal(new System.Drawing.Size(720, 530), form.Size);
             }

@@ -56,14 +56,15 @@ namespace Tests.Dravenex
             {
                 viewer.Show();
                 Application.DoEvents();
-                ThumbnailCollection thumbnails = viewer.ThumbnailsView.ThumbnailList;
+                ThumbnailsView view = viewer.Controls.OfType<ThumbnailsView>().Single();
+                ThumbnailCollection thumbnails = view.ThumbnailList;
                 Assert.Equal(2, thumbnails.Count);
                 Assert.Equal("order.xmf", thumbnails[1].FileName);
                 Assert.Equal("Order label", thumbnails[1].Descriptions[0]);
                 Assert.NotNull(thumbnails[1].Preview);
 
-                viewer.ThumbnailsView.SelectedIndex = 0;
-                viewer.ThumbnailsView.ContextMenu.MenuItems[1].PerformClick();
+                view.SelectedIndex = 0;
+                view.ContextMenu.MenuItems[1].PerformClick();
                 Form child = viewer.MdiChildren.Single();
                 child.Refresh();
                 Application.DoEvents();
@@ -83,14 +84,14 @@ namespace Tests.Dravenex
                 // The folder changes: the viewer lists it again. A cut-off form is reported when run.
                 string copy = Path.Combine(_folder, "copy.xmf");
                 File.WriteAllText(copy, File.ReadAllText(Path.Combine(_folder, "order.xmf")).Substring(0, 300));
-                for (int i = 0; i < 100 && viewer.ThumbnailsView.ThumbnailList.Count != 3; i++)
+                for (int i = 0; i < 100 && view.ThumbnailList.Count != 3; i++)
                 {
                     System.Threading.Thread.Sleep(50);
                     Application.DoEvents();
                 }
-                Assert.Equal("copy.xmf", viewer.ThumbnailsView.ThumbnailList[0].FileName);
-                viewer.ThumbnailsView.SelectedIndex = 0;
-                Assert.Equal("Unable to open document: " + copy, Tests.FormDesigner.DesignerTests.Message(() => viewer.ThumbnailsView.ContextMenu.MenuItems[1].PerformClick()));
+                Assert.Equal("copy.xmf", view.ThumbnailList[0].FileName);
+                view.SelectedIndex = 0;
+                Assert.Equal("Unable to open document: " + copy, Tests.FormDesigner.DesignerTests.Message(() => view.ContextMenu.MenuItems[1].PerformClick()));
                 Assert.Same(child, viewer.MdiChildren.Single());
             }
         }

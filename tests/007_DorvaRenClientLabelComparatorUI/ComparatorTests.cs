@@ -42,7 +42,6 @@ namespace Tests.LabelComparator
             using (var comparator = new CSLabelComparator())
             {
                 var changes = comparator.Compare(new FileLabelAccessor(Sample("first.lab")), new FileLabelAccessor(Sample("second.lab")));
-                Assert.True(changes.IsBeforeFirst);
                 Assert.NotNull(comparator.FirstDocImage);
                 return changes.Items.ToList();
             }
@@ -92,6 +91,18 @@ namespace Tests.LabelComparator
             using (var comparator = new CSLabelComparator())
                 Assert.Throws<LabelsCoincideException>(() =>
                     comparator.Compare(new FileLabelAccessor(Sample("first.lab")), new FileLabelAccessor(Sample("first.lab"))));
+        }
+
+        [Fact]
+        public void MissingLabelFileIsNamedInTheMessage()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), "nothere.lab");
+            using (var comparator = new CSLabelComparator())
+            {
+                var e = Assert.Throws<FileNotFoundException>(() =>
+                    comparator.Compare(new FileLabelAccessor(missing), new FileLabelAccessor(Sample("second.lab"))));
+                Assert.Equal("The label file " + missing + " cannot be found.", e.Message);
+            }
         }
 
         [Fact]

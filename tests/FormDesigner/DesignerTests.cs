@@ -80,6 +80,11 @@ namespace Tests.FormDesigner
             get { return _designer._ActiveDocument.View; }
         }
 
+        private PropertyGrid Grid()
+        {
+            return _designer.Controls.OfType<PropertyGrid>().Single();
+        }
+
         private static void Mouse(Control control, string what, int x, int y)
         {
             typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
@@ -89,7 +94,7 @@ namespace Tests.FormDesigner
         /// <summary>The grid item of a property, found by name under the grid's root.</summary>
         private GridItem Item(params string[] path)
         {
-            GridItem item = _designer.PropertyGrid.SelectedGridItem;
+            GridItem item = Grid().SelectedGridItem;
             while (item.Parent != null)
                 item = item.Parent;
             foreach (string name in path)
@@ -121,7 +126,7 @@ namespace Tests.FormDesigner
             textBox.Selected = true;
             Mouse(View.Window, "Down", 300, 400);
 
-            FormControlElement element = (FormControlElement)_designer.PropertyGrid.SelectedObject;
+            FormControlElement element = (FormControlElement)Grid().SelectedObject;
             Assert.Equal("TextBox1", element.Name);
             Assert.IsType<FormTextBox>(element.FormControl);
             Assert.Equal(new Point(300, 400), element.FormControl.Location);
@@ -212,7 +217,7 @@ namespace Tests.FormDesigner
             FormControlElement customer = _designer._ActiveDocument.FormDescriptor.FormWindowElement.FormControlElements[1];
             View.Select(customer);
             Item("Name").Select();
-            Control view = Child<Control>(_designer.PropertyGrid, "property_grid_view");
+            Control view = Child<Control>(Grid(), "property_grid_view");
             Child<TextBox>(Child<Control>(view, "grid_textbox"), "textbox").Text = "Operator";
 
             string message = Message(() => typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { Keys.Enter }));
@@ -224,10 +229,11 @@ namespace Tests.FormDesigner
         [Fact]
         public void FileThatCannotBeOpenedIsReportedAndTheDesignStays()
         {
+            FormDocument document = _designer._ActiveDocument;
             string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xmf");
 
             Assert.Equal("Unable to open document: " + missing, Message(() => _designer.Open(missing)));
-            Assert.Equal(_file, _designer._ActiveDocument.FileName);
+            Assert.Same(document, _designer._ActiveDocument);
         }
 
         [Fact]
