@@ -142,6 +142,7 @@ namespace Tests.PribeVex
         [Fact]
         public void AnEditIsWrittenByApplyAndDroppedByCancel()
         {
+            Sql("UPDATE Items SET Price = 7.8 WHERE Id = 2");
             formDManNet form = Start();
             try
             {
@@ -162,32 +163,12 @@ namespace Tests.PribeVex
                 Do(form, () =>
                 {
                     form.editDatabase.dataBaseControl.DataTable.Rows[0]["Name"] = "nut";
-                    Click(form.editDatabase, "bnApply");
-                });
-                Assert.Equal("nut", Sql("SELECT Name FROM Items WHERE Id = 1"));
-            }
-            finally { Close(form); }
-        }
-
-        [Fact]
-        public void ApplyWritesTheEditsOfATableWithARealColumnAtFullPrecision()
-        {
-            Sql("UPDATE Items SET Price = 7.8 WHERE Id = 2");
-            formDManNet form = Start();
-            try
-            {
-                Do(form, () =>
-                {
-                    form.OpenDatabase(file);
-                    form.cbTable.SelectedItem = "Items";
-                    form.ShowView(formDManNet.View.EditData);
-                });
-                Do(form, () =>
-                {
+                    // a REAL column is written at full precision, and the other rows are found
                     form.editDatabase.dataBaseControl.DataTable.Rows[0]["Price"] = 0.65;
                     form.editDatabase.dataBaseControl.DataTable.Rows[1]["Name"] = "lantern";
                     Click(form.editDatabase, "bnApply");
                 });
+                Assert.Equal("nut", Sql("SELECT Name FROM Items WHERE Id = 1"));
                 Assert.Equal("0.65", Sql("SELECT CAST(Price AS TEXT) FROM Items WHERE Id = 1"));
                 Assert.Equal("lantern", Sql("SELECT Name FROM Items WHERE Id = 2"));
             }
