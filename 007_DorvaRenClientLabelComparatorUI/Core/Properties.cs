@@ -74,13 +74,25 @@ namespace DorvaRen.Client.LabelComparator.Core
             public override Type PropertyType { get { return _property.Value.GetType(); } }
             public override TypeConverter Converter
             {
-                get { return _property.Value is Font || _property.Value is Background ? new ExpandableObjectConverter() : base.Converter; }
+                get { return _property.Value is Font || _property.Value is Background ? new NamedPartsConverter() : base.Converter; }
             }
             public override bool CanResetValue(object component) { return false; }
             public override object GetValue(object component) { return _property.Value; }
             public override void ResetValue(object component) { }
             public override void SetValue(object component, object value) { }
             public override bool ShouldSerializeValue(object component) { return false; }
+        }
+
+        /// <summary>Shows a font's or background's parts under the names CoreResources gives them.</summary>
+        private class NamedPartsConverter : ExpandableObjectConverter
+        {
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
+            {
+                var descriptors = new List<PropertyDescriptor>();
+                foreach (PropertyDescriptor part in TypeDescriptor.GetProperties(value, attributes))
+                    descriptors.Add(new CustomPropertyDescriptor(new CustomProperty(CoreResources.GetText(part.Name), part.GetValue(value))));
+                return new PropertyDescriptorCollection(descriptors.ToArray());
+            }
         }
     }
 

@@ -30,7 +30,7 @@ namespace DorvaRen.Client.LabelComparator.UI
             table.Controls.Add(_first, 1, 0);
             table.Controls.Add(new Label { Text = Caption(LCFormStrings.gpbSecondLabel_Text), Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft }, 0, 1);
             table.Controls.Add(_second, 1, 1);
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var cancel = new Button { Text = LCFormStrings.cancelBtn_Text, DialogResult = DialogResult.Cancel };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(_ok);

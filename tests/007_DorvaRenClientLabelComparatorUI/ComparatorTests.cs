@@ -154,7 +154,7 @@ namespace Tests.LabelComparator
         [Fact]
         public void DetailsFormWalksTheChangesWithNextAndPrevious()
         {
-            using (var form = new LabelComparatorDetailsForm(null, false, Sample("first.lab"), Sample("second.lab"), CultureInfo.GetCultureInfo("en-US")))
+            using (var form = new LabelComparatorDetailsForm(null, false, Sample("first.lab"), Sample("second.lab"), CultureInfo.GetCultureInfo("fr-FR")))
             {
                 form.Show();
                 WaitFor(() => !form.IsLoading && form.Controls.Find("gpbChangeBrowser", true)[0].Controls.OfType<TreeView>().Any(t => t.Nodes.Count > 0));
@@ -168,15 +168,20 @@ namespace Tests.LabelComparator
                 next.PerformClick();
                 next.PerformClick();
                 Assert.Equal("Separator", tree.SelectedNode.Text);
-                Assert.Equal("Only in the first label", status.Text);
+                Assert.Equal("Seulement dans la première étiquette", status.Text);
                 Assert.True(previous.Enabled);
                 previous.PerformClick();
                 Assert.Equal("Title", tree.SelectedNode.Text);
-                Assert.Equal("Changed", status.Text);
+                Assert.Equal("Modifié", status.Text);
+                // The font's parts are named in the form's language, as in the report.
+                GridItem row = ((PropertyGrid)form.Controls.Find("prgFirst", true)[0]).SelectedGridItem;
+                while (row.Parent != null)
+                    row = row.Parent;
+                Assert.Equal(new[] { "Nom", "Style", "Taille" }, row.GridItems["Police"].GridItems.Cast<GridItem>().Select(i => i.Label).ToArray());
 
                 // Selecting a node in the tree moves to its change; the last one disables "next".
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Last();
-                Assert.Equal("RF tag", tree.SelectedNode.Text);
+                Assert.Equal("Tag RF", tree.SelectedNode.Text);
                 Assert.False(next.Enabled);
                 form.Close();
             }

@@ -253,6 +253,15 @@ namespace DorvaRen.Client.LabelComparator.UI.Localization.LCFormStrings {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string cancelBtn_Text {
+            get {
+                return ResourceManager.GetString("cancelBtn_Text", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Print.
         /// </summary>
         internal static string prnBtn_Text {
