@@ -35,6 +35,7 @@ namespace PribeVex
 		private TextStrip[] textStrips = new TextStrip[4];
 
 		public CtrlBatchPrint batchPrint;
+		private bool batchPrintStale;
 		public EditDatabase editDatabase;
 		public EditQuery editQuery;
 		public CtrlDatabaseStructure databaseStructure;
@@ -209,6 +210,8 @@ namespace PribeVex
 				Font = PreferedFont;
 
 			batchPrint = new CtrlBatchPrint(m_DBHandler, AppSettings.PreferencesSettings, m_Lppx2Manager);
+			// Read before the view has a parent: until then its panels read back the Visible they are given.
+			batchPrint.Deserialize(AppSettings.PrintSettings);
 			editDatabase = new EditDatabase(m_DBHandler);
 			editQuery = new EditQuery(m_DBHandler);
 			databaseStructure = new CtrlDatabaseStructure(m_DBHandler);
@@ -218,7 +221,6 @@ namespace PribeVex
 			AddView(View.Structure, databaseStructure, m_ProductSettings.AllowDbStructure);
 			bnOpen.Enabled = m_ProductSettings.AllowDbConnection;
 			bnNew.Enabled = m_ProductSettings.AllowDbConnection;
-			batchPrint.Deserialize(AppSettings.PrintSettings);
 
 			panelIconBar.Visible = settings.showIconBar;
 			ShowView((View)settings.CurrentView);
@@ -230,6 +232,8 @@ namespace PribeVex
 
 		private void AddView(View view, Control control, bool allowed)
 		{
+			// Under Mono a hidden panel is not laid out, and its view loads when shown, before the layout.
+			panelView[(int)view].Size = panelViews.ClientSize;
 			control.Dock = DockStyle.Fill;
 			panelView[(int)view].Controls.Add(control);
 			control.BringToFront();
@@ -256,6 +260,11 @@ namespace PribeVex
 				panelView[i].Visible = (i == (int)view);
 				bnViews[i].FlatStyle = (i == (int)view) ? FlatStyle.Flat : FlatStyle.Standard;
 			}
+			if (view == View.BatchPrint && batchPrintStale)
+			{
+				batchPrintStale = false;
+				batchPrint.UpdateView();
+			}
 		}
 
 		private void bnView_Click(object sender, System.EventArgs e)
@@ -274,6 +283,7 @@ namespace PribeVex
 				DataBase dataBase = new DataBase();
 				dataBase.Name = Path.GetFileNameWithoutExtension(FileName);
 				dataBase.ConnectionString = "Data Source=" + FileName;
+				dataBase.ShowViews = true;
 				dataBase.Load();
 				m_DBHandler.DataBase = dataBase;
 			}
@@ -395,7 +405,10 @@ namespace PribeVex
 		{
 			if (batchPrint == null)
 				return;
-			batchPrint.UpdateView();
+			// The batch print view lays out by what its panels show, which it reads only while shown.
+			batchPrintStale = m_CurrentView != View.BatchPrint;
+			if (!batchPrintStale)
+				batchPrint.UpdateView();
 			editDatabase.UpdateView();
 			editQuery.UpdateView();
 			databaseStructure.UpdateView();
@@ -439,6 +452,8 @@ namespace PribeVex
 			}
 			settings.CurrentView = (int)m_CurrentView;
 			settings.showIconBar = panelIconBar.Visible;
+			// The batch print view's panels read as shown only while the view is shown.
+			panelView[(int)View.BatchPrint].Visible = true;
 			batchPrint.Serialize(ref AppSettings.PrintSettings);
 			AppSettings.SaveAppSettings();
 			ProductSettingsSerializer.Save(m_ProductSettings);

@@ -127,11 +127,12 @@ namespace Tests.PribeVex
         [Fact]
         public void ChoosingATableFillsTheEditView()
         {
+            Sql("CREATE VIEW Cheap AS SELECT * FROM Items WHERE Price < 1");
             formDManNet form = Start();
             try
             {
                 Do(form, () => form.OpenDatabase(file));
-                Assert.Equal(new[] { "Items", "Notes" }, form.cbTable.Items.Cast<string>().ToArray());
+                Assert.Equal(new[] { "Cheap", "Items", "Notes" }, form.cbTable.Items.Cast<string>().ToArray());
                 Do(form, () => form.cbTable.SelectedItem = "Notes");
                 DataTable data = form.editDatabase.dataBaseControl.DataTable;
                 Assert.Equal(new[] { "first", "second" }, data.Rows.Cast<DataRow>().Select(r => (string)r["Text"]).ToArray());
@@ -304,6 +305,8 @@ namespace Tests.PribeVex
             {
                 form.OpenDatabase(file);
                 form.cbTable.SelectedItem = "Notes";
+                Click(form.batchPrint, "bnOptions");
+                Click(form.batchPrint, "bnPreview");
                 form.ShowView(formDManNet.View.Structure);
                 form.Size = new System.Drawing.Size(720, 530);
             });
@@ -315,6 +318,10 @@ namespace Tests.PribeVex
                 Assert.True(form.databaseStructure.Visible);
                 Assert.Equal("Notes", form.cbTable.SelectedItem);
                 Assert.Equal(new System.Drawing.Size(720, 530), form.Size);
+                // the batch print settings and preview are shown again
+                Do(form, () => form.ShowView(formDManNet.View.BatchPrint));
+                Assert.True(form.batchPrint.Controls.Find("panelSettings", true)[0].Visible);
+                Assert.True(form.batchPrint.Controls.Find("panelPreviewLabel", true)[0].Visible);
             }
             finally { Close(form); }
         }

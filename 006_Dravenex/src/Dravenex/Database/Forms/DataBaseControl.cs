@@ -397,6 +397,7 @@ namespace Dravenex.Database.Forms
                 BindingContext[dataTable].CancelCurrentEdit();
             dataTable.RejectChanges();
             isModified = false;
+            GridDbTable.Invalidate();
         }
 
         /// <summary>
