@@ -37,12 +37,7 @@ namespace Tests.PribeVex
         /// <summary>Opens the table Labels in the batch print view; returns the view's grid data.</summary>
         DataTable OpenLabels(formDManNet form)
         {
-            Do(form, () =>
-            {
-                form.OpenDatabase(file);
-                form.cbTable.SelectedItem = "Labels";
-                form.ShowView(formDManNet.View.BatchPrint);
-            });
+            Open(form, "Labels", formDManNet.View.BatchPrint);
             return Records(form).DataTable;
         }
 

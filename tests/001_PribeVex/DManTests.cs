@@ -88,6 +88,17 @@ namespace Tests.PribeVex
             form.EndInvoke(result);
         }
 
+        /// <summary>Opens the test's file, chooses the table and shows the view.</summary>
+        void Open(formDManNet form, string table, formDManNet.View view)
+        {
+            Do(form, () =>
+            {
+                form.OpenDatabase(file);
+                form.cbTable.SelectedItem = table;
+                form.ShowView(view);
+            });
+        }
+
         static void Close(formDManNet form)
         {
             Do(form, () => form.Close());
@@ -147,12 +158,7 @@ namespace Tests.PribeVex
             formDManNet form = Start();
             try
             {
-                Do(form, () =>
-                {
-                    form.OpenDatabase(file);
-                    form.cbTable.SelectedItem = "Items";
-                    form.ShowView(formDManNet.View.EditData);
-                });
+                Open(form, "Items", formDManNet.View.EditData);
                 Do(form, () =>
                 {
                     form.editDatabase.dataBaseControl.DataTable.Rows[0]["Name"] = "nut";
@@ -182,12 +188,7 @@ namespace Tests.PribeVex
             formDManNet form = Start();
             try
             {
-                Do(form, () =>
-                {
-                    form.OpenDatabase(file);
-                    form.cbTable.SelectedItem = "Items";
-                    form.ShowView(formDManNet.View.Queries);
-                });
+                Open(form, "Items", formDManNet.View.Queries);
                 // The add button opens the query name dialog; it is answered as a user would.
                 Thread answer = new Thread(() =>
                 {
@@ -238,13 +239,8 @@ namespace Tests.PribeVex
             formDManNet form = Start();
             try
             {
-                Do(form, () =>
-                {
-                    form.OpenDatabase(file);
-                    form.cbTable.SelectedItem = "Items";
-                    form.ShowView(formDManNet.View.Queries);
-                    form.cbQuery.SelectedItem = "Wrong";
-                });
+                Open(form, "Items", formDManNet.View.Queries);
+                Do(form, () => form.cbQuery.SelectedItem = "Wrong");
                 Thread answer = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => { told = box.Text; box.Close(); });
                 Do(form, () =>
                 {
@@ -276,12 +272,7 @@ namespace Tests.PribeVex
             formDManNet form = Start();
             try
             {
-                Do(form, () =>
-                {
-                    form.OpenDatabase(file);
-                    form.cbTable.SelectedItem = "Items";
-                    form.ShowView(formDManNet.View.Structure);
-                });
+                Open(form, "Items", formDManNet.View.Structure);
                 Do(form, () =>
                 {
                     global::Dravenex.Windows.Forms.TableGrid grid = form.databaseStructure.tableControl.columnGrid;
