@@ -223,10 +223,13 @@ namespace PribeVex
 			bnNew.Enabled = m_ProductSettings.AllowDbConnection;
 
 			panelIconBar.Visible = settings.showIconBar;
-			ShowView((View)settings.CurrentView);
+			ShowView(View.BatchPrint);
 
 			if (settings.defaultDatabase != null && File.Exists(settings.defaultDatabase))
 				OpenDatabase(settings.defaultDatabase);
+			// Read again now that its combos hold the table's columns, the saved label and printer columns among them.
+			batchPrint.Deserialize(AppSettings.PrintSettings);
+			ShowView((View)settings.CurrentView);
 			base.OnLoad(e);
 		}
 

@@ -227,6 +227,32 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void TheLabelAndPrinterColumnsChosenAreChosenAgainAtTheNextStart()
+        {
+            LabelManager2.Application app = Host(true);
+            Sql("ALTER TABLE Labels ADD Lab TEXT; ALTER TABLE Labels ADD Prn TEXT;");
+            formDManNet form = Start(app);
+            OpenLabels(form);
+            Do(form, () =>
+            {
+                ((RadioButton)form.batchPrint.Controls.Find("roNameField", true)[0]).Checked = true;
+                ((ComboBox)form.batchPrint.Controls.Find("cbLabelName", true)[0]).SelectedItem = "Lab";
+                ((RadioButton)form.batchPrint.Controls.Find("roPrinterField", true)[0]).Checked = true;
+                ((ComboBox)form.batchPrint.Controls.Find("cbPrinterName", true)[0]).SelectedItem = "Prn";
+                form.ShowView(formDManNet.View.EditData);
+            });
+            Close(form);
+
+            form = Start(app);
+            try
+            {
+                Assert.Equal("Lab", ((ComboBox)form.batchPrint.Controls.Find("cbLabelName", true)[0]).SelectedItem);
+                Assert.Equal("Prn", ((ComboBox)form.batchPrint.Controls.Find("cbPrinterName", true)[0]).SelectedItem);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void TheWizardSavesALabelWithTheTickedColumnsAsVariablesAndObjects()
         {
             formDManNet form = Start(Host());

@@ -213,6 +213,8 @@ namespace Tests.PribeVex
                 {
                     form.editQuery.selectQueryControl.QueryString = "Price > 1";
                     Click(form.editQuery, "buttonQueryValidation");
+                    form.ShowView(formDManNet.View.EditData);
+                    form.Size = new System.Drawing.Size(1000, 750);
                 });
                 Assert.Equal(2, ((global::Dravenex.Database.Forms.DataBaseControl)form.editQuery.Controls.Find("dataBaseControl", true)[0]).DataTable.Rows.Count);
             }
@@ -221,6 +223,12 @@ namespace Tests.PribeVex
             form = Start();
             try
             {
+                // closed from another view: the query's text box is within its tab when the view is shown
+                Do(form, () => form.ShowView(formDManNet.View.Queries));
+                Panel tab = form.editQuery.selectQueryControl.panelTab;
+                TextBox query = tab.Controls.OfType<TextBox>().Single(b => b.Multiline);
+                Assert.Equal("Price > 1", query.Text);
+                Assert.True(query.Height > 0 && tab.ClientRectangle.Contains(query.Bounds));
                 Assert.Equal(new[] { "(no query)", "Dear" }, form.cbQuery.Items.Cast<string>().ToArray());
                 Assert.Equal("Dear", form.cbQuery.SelectedItem);
                 Assert.Equal(new[] { "lamp", "chair" },

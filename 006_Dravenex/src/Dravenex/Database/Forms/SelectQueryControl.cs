@@ -36,30 +36,36 @@ namespace Dravenex.Database.Forms
         {
             cbField = new ComboBox();
             cbField.DropDownStyle = ComboBoxStyle.DropDownList;
-            cbField.Location = new Point(4, 4);
+            cbField.Location = new Point(0, 4);
             cbField.Size = new Size(130, 21);
             cbOperator = new ComboBox();
             cbOperator.DropDownStyle = ComboBoxStyle.DropDownList;
             cbOperator.Items.AddRange(new object[] { "=", "<>", "<", "<=", ">", ">=", "LIKE" });
             cbOperator.SelectedIndex = 0;
-            cbOperator.Location = new Point(138, 4);
+            cbOperator.Location = new Point(134, 4);
             cbOperator.Size = new Size(60, 21);
             txtValue = new TextBox();
-            txtValue.Location = new Point(202, 4);
+            txtValue.Location = new Point(198, 4);
             txtValue.Size = new Size(110, 21);
-            buttonAnd = NewButton("AND", 4);
-            buttonOr = NewButton("OR", 84);
-            buttonClear = NewButton("Clear", 164);
+            buttonAnd = NewButton("AND", 0);
+            buttonOr = NewButton("OR", 80);
+            buttonClear = NewButton("Clear", 160);
             txtQuery = new TextBox();
             txtQuery.Multiline = true;
             txtQuery.ScrollBars = ScrollBars.Vertical;
-            txtQuery.Location = new Point(4, 60);
-            txtQuery.Size = new Size(308, 120);
-            txtQuery.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            txtQuery.Dock = DockStyle.Fill;
+            Panel panelConditions = new Panel();
+            panelConditions.Dock = DockStyle.Top;
+            panelConditions.Height = 56;
+            panelConditions.Controls.AddRange(new System.Windows.Forms.Control[] { cbField, cbOperator, txtValue, buttonAnd, buttonOr, buttonClear });
 
+            // The query text fills the tab under the conditions, with their margin. It is docked, not
+            // anchored: a box anchored to a tab of another size, or one that Mono gives back its first
+            // height when its window is made, ran past the tab or shrank to nothing.
             panelTab = new Panel();
             panelTab.Dock = DockStyle.Fill;
-            panelTab.Controls.AddRange(new System.Windows.Forms.Control[] { cbField, cbOperator, txtValue, buttonAnd, buttonOr, buttonClear, txtQuery });
+            panelTab.Padding = new Padding(4, 0, 4, 4);
+            panelTab.Controls.AddRange(new System.Windows.Forms.Control[] { txtQuery, panelConditions });
 
             buttonValidation = new Button();
             buttonValidation.Text = "Validate";
