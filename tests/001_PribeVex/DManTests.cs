@@ -190,21 +190,11 @@ namespace Tests.PribeVex
             {
                 Open(form, "Items", formDManNet.View.Queries);
                 // The add button opens the query name dialog; it is answered as a user would.
-                Thread answer = new Thread(() =>
+                Thread answer = Answer<AddQuery>(dialog => true, dialog =>
                 {
-                    AddQuery dialog = null;
-                    for (int i = 0; i < 400 && dialog == null; i++)
-                    {
-                        Thread.Sleep(50);
-                        dialog = System.Windows.Forms.Application.OpenForms.OfType<AddQuery>().FirstOrDefault(d => d.Visible);
-                    }
-                    dialog.Invoke(new Action(() =>
-                    {
-                        dialog.Controls.Find("tbQueryName", true)[0].Text = "Dear";
-                        ((Button)dialog.AcceptButton).PerformClick();
-                    }));
+                    dialog.Controls.Find("tbQueryName", true)[0].Text = "Dear";
+                    ((Button)dialog.AcceptButton).PerformClick();
                 });
-                answer.Start();
                 Do(form, () => Click(form.editQuery, "bnAddQuery"));
                 answer.Join();
                 Assert.Equal("Dear", form.cbQuery.SelectedItem);
