@@ -123,9 +123,15 @@ namespace PribeVex
                     {
                         if (value.iValue.ToString().CompareTo(TextBox.Text) != 0)
                         {
-                            // Throws FormatException on non-numeric text. Any positive value shows
+                            // Non-numeric text is rejected and Commit returns false. Any positive value shows
                             // image 1; zero or negative shows image 0.
-                            value.iValue = Convert.ToInt32(TextBox.Text);
+                            int parsed;
+                            if (!int.TryParse(TextBox.Text, out parsed))
+                            {
+                                rowEdit = rowNum;
+                                return false;
+                            }
+                            value.iValue = parsed;
                             if (value.iValue > 0)
                             {
                                 value.iImage = 1;
@@ -159,9 +165,9 @@ namespace PribeVex
             bool AlignToRight)
         {
             object2 value = (object2)this.GetColumnValueAtRow(dataSource, rowNum);
-            // Paint assumes every row holds an object2 and that the ImageList has at least as many
+            // A row with no value yet shows image 0. Paint assumes that the ImageList has at least as many
             // images as the largest iImage value.
-            Image img = (Image)_icons.Images[value.iImage];
+            Image img = (Image)_icons.Images[value != null ? value.iImage : 0];
 
             Rectangle r = new Rectangle(Bounds.X, Bounds.Y, img.Size.Width, Bounds.Height);
             g.FillRectangle(BackBrush, r);
