@@ -254,7 +254,7 @@ namespace PribeVex
 
                 ConnectToLppx2();
 
-                LabelManager2.Document ActiveDoc = GetActiveDocument();
+                LabelManager2.Document ActiveDoc = (m_CsApp != null) ? GetActiveDocument() : null;
 
                 if (ActiveDoc != null)
                 {
