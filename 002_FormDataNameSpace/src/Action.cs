@@ -184,7 +184,7 @@ namespace FormDataNameSpace
                                         break;
                                     }
                                 }
-                                if (!ok)
+                                if (!ok && i < ac.Parameters.Count)
                                 {
                                     Params[i].Description = ac.Parameters[i].Description;
                                 }
