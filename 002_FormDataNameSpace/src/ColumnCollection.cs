@@ -120,7 +120,12 @@ namespace FormDataNameSpace
 			{
 				// On met des noms par défaut s'il ne sont pas spécifiés
 				if (((Column)value).Name == null || ((Column)value).Name == String.Empty)
-					((Column)value).Name = "Column" + Count.ToString();
+				{
+					int n = Count;
+					while (this["Column" + n.ToString()] != null)
+						n++;
+					((Column)value).Name = "Column" + n.ToString();
+				}
 				// On copie les settings par défaut dans la Colonne si elles n'ont pas de couleurs et de font
 				if (((Column)value).BackColor.Alpha == 0)
 					((Column)value).BackColor = DefaultBackColor;
