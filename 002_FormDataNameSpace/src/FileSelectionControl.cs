@@ -634,12 +634,27 @@ namespace FormDataNameSpace
 			
 				if(image!=null)
 				{
-					// FixedSize draws into a new bitmap, so the source image can be disposed
-					// straight after.
-					pictureBoxPreview.Image=FixedSize(image,pictureBoxPreview.Width,pictureBoxPreview.Height,pictureBoxPreview.BackColor);
-					image.Dispose();
+					try
+					{
+						this.Invoke(new SetPreviewImageHandler(SetPreviewImage),new object[]{image});
+					}
+					catch(InvalidOperationException)
+					{
+						image.Dispose();
+					}
 				}
 			}
+		}
+
+		private delegate void SetPreviewImageHandler(Image image);
+
+		private void SetPreviewImage(Image image)
+		{
+			// FixedSize draws into a new bitmap, so the source image can be disposed
+			// straight after.
+			if(!Closed && !pictureBoxPreview.IsDisposed)
+				pictureBoxPreview.Image=FixedSize(image,pictureBoxPreview.Width,pictureBoxPreview.Height,pictureBoxPreview.BackColor);
+			image.Dispose();
 		}
 
 		protected override void OnParentChanged(EventArgs e)
