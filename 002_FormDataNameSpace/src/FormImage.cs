@@ -152,8 +152,8 @@ namespace FormDataNameSpace
             ratioH = ((double) Height)/h;
             if(ratioH<ratioW) ratio = ratioH; else ratio = ratioW;
             // The cast truncates, so the result can be a pixel short of the box.
-            width   = (int) (w*ratio);
-            height  = (int) (h*ratio);
+            width   = Math.Max(1, (int) (w*ratio));
+            height  = Math.Max(1, (int) (h*ratio));
             img     = ResizeImage(Img, width, height, BackColor);
             break;
         }    
@@ -181,6 +181,7 @@ namespace FormDataNameSpace
                
         // Draw the image and and align it in the new image
         DrawAlignedImage(img, scaledImg, Alignment);  
+        scaledImg.Dispose();
 
         return(img);
       }
