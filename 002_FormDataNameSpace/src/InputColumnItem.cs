@@ -129,7 +129,7 @@ namespace FormDataNameSpace
 			if(this.Contents.Type == Contents.TypeContents.Variable)
 			{
 				if(cell == null)
-					cell = new TextBoxCell();
+					TypeOfCell = typeOfCell;
 			}
 			else
 				cell = null;
