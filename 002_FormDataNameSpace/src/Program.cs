@@ -65,8 +65,9 @@ namespace FormDataNameSpace
 		    // Invoke compilation.
 			CompilerResults cr =  icc.CompileAssemblyFromFile(cp, codeFile);
 
-			// The compile results are not checked, so a failed compile either loads an older
-			// Output.dll left on disk or throws here.
+			// A failed compile (including when Output.dll is still loaded and locked) stops here.
+			if (cr.Errors.HasErrors)
+				throw new InvalidOperationException(cr.Errors[0].ToString());
 			Assembly ASM = Assembly.LoadFrom(dllName) ;
 			Type tom = ASM.GetType("FormDesigner.Program");
 			object a = Activator.CreateInstance(tom, new object[] {Form, CsApp});
