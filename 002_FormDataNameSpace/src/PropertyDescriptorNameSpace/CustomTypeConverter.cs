@@ -122,6 +122,7 @@ namespace PropertyDescriptorNameSpace
                             SelectQueryControl.DataSource = ((DataBaseTableDatas)context.Instance).DbConnection.DataBase.Tables[((DataBaseTableDatas)context.Instance).Table];
                     SelectQueryControl.QueryStringChanged += new Dravenex.Database.Forms.SelectQueryControl.ChangeEventHandler(SelectQueryControl_QueryStringChanged);
                     wfes.DropDownControl(SelectQueryControl);
+                    SelectQueryControl.QueryStringChanged -= new Dravenex.Database.Forms.SelectQueryControl.ChangeEventHandler(SelectQueryControl_QueryStringChanged);
 
                     // Read after DropDownControl returns, that is, after the drop-down has closed.
                     String s = (String)SelectQueryControl.QueryString.Clone();
@@ -520,7 +521,7 @@ namespace PropertyDescriptorNameSpace
 
                 // Filter text in OpenFileDialog style: pairs of description and pattern separated
                 // by "|".
-                oFileSelectInit.FilterString += "| *.bmp,*.gif,*.jpg,*.png,*.pcx | Bitmap (*.bmp)| *.bmp | Gif (*.gif)|*.gif | Jpeg (*.jpg)|*.jpg | Png (*.png) | (*.png) |";
+                oFileSelectInit.FilterString += "| *.bmp;*.gif;*.jpg;*.png;*.pcx | Bitmap (*.bmp)| *.bmp | Gif (*.gif)|*.gif | Jpeg (*.jpg)|*.jpg | Png (*.png) | *.png |";
                 if (FormDataNameSpace.SharedDatas.Resources != null)
                     oFileSelectInit.FilterString += FormDataNameSpace.SharedDatas.Resources.GetString("AllFiles") + " (*.*)|*.*";
                 else
