@@ -119,8 +119,8 @@ namespace FormDataNameSpace
 
 
     /// <summary>
-    /// Returns the first selected item. Current is read without checking MoveNext, so an empty
-    /// selection makes it throw, and a selection that is not a CollectionBase gives null.
+    /// Returns the first selected item. An empty selection, or a selection that is not a
+    /// CollectionBase, gives null.
     /// </summary>
     public static Object FormDesignedSelection
     {
@@ -152,8 +152,8 @@ namespace FormDataNameSpace
                   if (selection is CollectionBase)
                   {
                     IEnumerator enumSelection = ((CollectionBase)selection).GetEnumerator();
-                    enumSelection.MoveNext();
-                    return(enumSelection.Current);
+                    if (enumSelection.MoveNext())
+                      return(enumSelection.Current);
                   }
                 }
               }
