@@ -141,6 +141,7 @@ namespace FormDataNameSpace
 		/// </summary>
 		public TypeOfTableDatas ()
 		{
+			title = "Table";
 			ColumnsAutoWidth = true;
 		}
 
@@ -386,6 +387,9 @@ namespace FormDataNameSpace
         /// </summary>
         public void FillTable(object Form)
         {
+            if (Columns.Count < 2)
+                return;
+
             PropertyInfo piData = Form.GetType().GetProperty("FormDatas");
             object formDatas = piData.GetValue(Form, null);
             VariableCollection variables = (VariableCollection)formDatas.GetType().GetProperty("Variables").GetValue(formDatas, null);
