@@ -231,9 +231,21 @@ namespace FormDescriptorNameSpace
         {
             string Text = GetColumnValueAtRow(Source, rowNum).ToString();
 
+            // Position of the painted row in the table, which is how Column.Items is ordered.
+            int j = rowNum;
+            if (rowNum >= 0)
+            {
+                DataRow ThisRow = ((DataTable)DataGrid.DataSource).DefaultView[rowNum].Row;
+                j = 0;
+                while (j < ((DataTable)DataGrid.DataSource).Rows.Count && ((DataTable)DataGrid.DataSource).Rows[j] != ThisRow)
+                {
+                    j++;
+                }
+            }
+
             // Rows beyond Column.Items are drawn without a font, which draws the placeholder line
             // instead of text.
-            if (Column.Items.Count > rowNum)
+            if (Column.Items.Count > j)
             {
                 if (this.DataGridTableStyle.DataGrid.IsSelected(rowNum))
                 {
@@ -244,12 +256,12 @@ namespace FormDescriptorNameSpace
                 {
                     if (rowNum >= 0)
                     {
-                        BackBrush = new SolidBrush(Column.Items[rowNum].BackColor.GetColor());
-                        ForeBrush = new SolidBrush(Column.Items[rowNum].ForeColor.GetColor());
+                        BackBrush = new SolidBrush(Column.Items[j].BackColor.GetColor());
+                        ForeBrush = new SolidBrush(Column.Items[j].ForeColor.GetColor());
                     }
                 }
 
-                PaintText(g, Bounds, Text, BackBrush, ForeBrush, Column.Items[rowNum].Font.GetFont(), AlignToRight);
+                PaintText(g, Bounds, Text, BackBrush, ForeBrush, Column.Items[j].Font.GetFont(), AlignToRight);
             }
             else
                 PaintText(g, Bounds, Text, BackBrush, ForeBrush, null, AlignToRight);
