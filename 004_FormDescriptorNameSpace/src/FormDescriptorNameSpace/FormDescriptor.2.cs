@@ -20,7 +20,7 @@ namespace FormDescriptorNameSpace
 
 		/// <summary>
 		/// Structural equality: value types by Equals, comparables by CompareTo, lists item by
-		/// item, then every property not marked XmlIgnore.
+		/// item, then every property not marked XmlIgnore, apart from a list's Capacity.
 		/// </summary>
 		static public bool Equals(object Object1, object Object2)
 		{
@@ -62,6 +62,7 @@ namespace FormDescriptorNameSpace
 				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties( Object1 );
 				foreach( PropertyDescriptor property in properties)
 				{
+					if(Object1 is IList && property.Name=="Capacity") continue;
 					AttributeCollection attributs=property.Attributes ;
 					if(!attributs.Contains(new  XmlIgnoreAttribute()))
 					{
@@ -88,6 +89,11 @@ namespace FormDescriptorNameSpace
 		/// </summary>
 		static public void Clone(ref object newObject, object refObject)
 		{
+			if(refObject==null)
+			{
+				newObject=null;
+				return;
+			}
 			if(refObject is ValueType)
 			{
 				newObject=refObject;
@@ -104,7 +110,10 @@ namespace FormDescriptorNameSpace
 			//Clonage des tableaux
 			if(refObject is IList)
 			{
-				newObject=Activator.CreateInstance(refObject.GetType());
+				if(newObject==null || refObject.GetType()!=newObject.GetType())
+					newObject=Activator.CreateInstance(refObject.GetType());
+				else
+					((IList)newObject).Clear();
 
 				foreach(object item in (IList)refObject)
 				{
