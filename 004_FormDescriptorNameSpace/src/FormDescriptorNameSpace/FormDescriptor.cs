@@ -706,9 +706,12 @@ namespace FormDescriptorNameSpace
                     (int) ratio});
 
                     FormPreviewBox.ImagePreview = preview;
-                    // DrawPreview runs on this background thread and assigns PictureBox.Image from
-                    // it.
-                    FormPreviewBox.DrawPreview(Control);
+                    // DrawPreview assigns PictureBox.Image, so it is run on the control's UI thread.
+                    System.Windows.Forms.Control Target = Control;
+                    if (Target.InvokeRequired)
+                        Target.Invoke(new System.Windows.Forms.MethodInvoker(delegate { FormPreviewBox.DrawPreview(Target); }));
+                    else
+                        FormPreviewBox.DrawPreview(Target);
                 }
         }
         catch (Exception)
