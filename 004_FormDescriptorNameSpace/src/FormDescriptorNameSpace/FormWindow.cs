@@ -177,6 +177,8 @@ namespace FormDescriptorNameSpace
 								// with the back colour.
 								Image	image	= Image.FromFile(FullFileName);
 								Image	normalImage	= FormImage.GetStretchAlignImage(image, size.Width, size.Height, backgroundImage.StretchMode, backgroundImage.Alignment, backColor.GetColor());
+								if (normalImage != image)
+									image.Dispose();
 								// The previous image is disposed before replacement; a load
 								// failure leaves the old image in place.
 								if (Window.BackgroundImage != null)
