@@ -740,8 +740,14 @@ namespace FormGenerator
 										string strSearchSpace = Dependency.Status.Substring(nIndex);
 										nIndex = strSearchSpace.IndexOf(ObjectNameChanged);
 										// Search the next character to see if there is a separator
-										if (nIndex != -1 && strSearchSpace[nIndex + ObjectNameChanged.Length] == ObjectDependencies.VariableNameSep)
-											bFound = true;
+										while (nIndex != -1 && !bFound)
+										{
+											int nEnd = nIndex + ObjectNameChanged.Length;
+											if (nEnd == strSearchSpace.Length || strSearchSpace[nEnd] == ObjectDependencies.VariableNameSep)
+												bFound = true;
+											else
+												nIndex = strSearchSpace.IndexOf(ObjectNameChanged, nIndex + 1);
+										}
 									} else 
 										bFound = true;
 								}
