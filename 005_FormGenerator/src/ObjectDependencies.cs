@@ -21,6 +21,7 @@ namespace FormGenerator
 		private VariableNameAttribute VariableNameAttribute = new VariableNameAttribute(); 
 		private IsVariableAttribute IsVariableAttribute = new IsVariableAttribute(); 
 		private XmlIgnoreAttribute XmlIgnoreAttribute = new XmlIgnoreAttribute();
+		private ArrayList VisitedPath = new ArrayList();
 
 		public ObjectDependencies()
 		{
@@ -75,6 +76,9 @@ namespace FormGenerator
 		/// </summary>
 		void RetrieveVariablesUsed(object Object, ArrayList VariablesName)
 		{
+			if (Object != null && IsOnVisitedPath(Object))
+				return;
+			VisitedPath.Add(Object);
 			if (Object is IList)
 			{
 				for(int i = 0; i < ((IList)Object).Count ; i++)
@@ -118,6 +122,17 @@ namespace FormGenerator
 				if (ObjectIsVariable && strThisObjectVariableName != null)
 					VariablesName.Add(strThisObjectVariableName);
 			}
+			VisitedPath.RemoveAt(VisitedPath.Count - 1);
+		}
+
+		private bool IsOnVisitedPath(object Object)
+		{
+			foreach(object ob in VisitedPath)
+			{
+				if (Object.GetType().IsValueType ? Object.Equals(ob) : ReferenceEquals(Object, ob))
+					return true;
+			}
+			return false;
 		}
 	}
 }
