@@ -573,7 +573,7 @@ namespace FormViewer
 
 			// A click right of the last column selects nothing. An index past the last item is
 			// cleared below.
-			if(nWidthNbNb >= nWidthNb)
+			if(nWidthNbNb >= nWidthNb || pt.X < 0 || pt.Y < 0)
 			{
 				//On a cliqué en dehors
 				this.selectedIndex = -1;
@@ -655,6 +655,7 @@ namespace FormViewer
 		public void InvalidateThumbnail(int nIndex)
 		{
 			Rectangle recRedraw = GetThumbVirtRectangle(nIndex);
+			recRedraw.Offset(0, -this.VScrollBar.Value);
 			Invalidate(recRedraw);
 		}
 
