@@ -744,25 +744,31 @@ namespace DorvaRen.Client.LabelComparator.UI
         /// </summary>
         void IUpdateUIAsync.BeginLoadingOperation()
         {
+            IChangesSubject subject = null;
             try
             {
                 System.Threading.Thread.CurrentThread.CurrentUICulture = _csCulture;
 
-                if (_labelComparator == null)
-                    _labelComparator = new CSLabelComparator();
+                Core.LabelComparator comparator = _labelComparator;
+                if (comparator == null)
+                {
+                    comparator = new CSLabelComparator();
+                    _labelComparator = comparator;
+                }
 
-                _subject = new ChangesSubject();
+                subject = new ChangesSubject();
+                _subject = subject;
                 // Compare runs off the UI thread and may take a while; its result replaces the
                 // changes of a fresh subject.
-                _subject.Changes = _labelComparator.Compare(_firstLabel, _secondLabel);
+                subject.Changes = comparator.Compare(_firstLabel, _secondLabel);
             }
             catch (DorvaRen.Client.LabelComparator.Core.Exceptions.LabelsCoincideException)
             {
                 // Identical labels are not an error: an empty iterator is installed so observers
                 // show "no differences" and not a failure.
-                _subject.Changes = new UpToDateBidirectionalIterator<LabelObjectChange>();
-                _subject.Changes.Reset();
-                this.Invoke(new MethodInvoker(((IUpdateUIAsync)this).EndLoadingOperation));
+                subject.Changes = new UpToDateBidirectionalIterator<LabelObjectChange>();
+                subject.Changes.Reset();
+                InvokeIfOpen(new MethodInvoker(((IUpdateUIAsync)this).EndLoadingOperation));
                 return;
             }
             catch (Exception ex)
@@ -770,11 +776,31 @@ namespace DorvaRen.Client.LabelComparator.UI
                 ErrorDelegate errHandle = new ErrorDelegate(((IUpdateUIAsync)this).ErrorOccuredWhenLoading);
                 // The exception is marshalled back to the UI thread, which clears the changes and
                 // reports the message there.
-                this.Invoke(errHandle, ex);
+                InvokeIfOpen(errHandle, ex);
                 return;
             }
 
-            this.Invoke(new MethodInvoker(((IUpdateUIAsync)this).EndLoadingOperation));
+            InvokeIfOpen(new MethodInvoker(((IUpdateUIAsync)this).EndLoadingOperation));
+        }
+
+        /// <summary>
+        /// Invokes the method on the UI thread unless the form has already been closed.
+        /// </summary>
+        private void InvokeIfOpen(Delegate method, params object[] args)
+        {
+            try
+            {
+                if (!IsDisposed && !Disposing && IsHandleCreated)
+                    this.Invoke(method, args);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+                if (!IsDisposed && IsHandleCreated)
+                    throw;
+            }
         }
 
         void IUpdateUIAsync.ErrorOccuredWhenLoading(Exception ex)
