@@ -852,7 +852,13 @@ namespace DorvaRen.Client.LabelComparator.UI
                 _subject.Changes.Reset();
                 _labelsCoincide = true;
                 // Якщо метки ідентичні - видаємо відповідне повідомлення
-                Invoke(new MethodInvoker(((IUpdateUIAsync) this).EndLoadingOperation));
+                try
+                {
+                    Invoke(new MethodInvoker(((IUpdateUIAsync) this).EndLoadingOperation));
+                }
+                catch
+                {
+                }
                 return;
             }
             catch (COMException)
@@ -1297,6 +1303,9 @@ namespace DorvaRen.Client.LabelComparator.UI
                 // A page that ends on the last row of the last group is the last page.
                 if (lastItem != null && comparisonResultView.Groups.IndexOf(lastItem.Group) == comparisonResultView.Groups.Count - 1
                     && lastItem.Group.Items.IndexOf(lastItem) == lastItem.Group.Items.Count - 1)
+                    morePagesToPrint = false;
+                // Leaving the loop with room left on the page means no groups remain.
+                if (count < linesPerPage)
                     morePagesToPrint = false;
                 // Pages are numbered by the same handler, so _currentPage counts calls.
                 _currentPage++;
