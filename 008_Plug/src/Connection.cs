@@ -112,12 +112,13 @@ namespace Plug
 		}
 
 		/// <summary>
-		/// Destructor. This calls Quit() to ensure that resources are freed.
+		/// Destructor. This calls Quit() for an application obtained by this instance to ensure that resources are freed.
 		/// </summary>
 		~Connection()
 		{
 			// The finalizer runs on the finalizer thread, and Quit swallows its exceptions there.
-			Quit();
+			if (SecureObject != null)
+				Quit();
 		}
 
 		/// <summary>
@@ -766,7 +767,6 @@ namespace Plug
                     }
                     Marshal.ReleaseComObject(Var);
                 }
-                Marshal.ReleaseComObject(Doc);
             }
             return Values;
         }
@@ -922,6 +922,8 @@ namespace Plug
 
 			// This uses the same before and after count check as GetDocumentPreview, so a document
 			// the caller already had open stays open.
+			if (Docs == null)
+				return null;
 			int nCount = Docs.Count;
 			Document Doc = GetOpenDocument(PathName);
 			if (Doc != null)
@@ -1101,7 +1103,8 @@ namespace Plug
 					if (System.IO.File.Exists(File))
 					{
 						System.IO.FileStream fs = new System.IO.FileStream(File, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-						Pic = Image.FromStream(fs, true);
+						using (Image Loaded = Image.FromStream(fs, true))
+							Pic = new Bitmap(Loaded);
 						fs.Close();
 					}
 				}
@@ -1138,7 +1141,8 @@ namespace Plug
                 bool OK = CopyImageFromDocumentToFile(File, "png", (short)Percent);
                 if (OK && System.IO.File.Exists(File))
                 {
-                    Pic = Image.FromFile(File, true);
+                    using (Image Loaded = Image.FromFile(File, true))
+                        Pic = new Bitmap(Loaded);
                 }
             }
             return (Pic);
