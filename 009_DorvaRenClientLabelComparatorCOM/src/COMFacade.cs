@@ -101,9 +101,9 @@ namespace DorvaRen.Client.LabelComparator.COMFacade
         {
             get
             {
-                // Reads from the form of the last ShowCompareDlg call; before any call the form is
-                // null and this getter throws.
-                return this.frmLCF.FirstFile;
+                // Reads from the form of the last ShowCompareDlg call; before any call it returns
+                // the stored path.
+                return null != this.frmLCF ? this.frmLCF.FirstFile : this.firstFilePath;
             }
             set
             {
@@ -117,7 +117,7 @@ namespace DorvaRen.Client.LabelComparator.COMFacade
         {
             get
             {
-                return this.frmLCF.SecondFile;
+                return null != this.frmLCF ? this.frmLCF.SecondFile : this.secondFilePath;
             }
             set
             {
