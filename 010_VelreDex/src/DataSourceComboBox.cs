@@ -66,7 +66,7 @@ namespace VelreDex {
                             Marshal.ReleaseComObject(vars);
                         }
 
-                        if(NewVariable != null) {
+                        if(varName != null) {
                             NewVariable = varName;
                         }
 
