@@ -496,7 +496,7 @@ namespace VelreDex {
     }
 
     private void DoTheDbfFolderRetrieval(OdbcConnectionStringBuilder connStr, OdbcConnection conn) {
-      if (!File.Exists(conn.Database)) {
+      if (!Directory.Exists(conn.Database)) {
         OdbcConnectionStringBuilder s = new OdbcConnectionStringBuilder(conn.ConnectionString);
         string dbq = string.Empty;
         try {
@@ -505,11 +505,11 @@ namespace VelreDex {
           dbq = connStr["DBQ"] as string;
         } catch (Exception) {
         }
-        bool fileAssigned = (!String.IsNullOrEmpty(dbq)) && File.Exists(dbq);
+        bool fileAssigned = (!String.IsNullOrEmpty(dbq)) && Directory.Exists(dbq);
 
         // use this if above fails, don't know if this might also contain mistake in Windows when it didn't find the _MemTables folder
         if (!fileAssigned) {
-          fileAssigned = File.Exists(conn.Database);
+          fileAssigned = Directory.Exists(conn.Database);
         }
         if (!fileAssigned && (conn.State & ConnectionState.Open) != 0) {
 
@@ -674,8 +674,8 @@ namespace VelreDex {
           // that table name match under any owner.
           bool found = prefix.Length > 0 ? colOwner == prefix && colTable == localTableName : colTable == localTableName;
           if (found) {
-            // A size is passed only when the driver reports a COLUMN_SIZE column.
-            if (ixColSize >= 0)
+            // A size is passed only when the driver reports a COLUMN_SIZE value.
+            if (ixColSize >= 0 && !colRow.IsNull(ixColSize))
               fields.Add(new DatabaseField(colName, Int32.Parse(colRow[ixColSize].ToString())));
             else
               fields.Add(new DatabaseField(colName));
