@@ -262,7 +262,12 @@ namespace VelreDex {
 
         private string GetOleDbCorrectErrorMessage(string connectionString, Exception ex){
             string result;
-            OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder(connectionString);
+            OleDbConnectionStringBuilder builder;
+            try {
+                builder = new OleDbConnectionStringBuilder(connectionString);
+            } catch(ArgumentException) {
+                return ex.Message;
+            }
             // An ArgumentException with the MSDASQL provider is turned into a specific
             // not-supported message. Every other error keeps its own text.
             if(builder.Provider.Contains("MSDASQL") && ex is ArgumentException)
