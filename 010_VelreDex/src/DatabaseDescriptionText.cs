@@ -516,6 +516,7 @@ namespace VelreDex
 					foreach (DataRow dr in schemaCSV.Rows)
 					{
 						Column col = new Column(this);
+						col.Ordinal = columns.Count;
 						col.Name = dr["ColumnName"].ToString();
 						// A failed cast or query is swallowed; the columns gathered so far still
 						// replace CurrentTextFile.Columns in the finally block.
@@ -548,6 +549,7 @@ namespace VelreDex
 					// Replaces the file's column list with the driver's view, discarding
 					// user-edited types; CurrentColumn moves to the first column or null.
 					CurrentTextFile.Columns = columns;
+					Columns = columns;
 					CurrentColumn = columns.Count > 0 ? columns[0] : null;
 				}
 			}
