@@ -653,7 +653,7 @@ namespace VelreDex
 			bool bAll = (string.IsNullOrEmpty(columnName));
 			if (bAll || columnName == "CurrentFont")
 			{
-				if (Name.Length == 0)
+				if (string.IsNullOrEmpty(Name))
 				{
 					sb.Append(Wizards.GetString("FONT_Error_Name") + Environment.NewLine);
 				}
