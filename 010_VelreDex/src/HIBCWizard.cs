@@ -1,5 +1,4 @@
 using System;
-using HIBCType = VelreDex.HIBCDescription.HIBCType;
 using System.Text;
 
 using System.Windows;
@@ -66,7 +65,7 @@ namespace VelreDex
             {
                 // A LIC type goes to the LIC primary page and any other type goes to GS1. Both
                 // branches then rejoin at the secondary format page.
-                next = (this.HIBCDescription.Type == HIBCType.LIC) ? "HIBCPrimaryLICWizardPage" : "HIBCPrimaryGS1WizardPage";
+                next = (this.HIBCDescription.Type == HIBCDescription.HIBCType.LIC) ? "HIBCPrimaryLICWizardPage" : "HIBCPrimaryGS1WizardPage";
             }
             else if (curPage is HIBCPrimaryLICWizardPage || curPage is HIBCPrimaryGS1WizardPage)
             {
@@ -98,7 +97,7 @@ namespace VelreDex
             else if (curPage is HIBCSecondaryFormatWizardPage)
             {
                 // Going back must return to the same primary page that was chosen from the type.
-                previous = (this.HIBCDescription.Type == HIBCType.LIC) ? "HIBCPrimaryLICWizardPage" : "HIBCPrimaryGS1WizardPage"; 
+                previous = (this.HIBCDescription.Type == HIBCDescription.HIBCType.LIC) ? "HIBCPrimaryLICWizardPage" : "HIBCPrimaryGS1WizardPage"; 
             }
             else if (curPage is HIBCSecondaryDataWizardPage)
             {
