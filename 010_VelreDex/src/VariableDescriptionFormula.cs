@@ -342,7 +342,7 @@ namespace VelreDex
 			if (_currentItem != null)
 			{
 				int i = _items.IndexOf(_currentItem);
-				if (i < _items.Count - 1)
+				if (i >= 0 && i < _items.Count - 1)
 				{
 					Item item = _currentItem;
 					_items.RemoveAt(i);
@@ -549,12 +549,12 @@ namespace VelreDex
 					{
 						// The default value means "no operator" and is not accepted from the UI.
 						// The field is set but no change event is raised here; RestoreOperator
-						// later raises "Operator" on a pool thread so that bindings read the
-						// stored value back.
+						// later raises "Operator" through the current dispatcher so that bindings
+						// read the stored value back.
 						if (value == default(enumOperator))
 						{
 							_operator = value;
-							System.Threading.ThreadPool.QueueUserWorkItem( RestoreOperator, this );
+							System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke( System.Windows.Threading.DispatcherPriority.Normal, new System.Threading.WaitCallback( RestoreOperator ), this );
 							return;
 						}
 						enumOperator oldValue = _operator;
