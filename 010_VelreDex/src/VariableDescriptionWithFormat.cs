@@ -229,6 +229,7 @@ namespace VelreDex
             var other = desc as VariableDescriptionWithFormat;
             if (other != null)
             {
+                IsAutoLength = other.IsAutoLength;
                 MaxLength = other.MaxLength;
                 Prefix = other.Prefix;
                 Suffix = other.Suffix;
