@@ -29,8 +29,8 @@ namespace CyraVex
         }
 
         /// <summary>
-        /// When a new description arrives, the password typed in the box is copied into it, so the
-        /// box is the source of truth here, not the model.
+        /// When a new description arrives, its stored password is loaded into the box, so the
+        /// model is the source of truth here, not the box.
         /// </summary>
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -38,7 +38,7 @@ namespace CyraVex
             oracleDatabase = this.DataContext as DatabaseDescriptionOracle;
             if (null != oracleDatabase)
             {
-                oracleDatabase.Password = this.PbPassword.Password;
+                this.PbPassword.Password = oracleDatabase.Password ?? string.Empty;
             }
         }
 
