@@ -459,10 +459,9 @@ namespace VelreDex
         private void OleDbAddToFieldsCollection(DataRow row, int idxColumnSize, List<DatabaseField> fields, string columnName)
         {
             // Adding to fields collection
-            if (idxColumnSize >= 0)
+            // A size is passed only when the schema holds a size value for the column.
+            if (idxColumnSize >= 0 && !row.IsNull(idxColumnSize))
             {
-                // Throws if the size value is empty or not an integer, e.g. DBNull becomes "" and
-                // int.Parse fails.
                 fields.Add(new DatabaseField(columnName, Int32.Parse(row[idxColumnSize].ToString())));
             }
             else
