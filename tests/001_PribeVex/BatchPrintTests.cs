@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -159,6 +160,32 @@ namespace Tests.PribeVex
                 Print(form, rows, "roAllRecords");
                 Assert.Equal(new[] { "bolt", "lamp", "lamp", "chair", "chair", "chair", "desk" },
                     Spooled().Select(l => l.Split('\t')[1].Substring(5)).ToArray());
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
+        public void AQuantityTypedInTheRowsCellIsKeptAndTextThatIsNoNumberIsRefused()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                DataTable rows = OpenLabels(form);
+                DataGrid grid = Records(form).GridDbTable;
+                DataGridTableStyle style = grid.TableStyles[0];
+                DataGridTextBoxColumn cell = (DataGridTextBoxColumn)style.GridColumnStyles["BoolForPrint"];
+                int column = style.GridColumnStyles.IndexOf(cell);
+                foreach (string typed in new[] { "2", "two" })
+                    Do(form, () =>
+                    {
+                        // The text right of the icon is clicked, which edits the number.
+                        Rectangle bounds = grid.GetCellBounds(2, column);
+                        Cursor.Position = grid.PointToScreen(new Point(bounds.Right - 3, bounds.Top + 3));
+                        grid.CurrentCell = new DataGridCell(2, column);
+                        cell.TextBox.Text = typed;
+                        grid.EndEdit(cell, 2, false);
+                    });
+                Assert.Equal(2, ((object2)rows.Rows[2]["BoolForPrint"]).iValue);
             }
             finally { Close(form); }
         }

@@ -142,10 +142,29 @@ namespace Tests.Forms
         }
 
         [Fact]
+        public void AConnectionLeftToTheCollectorLeavesTheHostsDocumentsOpen()
+        {
+            _app.Documents.Open(Path.Combine("samples", "order.lab"), false);
+            DropConnection();
+            int open = _app.Documents.Count;
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(open, _app.Documents.Count);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void DropConnection()
+        {
+            new Plug.Connection(_app);
+        }
+
+        [Fact]
         public void SavedFormDocumentLoadsBackEqual()
         {
             var serializer = new FormSerialization.FormSerializer();
             FormDocumentDescriptor form = serializer.Load(Path.Combine("samples", "order.xmf"));
+            // A table titled with the default title, which the file leaves out, keeps it too.
+            form.FormWindowElement.FormControlElements.Cast<FormControlElement>().Select(e => e.FormControl).OfType<FormDataGrid>().Single().Datas.Table.Title = "Table";
             string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xmf");
             try
             {
