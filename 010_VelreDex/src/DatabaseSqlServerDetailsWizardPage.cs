@@ -55,8 +55,8 @@ namespace VelreDex
             DatabaseDescriptionSqlServer dd = Wizard.DatabaseDescription as DatabaseDescriptionSqlServer;
             if (dd != null)
             {
-                // Going back is blocked when no databases were found for the server. A null
-                // description always allows going back.
+                // The page is checked on the way back only when databases were found for the
+                // server; with none, or with no description, it is left unchecked.
                 ok = dd.AllDatabases.Length != 0;
             }
             return OnLeavePage(ok);
