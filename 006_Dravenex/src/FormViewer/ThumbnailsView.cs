@@ -324,7 +324,7 @@ namespace FormViewer
 
             int nNewValue;
             int nOldValue;
-            int temp;
+            int nValue;
             if (this.VScrollBar.Maximum > this.ClientRectangle.Height)
 			{
 				nOldValue = this.VScrollBar.Value;
@@ -342,23 +342,23 @@ namespace FormViewer
 
 				// Multiplying by shift lets one condition serve both directions. nLock ends the
 				// walk once it is clamped at 0 or at the last offset.
-				for(temp = nOldValue + shift; shift * temp <= shift * nNewValue && !nLock; temp += shift)
+				for(nValue = nOldValue + shift; shift * nValue <= shift * nNewValue && !nLock; nValue += shift)
 				{
-					if(temp < 0)
+					if(nValue < 0)
 					{
-						temp = 0;
+						nValue = 0;
                         nLock = true;
 					}
 					
-					if(temp >this.VScrollBar.Maximum - this.ClientRectangle.Height)
+					if(nValue >this.VScrollBar.Maximum - this.ClientRectangle.Height)
                     {
 						if (this.VScrollBar.Maximum>= this.ClientRectangle.Height)
 						{
-							temp = this.VScrollBar.Maximum - this.ClientRectangle.Height;
+							nValue = this.VScrollBar.Maximum - this.ClientRectangle.Height;
                             nLock = true;
                         }
 					}
-					this.VScrollBar.Value = temp;
+					this.VScrollBar.Value = nValue;
 				}
 			}
 		}
@@ -568,12 +568,12 @@ namespace FormViewer
 			
 			if (nWidthNb==0) nWidthNb=1;
 
-			int nHeightNb = pt.Y / (this.ThumbnailSize.Height + this.marginBetweenThumbs.Height);
-			int nWidthNbNb = pt.X / (this.ThumbnailSize.Width + this.marginBetweenThumbs.Width);
+			int nPosY = pt.Y / (this.ThumbnailSize.Height + this.marginBetweenThumbs.Height);
+			int nPosX = pt.X / (this.ThumbnailSize.Width + this.marginBetweenThumbs.Width);
 
 			// A click right of the last column selects nothing. An index past the last item is
 			// cleared below.
-			if(nWidthNbNb >= nWidthNb || pt.X < 0 || pt.Y < 0)
+			if(nPosX >= nWidthNb || pt.X < 0 || pt.Y < 0)
 			{
 				//On a cliqué en dehors
 				this.selectedIndex = -1;
@@ -582,7 +582,7 @@ namespace FormViewer
 			else
 			{
 				
-				this.selectedIndex = nHeightNb * nWidthNb  + nWidthNbNb;
+				this.selectedIndex = nPosY * nWidthNb  + nPosX;
 			}
 
 			if(this.selectedIndex <0 || this.selectedIndex > this.ThumbnailList.Count -1)
@@ -683,7 +683,7 @@ namespace FormViewer
 					StringFormat tStrFormatMid = new StringFormat();
 					tStrFormatMid.Alignment = StringAlignment.Center;
 
-					Thumbnail objThumbnail = (Thumbnail)this.thumbnailList[nIndex];
+					Thumbnail objThumbnail = this.thumbnailList[nIndex];
 
 					if(nIndex == this.SelectedIndex)
 					{
@@ -824,13 +824,13 @@ namespace FormViewer
 
 		protected override void OnScroll(ScrollEventArgs se)
 		{
-			int values = se.NewValue;
+			int newValue = se.NewValue;
 
 			base.OnScroll (se);
 
 			// Only moves toward larger values are stepped, 4 at a time, with a repaint after each
 			// step.
-			for (int i = this.Value; i<values;i+=4)
+			for (int i = this.Value; i<newValue;i+=4)
 			{
 				this.Value = i;
 				this.Refresh();

@@ -29,11 +29,11 @@ namespace Dravenex.Windows.Forms
 
             // The title of this namespace is the key under which the desktop directory path is
             // stored.
-            Shell32.Folder NetWorkFolder = Shell.NameSpace(Win32.ShellFolder.CSIDL_DESKTOP);
+            Shell32.Folder desktopFolder = Shell.NameSpace(Win32.ShellFolder.CSIDL_DESKTOP);
 
             string sDesktop = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
 
-            hashFolder[NetWorkFolder.Title] = sDesktop;
+            hashFolder[desktopFolder.Title] = sDesktop;
         }
 
         // Made the constructor private as static constructor  already exists
