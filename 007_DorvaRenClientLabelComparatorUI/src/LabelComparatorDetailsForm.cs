@@ -259,8 +259,8 @@ namespace DorvaRen.Client.LabelComparator.UI
         /// </summary>
         public void Notify()
         {
-            foreach (IObserver itr in _observers)
-                itr.Update(true);
+            foreach (IObserver observer in _observers)
+                observer.Update(true);
         }
 
         /// <summary>
@@ -269,8 +269,8 @@ namespace DorvaRen.Client.LabelComparator.UI
         /// <param name="update">If true then update specified formobserver otherwise specified formobserver must destroy snapshot </param>
         public void Notify(bool update)
         {
-            foreach (IObserver itr in _observers)
-                itr.Update(update);
+            foreach (IObserver observer in _observers)
+                observer.Update(update);
         }
 
         #endregion
@@ -881,12 +881,12 @@ namespace DorvaRen.Client.LabelComparator.UI
 
             gpbChangeBrowser.Controls.Add(trvChangeBrowser);
 
-            TreeViewObserver _treeViewObserver = new TreeViewObserver(_subject, trvChangeBrowser, tspMain);
+            TreeViewObserver treeViewObserver = new TreeViewObserver(_subject, trvChangeBrowser, tspMain);
 
             // The subject's observers are attached in a fixed order: tool strip, tree view, then
             // this form.
             _subject.Attach(_toolStripObserver);
-            _subject.Attach(_treeViewObserver);
+            _subject.Attach(treeViewObserver);
             _subject.Attach(this);
         }
 

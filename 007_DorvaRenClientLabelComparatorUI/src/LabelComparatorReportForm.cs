@@ -342,7 +342,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                 if (_subject.Changes.Current == null) _subject.Changes.MoveNext();
                 if (_subject.Changes.Current != null)
                 {
-                    string property;
+                    string groupPrefix;
                     switch (_subject.Changes.Current.ChangeType)
                     {
                         // Якщо комірка доданна, то додаємо в loaded
@@ -357,8 +357,8 @@ namespace DorvaRen.Client.LabelComparator.UI
                                 // after itself and lists its own properties.
                                 if (createdItem.ParentNode != null && createdItem.ParentNode.ParentNode != null)
                                 {
-                                    property = LCFormStrings.newGroup;
-                                    if (!GroupExists(displayingGroups, property + createdItem.ParentNode.ParentNode.DisplayName))
+                                    groupPrefix = LCFormStrings.newGroup;
+                                    if (!GroupExists(displayingGroups, groupPrefix + createdItem.ParentNode.ParentNode.DisplayName))
                                     {
                                         // ListViewGroups is filled only up to the highest slot
                                         // used so far. When a slot lies past the end, the gap is
@@ -372,7 +372,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                             //Заповнюємо невикористані групи, якщо ми можемо використати
                                             displayingGroups.Add(new ListViewGroup(string.Format("notused {0:D}", newItemsGroupIndex), "notused"));
                                         }
-                                        displayingGroups[newItemsGroupIndex].Name = property + createdItem.ParentNode.ParentNode.DisplayName;
+                                        displayingGroups[newItemsGroupIndex].Name = groupPrefix + createdItem.ParentNode.ParentNode.DisplayName;
                                         string usedItemsGroupHeaderStringValue = string.Empty;
                                         // Only the two known category types get a localized
                                         // header. Any other category keeps an empty header.
@@ -400,7 +400,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                                             createdItem.DisplayName, 
                                                                             (createdItem as IHasValue).Value)
                                                                       },
-                                                                      displayingGroups[property + createdItem.ParentNode.ParentNode.DisplayName]));
+                                                                      displayingGroups[groupPrefix + createdItem.ParentNode.ParentNode.DisplayName]));
                                     }
                                     else
                                     {
@@ -408,7 +408,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                                       {
                                                                           createdItem.ParentNode.DisplayName, string.Empty, createdItem.DisplayName
                                                                       },
-                                                                      displayingGroups[property + createdItem.ParentNode.ParentNode.DisplayName]));
+                                                                      displayingGroups[groupPrefix + createdItem.ParentNode.ParentNode.DisplayName]));
                                     }
                                 }
                                 else
@@ -449,15 +449,15 @@ namespace DorvaRen.Client.LabelComparator.UI
                             {
                                 if (deletedItem.ParentNode != null && deletedItem.ParentNode.ParentNode != null)
                                 {
-                                    property = LCFormStrings.deletedGroup;
-                                    if (!GroupExists(displayingGroups, property + deletedItem.ParentNode.ParentNode.DisplayName))
+                                    groupPrefix = LCFormStrings.deletedGroup;
+                                    if (!GroupExists(displayingGroups, groupPrefix + deletedItem.ParentNode.ParentNode.DisplayName))
                                     {
                                         while (deletedItemsGroupIndex > displayingGroups.Count - 1)
                                         {
                                             //Заповнюємо невикористані групи, якщо ми можемо використати
                                             displayingGroups.Add(new ListViewGroup(string.Format("notused {0:D}", deletedItemsGroupIndex), "notused"));
                                         }
-                                        displayingGroups[deletedItemsGroupIndex].Name = property + deletedItem.ParentNode.ParentNode.DisplayName;
+                                        displayingGroups[deletedItemsGroupIndex].Name = groupPrefix + deletedItem.ParentNode.ParentNode.DisplayName;
                                         string unusedItemsGroupHeaderStringValue = string.Empty;
                                         if (deletedItem.ParentNode.ParentNode is ObjectsCategory)
                                         {
@@ -480,7 +480,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                                             (deletedItem as IHasValue).Value),
                                                                             string.Empty
                                                                       },
-                                                                      displayingGroups[property + deletedItem.ParentNode.ParentNode.DisplayName]));
+                                                                      displayingGroups[groupPrefix + deletedItem.ParentNode.ParentNode.DisplayName]));
                                     }
                                     else
                                     {
@@ -489,7 +489,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                                           deletedItem.ParentNode.DisplayName,
                                                                           deletedItem.DisplayName,string.Empty
                                                                       },
-                                                                      displayingGroups[property + deletedItem.ParentNode.ParentNode.DisplayName]));
+                                                                      displayingGroups[groupPrefix + deletedItem.ParentNode.ParentNode.DisplayName]));
                                     }
                                 }
                                 else
@@ -542,15 +542,15 @@ namespace DorvaRen.Client.LabelComparator.UI
                             IEnumerator secondPropsEnumerator = secondProperties.List.GetEnumerator();
                             if (firstItem.ParentNode != null && firstItem.ParentNode.ParentNode != null)
                             {
-                                property = LCFormStrings.changedGroup;
-                                if (!GroupExists(displayingGroups, property + firstItem.ParentNode.ParentNode.DisplayName))
+                                groupPrefix = LCFormStrings.changedGroup;
+                                if (!GroupExists(displayingGroups, groupPrefix + firstItem.ParentNode.ParentNode.DisplayName))
                                 {
                                     while (changedItemsGroupIndex > displayingGroups.Count - 1)
                                     {
                                         //Заповнюємо невикористані групи, якщо ми можемо використати
                                         displayingGroups.Add(new ListViewGroup(string.Format("notused {0:D}", changedItemsGroupIndex), "notused"));
                                     }
-                                    displayingGroups[changedItemsGroupIndex].Name = property + firstItem.ParentNode.ParentNode.DisplayName;
+                                    displayingGroups[changedItemsGroupIndex].Name = groupPrefix + firstItem.ParentNode.ParentNode.DisplayName;
                                     string changedItemsGroupHeaderStringValue = string.Empty;
                                     if (firstItem.ParentNode.ParentNode is ObjectsCategory)
                                     {
@@ -575,7 +575,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                                              secondItem.DisplayName,
                                                                              (secondItem as IHasValue).Value)
                                                                   },
-                                                                  displayingGroups[property + firstItem.ParentNode.ParentNode.DisplayName]));
+                                                                  displayingGroups[groupPrefix + firstItem.ParentNode.ParentNode.DisplayName]));
                                 }
                                 else
                                 {
@@ -585,7 +585,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                          firstItem.ParentNode.DisplayName, firstItem.DisplayName,
                                                          secondItem.DisplayName
                                                      },
-                                                     displayingGroups[property + firstItem.ParentNode.ParentNode.DisplayName]));
+                                                     displayingGroups[groupPrefix + firstItem.ParentNode.ParentNode.DisplayName]));
                                 }
                                 // The two property lists are walked in step, and the loop stops as
                                 // soon as either list runs out, so a property is printed only when
@@ -600,7 +600,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                     // the object row.
                                     if (((CustomProperty)firstPropsEnumerator.Current).Value is Core.Font)
                                     {
-                                        AddComplexValueDescription(displayingGroups, newItems, firstItem, property, firstPropsEnumerator, secondPropsEnumerator, _csCulture);
+                                        AddComplexValueDescription(displayingGroups, newItems, firstItem, groupPrefix, firstPropsEnumerator, secondPropsEnumerator, _csCulture);
                                     }
                                     else
                                     {
@@ -610,7 +610,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                                                              string.Format("    {0}", ((CustomProperty) firstPropsEnumerator.Current).Name),
                                                              ((CustomProperty) firstPropsEnumerator.Current).Value.ToString(),
                                                              ((CustomProperty) secondPropsEnumerator.Current).Value.ToString()
-                                                         }, displayingGroups[property + firstItem.ParentNode.ParentNode.DisplayName]));
+                                                         }, displayingGroups[groupPrefix + firstItem.ParentNode.ParentNode.DisplayName]));
                                     }
                                 }
                             }
@@ -717,27 +717,27 @@ namespace DorvaRen.Client.LabelComparator.UI
                 strPrefix = "    ";
             }
 
-            Object firstProgertyObject = ((CustomProperty)firstEnumerator.Current).Value;
-            Object seccondProgertyObject = ((CustomProperty)secondEnumerator.Current).Value;
+            Object firstValue = ((CustomProperty)firstEnumerator.Current).Value;
+            Object secondValue = ((CustomProperty)secondEnumerator.Current).Value;
             items.Add(new ListViewItem(new[]
                                            {
                                                strPrefix + ((CustomProperty)firstEnumerator.Current).Name,
                                                string.Empty, string.Empty
                                            }, groups[prefix + parentNode.DisplayName]));
 
-            PropertyInfo[] firstFontProperties = firstProgertyObject.GetType().GetProperties();
-            PropertyInfo firstFontProperty;
-            for (int i = 0; i < firstFontProperties.Length; i++)
+            PropertyInfo[] valueProperties = firstValue.GetType().GetProperties();
+            PropertyInfo valueProperty;
+            for (int i = 0; i < valueProperties.Length; i++)
             {
-                firstFontProperty = firstFontProperties[i];
-                if (!firstFontProperty.GetValue(firstProgertyObject, BindingFlags.GetProperty, null, null, cultureInfo).ToString().Equals(
-                         firstFontProperty.GetValue(seccondProgertyObject, BindingFlags.GetProperty, null, null, cultureInfo).ToString()))
+                valueProperty = valueProperties[i];
+                if (!valueProperty.GetValue(firstValue, BindingFlags.GetProperty, null, null, cultureInfo).ToString().Equals(
+                         valueProperty.GetValue(secondValue, BindingFlags.GetProperty, null, null, cultureInfo).ToString()))
                 {
                     items.Add(new ListViewItem(new[]
                                                {
-                                                   strPrefix + "    " + CoreResources.ResourceManager.GetString(firstFontProperty.Name),
-                                                   firstFontProperty.GetValue(firstProgertyObject, BindingFlags.GetProperty, null, null, cultureInfo).ToString(),
-                                                   firstFontProperty.GetValue(seccondProgertyObject, BindingFlags.GetProperty, null, null, cultureInfo).ToString()
+                                                   strPrefix + "    " + CoreResources.ResourceManager.GetString(valueProperty.Name),
+                                                   valueProperty.GetValue(firstValue, BindingFlags.GetProperty, null, null, cultureInfo).ToString(),
+                                                   valueProperty.GetValue(secondValue, BindingFlags.GetProperty, null, null, cultureInfo).ToString()
                                                }, groups[prefix + parentNode.DisplayName]));
                 }
             }
@@ -1189,7 +1189,7 @@ namespace DorvaRen.Client.LabelComparator.UI
             // Example: a 900 unit margin height and a 16 unit line give 56.25 lines. Lines are
             // written while count < 56.25, so at most 57 rows counting the heading rows.
             float linesPerPage = ev.MarginBounds.Height / printFont.GetHeight(ev.Graphics);
-            var grid = new StringFormat {Trimming = StringTrimming.EllipsisPath};
+            var format = new StringFormat {Trimming = StringTrimming.EllipsisPath};
             ListViewItem lastItem = null;
 
             if (count == 0)
@@ -1197,41 +1197,40 @@ namespace DorvaRen.Client.LabelComparator.UI
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.dravenexReport,
                                        new Font("Arial", 16), Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 count += 2;
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.gpbFirstLabel_Text + ": ", printFont, Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 ev.Graphics.DrawString(_firstLabel.LabelName, printFont, Brushes.Black,
-                                       leftMargin + 100, yPos, grid);
+                                       leftMargin + 100, yPos, format);
                 count++;
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.gpbSecondLabel_Text + ": ", printFont, Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 ev.Graphics.DrawString(_secondLabel.LabelName, printFont, Brushes.Black,
-                                       leftMargin + 100, yPos, grid);
+                                       leftMargin + 100, yPos, format);
                 count++;
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.lblCmpResult_Text, printFont, Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 count++;
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(string.Format("{0} {1:D}", LCFormStrings.page_Text, _currentPage),
                                        printFont, Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 count += 2;
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.gpbFirstLabel_Text,
                                        printFont, Brushes.Black,
-                                       leftMargin + columnWidth, yPos, grid);
+                                       leftMargin + columnWidth, yPos, format);
                 ev.Graphics.DrawString(LCFormStrings.gpbSecondLabel_Text,
                                        printFont, Brushes.Black,
-                                       leftMargin + (2 * columnWidth), yPos, grid);
+                                       leftMargin + (2 * columnWidth), yPos, format);
                 count++;
 
             }
 
-            string property;
             // With no changes, or after a failed load, one page shows the "identical" text and
             // printing stops.
             if (_subject == null || _subject.Changes == null || _subject.Changes.IsEmpty)
@@ -1239,7 +1238,7 @@ namespace DorvaRen.Client.LabelComparator.UI
                 yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
                 ev.Graphics.DrawString(LCFormStrings.labelsIdentical,
                                        new Font("Arial", 12), Brushes.Black,
-                                       leftMargin, yPos, grid);
+                                       leftMargin, yPos, format);
                 ev.HasMorePages = false;
             }
             else
@@ -1255,15 +1254,15 @@ namespace DorvaRen.Client.LabelComparator.UI
                         ev.Graphics.DrawString(((ListViewItem)_itemsEnumerator.Current).Text,
                                                printFont, Brushes.Black,
                                                new RectangleF(leftMargin, yPos, columnWidth, lineHeight),
-                                               grid);
+                                               format);
                         ev.Graphics.DrawString(((ListViewItem)_itemsEnumerator.Current).SubItems[1].Text,
                                                printFont, Brushes.Black,
                                                new RectangleF(leftMargin + columnWidth, yPos, columnWidth, lineHeight),
-                                               grid);
+                                               format);
                         ev.Graphics.DrawString(((ListViewItem)_itemsEnumerator.Current).SubItems[2].Text,
                                                printFont, Brushes.Black,
                                                new RectangleF(leftMargin + (2 * columnWidth), yPos, columnWidth, lineHeight),
-                                               grid);
+                                               format);
                         lastItem = (ListViewItem)_itemsEnumerator.Current;
                         count++;
                     }
@@ -1290,9 +1289,8 @@ namespace DorvaRen.Client.LabelComparator.UI
 
                         yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
 
-                        property = ((ListViewGroup)_groupsEnumerator.Current).Header;
-                        ev.Graphics.DrawString(property, printFont, Brushes.Black,
-                                               leftMargin, yPos, grid);
+                        ev.Graphics.DrawString(((ListViewGroup)_groupsEnumerator.Current).Header, printFont, Brushes.Black,
+                                               leftMargin, yPos, format);
                         ev.Graphics.DrawLine(Pens.Black, leftMargin,
                                    yPos + printFont.GetHeight(ev.Graphics),
                                    ev.MarginBounds.Right,
