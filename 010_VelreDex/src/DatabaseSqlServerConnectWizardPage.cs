@@ -62,10 +62,10 @@ namespace VelreDex
         {
             // The Finish result is the outcome of a fresh TestConnection(false); if the
             // description is not a SQL Server one, the result is left to its own page.
-            DatabaseDescriptionSqlServer ddoracle = this.Wizard.DatabaseDescription as DatabaseDescriptionSqlServer;
-            if (ddoracle != null)
+            DatabaseDescriptionSqlServer ddsql = this.Wizard.DatabaseDescription as DatabaseDescriptionSqlServer;
+            if (ddsql != null)
             {
-                this.Wizard.Result = ddoracle.TestConnection(false);
+                this.Wizard.Result = ddsql.TestConnection(false);
             }
         }
 

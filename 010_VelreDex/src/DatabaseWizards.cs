@@ -572,8 +572,8 @@ namespace VelreDex
                         // file name instead of being passed on.
                         try
                         {
-                            var mAccessFile = new FileInfo(this.DatabaseFilePath);
-                            if (!mAccessFile.Exists)
+                            var databaseFile = new FileInfo(this.DatabaseFilePath);
+                            if (!databaseFile.Exists)
                             {
                                 msg.Append(Wizards.GetString("DB_MsgFileNotFound") + System.Environment.NewLine);
                             }
@@ -824,8 +824,8 @@ namespace VelreDex
                 {
                     try
                     {
-                        var mAccessFile = new FileInfo(this.FilePath);
-                        if (!mAccessFile.Exists)
+                        var excelFile = new FileInfo(this.FilePath);
+                        if (!excelFile.Exists)
                         {
                             msg.Append(Wizards.GetString("DB_MsgFileNotFound") + System.Environment.NewLine);
                         }
@@ -874,10 +874,10 @@ namespace VelreDex
 
             try
             {
-                FileInfo mAccessFile = new FileInfo(this.FilePath);
-                if (mAccessFile.Exists)
+                FileInfo excelFile = new FileInfo(this.FilePath);
+                if (excelFile.Exists)
                 {
-                    switch (mAccessFile.Extension.ToLower())
+                    switch (excelFile.Extension.ToLower())
                     {
                         case ".xls": // XLS Excel 97-2003 format
                             builder.Add("Provider", "Microsoft.Jet.OLEDB.4.0");

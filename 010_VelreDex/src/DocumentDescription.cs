@@ -980,8 +980,8 @@ namespace VelreDex
                 if (this.Printer.IsDevice)
                     Page.Portrait = true;
                 Page.AutomaticMargins = boolAutomaticMargin;
-                Page.MarginPrinter = new System.Windows.Forms.Padding(GetInCodesoftSystem((decimal)Convert.ToDecimal(Printer.MarginLeft)), 
-                    GetInCodesoftSystem((decimal)Convert.ToDecimal(Printer.MarginTop)), 0, 0);
+                Page.MarginPrinter = new System.Windows.Forms.Padding(GetInCodesoftSystem(Convert.ToDecimal(Printer.MarginLeft)), 
+                    GetInCodesoftSystem(Convert.ToDecimal(Printer.MarginTop)), 0, 0);
                 if (Page.AutomaticMargins)
                 {
                     Page.Margin = Page.MarginPrinter;

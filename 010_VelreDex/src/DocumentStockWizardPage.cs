@@ -163,16 +163,16 @@ namespace VelreDex
 			LabelManager2.FormatSystem objFormatSystem = objLabelApplication.FormatSystem();
 			if (objFormatSystem != null)
 			{
-				LabelManager2.Strings SelectedPrinterObject = objFormatSystem.TypesList();
-				if (SelectedPrinterObject != null)
+				LabelManager2.Strings stockTypes = objFormatSystem.TypesList();
+				if (stockTypes != null)
 				{
-					alTypes = new List<string>(SelectedPrinterObject.Count);
-					for (int i = 0; i < SelectedPrinterObject.Count; ++i)
+					alTypes = new List<string>(stockTypes.Count);
+					for (int i = 0; i < stockTypes.Count; ++i)
 					{
 						// The COM string collection is 1-based, so index i maps to item i + 1.
-						alTypes.Add(SelectedPrinterObject.Item(i + 1));
+						alTypes.Add(stockTypes.Item(i + 1));
 					}
-					Marshal.ReleaseComObject(SelectedPrinterObject);
+					Marshal.ReleaseComObject(stockTypes);
 				}
 				Marshal.ReleaseComObject(objFormatSystem);
 			}
@@ -199,15 +199,15 @@ namespace VelreDex
 			LabelManager2.FormatSystem objFormatSystem = objLabelApplication.FormatSystem();
 			if (objFormatSystem != null)
 			{
-				LabelManager2.Strings SelectedPrinterObject = objFormatSystem.NamesList(Type);
-				if (SelectedPrinterObject != null)
+				LabelManager2.Strings stockNames = objFormatSystem.NamesList(Type);
+				if (stockNames != null)
 				{
-					alNames = new List<string>(SelectedPrinterObject.Count);
-					for (int i = 0; i < SelectedPrinterObject.Count; ++i)
+					alNames = new List<string>(stockNames.Count);
+					for (int i = 0; i < stockNames.Count; ++i)
 					{
-						alNames.Add(SelectedPrinterObject.Item(i + 1));
+						alNames.Add(stockNames.Item(i + 1));
 					}
-					Marshal.ReleaseComObject(SelectedPrinterObject);
+					Marshal.ReleaseComObject(stockNames);
 				}
 				Marshal.ReleaseComObject(objFormatSystem);
 			}

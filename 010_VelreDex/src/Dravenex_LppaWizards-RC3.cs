@@ -269,10 +269,10 @@ namespace VelreDex
                 //
                 // add Wizard return attributes
                 //
-                Wizard declaredWizardType = wiz as Wizard;
-                if(declaredWizardType != null)
+                Wizard wizard = wiz as Wizard;
+                if(wizard != null)
                 {
-                    bool bDontShowWizardAgain = declaredWizardType.WizardData.DontShowWizardAgain;
+                    bool bDontShowWizardAgain = wizard.WizardData.DontShowWizardAgain;
             
                     results.Add("DontShowWizardAgain", bDontShowWizardAgain);
                 }

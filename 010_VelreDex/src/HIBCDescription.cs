@@ -1737,7 +1737,7 @@ namespace VelreDex
 			try
 			{
 				hrFontCurr = barcode.HRFont;
-				string savetName = hrFontCurr.Name;
+				string saveName = hrFontCurr.Name;
 				decimal saveSize = Math.Round(hrFontCurr.Size, 1);
 				barcode.Symbology = Symbology;
 				barcode.Left = Left;
@@ -1952,7 +1952,7 @@ namespace VelreDex
 						text.Value = barcode.Value;
 					}
 
-					hrFontCurr.Name = savetName; 
+					hrFontCurr.Name = saveName; 
 					hrFontCurr.Size = saveSize;
 					text.Left = Left;
 					text.Top = Top + BarcodeSize.Height;

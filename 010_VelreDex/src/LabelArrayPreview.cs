@@ -1648,32 +1648,32 @@ namespace VelreDex
                 }
 
                 // Compute position shift
-                Point pgding = new Point();
+                Point handleTopLeft = new Point();
                 switch (handle.ReferenceHorizontal)
                 {
                     // The reference says which point of the 12x12 button lands on the aligned
                     // position. Example: End with X at 100 sets Left to 88.
-                    case HandleReference.Start: pgding.X = hPosition.X; break;
-                    case HandleReference.Center: pgding.X = hPosition.X - oElement.Width / 2; break;
-                    case HandleReference.End: pgding.X = hPosition.X - oElement.Width; break;
+                    case HandleReference.Start: handleTopLeft.X = hPosition.X; break;
+                    case HandleReference.Center: handleTopLeft.X = hPosition.X - oElement.Width / 2; break;
+                    case HandleReference.End: handleTopLeft.X = hPosition.X - oElement.Width; break;
                 }
                 switch (handle.ReferenceVertical)
                 {
-                    case HandleReference.Start: pgding.Y = hPosition.Y; break;
-                    case HandleReference.Center: pgding.Y = hPosition.Y - oElement.Height / 2; break;
-                    case HandleReference.End: pgding.Y = hPosition.Y - oElement.Height; break;
+                    case HandleReference.Start: handleTopLeft.Y = hPosition.Y; break;
+                    case HandleReference.Center: handleTopLeft.Y = hPosition.Y - oElement.Height / 2; break;
+                    case HandleReference.End: handleTopLeft.Y = hPosition.Y - oElement.Height; break;
                 }
                 if (oItem == _page)
                 {
                     // Page-relative positions get the transform's translation added back, except
                     // where a coordinate is pinned to the edit window start at 0.
-                    pgding.X += (handle.AlignHorizontal != HandleAlignment.EditWindowStart) ? _transform.Value.OffsetX : 0;
-                    pgding.Y += (handle.AlignVertical != HandleAlignment.EditWindowStart) ? _transform.Value.OffsetY : 0;
+                    handleTopLeft.X += (handle.AlignHorizontal != HandleAlignment.EditWindowStart) ? _transform.Value.OffsetX : 0;
+                    handleTopLeft.Y += (handle.AlignVertical != HandleAlignment.EditWindowStart) ? _transform.Value.OffsetY : 0;
                 }
 
                 // Position handler
-                oElement.SetValue(Canvas.LeftProperty, pgding.X);
-                oElement.SetValue(Canvas.TopProperty, pgding.Y);
+                oElement.SetValue(Canvas.LeftProperty, handleTopLeft.X);
+                oElement.SetValue(Canvas.TopProperty, handleTopLeft.Y);
             }
 
         }

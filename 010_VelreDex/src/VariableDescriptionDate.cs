@@ -124,11 +124,11 @@ namespace VelreDex
                 // Bit 0x0001 of the process caps is DTC_PROCESS_PRNDATE. _availFormats is filled
                 // only when it is set, so with no printer date the list stays empty and no format
                 // is ever rejected for the printer.
-                this.IsPrinterDateEnabled = prn.IsDevice() && (prn.GetDriverCaps(OC_DATE, OC_DATE_PROCESS) & 0x0001) != 0;
+                this.IsPrinterDateEnabled = prn.IsDevice() && (prn.GetDriverCaps(OC_DATE, OC_DATE_PROCESS) & DTC_PROCESS_PRNDATE) != 0;
                 if (this.IsPrinterDateEnabled == true)            
                     CheckAvailableFormats(prn);
 			    
-                // JIRA LPPA-433 Crash when changing printer 
+                // Released here to avoid a crash when changing printer.
                 // The whole Windows crashes and you need to reset by the power switch. 
                 Marshal.ReleaseComObject(prn);
             }
@@ -290,7 +290,7 @@ namespace VelreDex
                                 strErr.Append(Wizards.GetString("VAR_DateInvalidValue"));
                             }
 
-                            // JIRA LPPA-433 Crash when changing printer 
+                            // Released here to avoid a crash when changing printer.
                             // The whole Windows crashes and you need to reset by the power switch. 
                             Marshal.ReleaseComObject(var);
                         }
@@ -516,7 +516,7 @@ namespace VelreDex
                 {
                     // Bit 0x0080 is DTS_PROCESS1_ADD_VAR. This applies only when the printer clock
                     // is used; the computer clock always allows a variable offset.
-                    if ((((IDocument)this.Wizard.Document).Printer.GetDriverCaps(OC_DATE, OC_DATE_PROCESS) & 0x00000080) == 0)
+                    if ((((IDocument)this.Wizard.Document).Printer.GetDriverCaps(OC_DATE, OC_DATE_PROCESS) & DTS_PROCESS1_ADD_VAR) == 0)
                         return false;
                 }
                 return true;
@@ -645,7 +645,7 @@ namespace VelreDex
                     IsPrinterTypeEnabled = false;
                 }
 
-                // JIRA LPPA-433 Crash when changing printer 
+                // Released here to avoid a crash when changing printer.
                 // The whole Windows crashes and you need to reset by the power switch. 
                 Marshal.ReleaseComObject(prn);
             }
@@ -832,7 +832,7 @@ namespace VelreDex
                 if ((dtcProcess2 & DTC_PROCESS_ADD_M) != 0)
                     items.Add(new GenericItemData<enumOffsetUnit>(Wizards.GetString("VAR_DescriptionDate_OffsetUnit_Month"), enumOffsetUnit.Month));
 
-                // JIRA LPPA-433 Crash when changing printer 
+                // Released here to avoid a crash when changing printer.
                 // The whole Windows crashes and you need to reset by the power switch. 
                 Marshal.ReleaseComObject(prn);
             }
@@ -1032,7 +1032,7 @@ namespace VelreDex
 
             // Any offset at or below the new minimum is set to the minimum. Offsets above the
             // maximum are not clamped here.
-            if ((int)_DateOffset.Minimum >= this.DateOffset)
+            if (_DateOffset.Minimum >= this.DateOffset)
               this.DateOffset = this._DateOffset.Minimum;
 
             this.OnPropertyChanged("DateOffsetDescriptor");

@@ -513,7 +513,7 @@ namespace VelreDex
 
         /// <summary>
         /// This method simply notifies binding that value has changed
-        /// It is used for multi-selection wizard, when sharing current value ... MT-5665
+        /// It is used for multi-selection wizard, when sharing current value.
         /// </summary>
         public void UpdateCurrentValue()
         {

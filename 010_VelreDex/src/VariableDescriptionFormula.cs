@@ -308,11 +308,9 @@ namespace VelreDex
 		{
 			base.UpdateVariables(vars, doc);
 
-			Formula tmpVar;
-			foreach (Formula fff in vars)
+			foreach (Formula formula in vars)
 			{
-				tmpVar = (Formula)fff;
-				UpdateFormula(tmpVar);
+				UpdateFormula(formula);
 			}
 		}
 
@@ -823,7 +821,6 @@ namespace VelreDex
 				}
 				if (i < ( Items.Count - 1 ))
 				{
-					enumOperator op = item.Operator;
 					sb.Append(" & ");
 				}
 			}
@@ -839,12 +836,12 @@ namespace VelreDex
     {
       CurrentValue = var.Value;
       MaxLength = (int)var.Length;
-			Prefix = (string)var.Prefix;
-			Suffix = (string)var.Suffix;
+			Prefix = var.Prefix;
+			Suffix = var.Suffix;
 			Pad = var.PadCharacter.Length > 0;
 			if (Pad)
 			{
-				PadString = (string)var.PadCharacter;
+				PadString = var.PadCharacter;
 				PadWidth = (int)var.PadLength;
 			}
 

@@ -120,7 +120,7 @@ namespace CyraVex
         }
 
         /// <summary>
-        /// Close popup tips if another window (not CodeSoft's) is on foreground (LPP-556)
+        /// Close popup tips if another window (not CodeSoft's) is on foreground.
         /// </summary>
         void Window_Deactivated(object sender, EventArgs e)
         {

@@ -25,21 +25,21 @@ namespace CyraVex
         {
             // A PasswordBox cannot be bound, so the password is copied by hand: from the model
             // here when the context changes, and back to the model on each edit below.
-            DatabaseDescriptionExcel myDVariable = this.DataContext as DatabaseDescriptionExcel;
-            if (myDVariable != null)
+            DatabaseDescriptionExcel descr = this.DataContext as DatabaseDescriptionExcel;
+            if (descr != null)
             {
-                pbPassword.Password = myDVariable.Password;
+                pbPassword.Password = descr.Password;
             }
         }
 
         private void pbPassword_PasswordChanged(object sender, RoutedEventArgs e)
         {
-            DatabaseDescriptionExcel myDVariable = this.DataContext as DatabaseDescriptionExcel;
-            if (myDVariable != null)
+            DatabaseDescriptionExcel descr = this.DataContext as DatabaseDescriptionExcel;
+            if (descr != null)
             {
                 // This also runs when the assignment above sets the box, writing the same value
                 // back to the model.
-                myDVariable.Password = pbPassword.Password;
+                descr.Password = pbPassword.Password;
             }
         }
 
