@@ -43,7 +43,7 @@ namespace FormDataNameSpace
 		/// <summary>
 		/// Defaults to Fixed, matching the FixedContents created by the constructor.
 		/// </summary>
-		TypeContents type = 0;
+		TypeContents type = TypeContents.Fixed;
 		TypeOfContents val;
 
 		#region Constructors

@@ -122,9 +122,9 @@ namespace FormDataNameSpace
 		{
 			if(variables == null)
 			{
-				System.Reflection.PropertyInfo FormInfo = Form.GetType().GetProperty("FormDatas");
-				object objForm =  FormInfo.GetValue(Form, null);
-				variables =	(VariableCollection)objForm.GetType().GetProperty("Variables").GetValue(objForm, null);
+				System.Reflection.PropertyInfo formDatasInfo = Form.GetType().GetProperty("FormDatas");
+				object formDatas =  formDatasInfo.GetValue(Form, null);
+				variables =	(VariableCollection)formDatas.GetType().GetProperty("Variables").GetValue(formDatas, null);
 			}
 			return variables;
 		}
@@ -145,10 +145,10 @@ namespace FormDataNameSpace
 					Assembly FormDescriptorAssembly = Assembly.Load("FormDescriptor");
 					Type FormDatas = FormDescriptorAssembly.GetType("FormDescriptorNameSpace.FormDatas");
 
-					// getting the form
+					// getting the form settings
 					PropertyInfo FormSettingsInfo = FormDatas.GetProperty("FormSettings");
-					FormSettings Form = (FormSettings)FormSettingsInfo.GetValue(null, null);
-					defaultFolders =  Form.DefaultFolders;
+					FormSettings formSettings = (FormSettings)FormSettingsInfo.GetValue(null, null);
+					defaultFolders =  formSettings.DefaultFolders;
 
 				}
 				return defaultFolders;
@@ -272,10 +272,10 @@ namespace FormDataNameSpace
 				VariableCollection Variables = GetVariables(Form);
 				if(Variables != null)
 				{
-					Variable VariableName = Variables[this.value];
-					if(VariableName != null)
+					Variable variable = Variables[this.value];
+					if(variable != null)
 					{
-						string value = VariableName.Value;
+						string value = variable.Value;
 						if(UseDefaultFolders(value))
 						{
 							int c1 = value.IndexOf(charBeginDefaultFolder);

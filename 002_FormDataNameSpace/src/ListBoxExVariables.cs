@@ -27,9 +27,9 @@ namespace FormDataNameSpace
 			item.IsCategory = true;
 			item.IsSelectionable = false;
 			Items.Add(item);
-			// Despite the name, Empty becomes true once a matching variable is added; a
-			// placeholder "<Empty>" row is added only when it stays false.
-			bool Empty = false;
+			// anyListed becomes true once a matching variable is added; a placeholder "<Empty>"
+			// row is added only when it stays false.
+			bool anyListed = false;
 			// With a null collection only the first heading is shown, without placeholder or
 			// second group.
 			if(Variables != null)
@@ -45,10 +45,10 @@ namespace FormDataNameSpace
 						item.IsCategory = false;
 						item.IsSelectionable = true;
 						Items.Add(item);
-						Empty = true;
+						anyListed = true;
 					}
 				}
-				if(!Empty)
+				if(!anyListed)
 				{
 					item = new ListBoxItem();
 					item.Text = "<" + SharedDatas.Resources.GetString("Empty") + ">";
@@ -62,7 +62,7 @@ namespace FormDataNameSpace
 				item.IsCategory = true;
 				item.IsSelectionable = false;
 				Items.Add(item);
-				Empty = false;
+				anyListed = false;
 				foreach(object var in Variables)
 				{
 					Var = (Variable)var;
@@ -73,10 +73,10 @@ namespace FormDataNameSpace
 						item.IsCategory = false;
 						item.IsSelectionable = true;
 						Items.Add(item);
-						Empty = true;
+						anyListed = true;
 					}
 				}
-				if(!Empty)
+				if(!anyListed)
 				{
 					item = new ListBoxItem();
 					item.Text = "<" + SharedDatas.Resources.GetString("Empty") + ">";

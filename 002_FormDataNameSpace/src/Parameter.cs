@@ -172,12 +172,12 @@ namespace FormDataNameSpace
 				{
 					string Value = this.value;
 
-					PropertyInfo FormInfo = Form.GetType().GetProperty("FormDatas");
-					object objForm =  FormInfo.GetValue(Form, null);
-					VariableCollection Variables =	(VariableCollection)objForm.GetType().GetProperty("Variables").GetValue(objForm, null);
-					Variable VariableName = Variables[Value];
-					if(VariableName != null)
-						return VariableName.Value;
+					PropertyInfo formDatasInfo = Form.GetType().GetProperty("FormDatas");
+					object formDatas =  formDatasInfo.GetValue(Form, null);
+					VariableCollection Variables =	(VariableCollection)formDatas.GetType().GetProperty("Variables").GetValue(formDatas, null);
+					Variable variable = Variables[Value];
+					if(variable != null)
+						return variable.Value;
 
 
 				}
@@ -190,15 +190,15 @@ namespace FormDataNameSpace
 		/// </summary>
 		public Parameter Clone()
 		{
-			Parameter Params = new Parameter();
+			Parameter clone = new Parameter();
 
-			Params.Name = this.name;
-			Params.Description = this.description;
-			Params.DefaultValue = this.defaultValue;
-			Params.TypeOfValue = this.typeOfValue;
-			Params.ExtraDatas = this.extraDatas;
+			clone.Name = this.name;
+			clone.Description = this.description;
+			clone.DefaultValue = this.defaultValue;
+			clone.TypeOfValue = this.typeOfValue;
+			clone.ExtraDatas = this.extraDatas;
 
-			return Params;
+			return clone;
 			
 		}
 		#endregion

@@ -69,8 +69,8 @@ namespace FormDataNameSpace
 			if (cr.Errors.HasErrors)
 				throw new InvalidOperationException(cr.Errors[0].ToString());
 			Assembly ASM = Assembly.LoadFrom(dllName) ;
-			Type tom = ASM.GetType("FormDesigner.Program");
-			object a = Activator.CreateInstance(tom, new object[] {Form, CsApp});
+			Type programType = ASM.GetType("FormDesigner.Program");
+			Activator.CreateInstance(programType, new object[] {Form, CsApp});
 		}
 
 

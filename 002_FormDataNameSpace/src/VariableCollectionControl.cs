@@ -669,7 +669,6 @@ namespace FormDataNameSpace
 				tableGridFormVariables[DefValueCol, tableGridFormVariables.RowCount-1] = string.Empty;
 				tableGridFormVariables.Row=tableGridFormVariables.RowCount-1;
 
-				Rectangle myrectangle = tableGridFormVariables.CellRect(NameCol,tableGridFormVariables.RowCount-1);
 				RowEdited = tableGridFormVariables.RowCount-1;
 				// BeginEditing reads RowEdited instead of the grid's Row while this flag is set,
 				// so RowEdited must be assigned before OpenEditor runs.
@@ -686,19 +685,19 @@ namespace FormDataNameSpace
 		/// <param name="e"></param>
 		private void buttonImportLabelVar_Click(object sender, System.EventArgs e)
 		{
-		  OpenFileDialog fileDseDlg   = new OpenFileDialog();
-		  fileDseDlg.InitialDirectory = SharedDatas.FormSettings.DefaultFolders["Label"].Path;
+		  OpenFileDialog openFileDialog   = new OpenFileDialog();
+		  openFileDialog.InitialDirectory = SharedDatas.FormSettings.DefaultFolders["Label"].Path;
 
 		  // Every connection method is looked up by reflection and is optional. A missing method
 		  // only skips its step.
 		  MethodInfo aMethod = typeConnection.GetMethod("GetDocumentFilter");
 		  if (aMethod != null)
-			fileDseDlg.Filter = aMethod.Invoke(Connection, null).ToString();
+			openFileDialog.Filter = aMethod.Invoke(Connection, null).ToString();
 
 		  isShowingDlg = true;
-		  if (fileDseDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+		  if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 		  {
-			string _strLabelFilename = fileDseDlg.FileName;
+			string _strLabelFilename = openFileDialog.FileName;
 			aMethod = typeConnection.GetMethod("OpenDocument");
 			if (aMethod != null)
 			{
@@ -893,12 +892,12 @@ namespace FormDataNameSpace
 		/// </summary>
 		private string CreateNewFormVariableName()
 		{
-			int iTempLabVar = 0;
-			string NewVariableDefaultName = "VarForm"+iTempLabVar.ToString();
+			int suffix = 0;
+			string NewVariableDefaultName = "VarForm"+suffix.ToString();
 			while (ExistFormVariableAlready(NewVariableDefaultName, false))
 			{
-				iTempLabVar++;
-				NewVariableDefaultName = "VarForm"+iTempLabVar.ToString();
+				suffix++;
+				NewVariableDefaultName = "VarForm"+suffix.ToString();
 			}
 			return NewVariableDefaultName;
 		}

@@ -153,8 +153,8 @@ namespace FormGenerator
 			}
 			if (Element.FormControl.Type == ControlType.DataBaseControl) 
 			{
-				((DataGrid)((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable).CurrentCellChanged +=new EventHandler(GridDbTable_SelectionChanged);
-				((DataGrid)((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable).DataSourceChanged +=new EventHandler(GridDbTable_DataSourceChanged);
+				((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable.CurrentCellChanged +=new EventHandler(GridDbTable_SelectionChanged);
+				((Dravenex.Database.Forms.DataBaseControl)Element.Control).GridDbTable.DataSourceChanged +=new EventHandler(GridDbTable_DataSourceChanged);
 			}
 		}
 
@@ -686,7 +686,7 @@ namespace FormGenerator
 					FormControlElement Element = (FormControlElement)GridList[i];
 					// Get the DataBase
 					DataGrid Grid = null;
-					if (((FormControlElement)GridList[i]).Control is DataGrid) 
+					if (Element.Control is DataGrid) 
 						Grid = (DataGrid)Element.Control; 
 					else if (Element.Control is Dravenex.Database.Forms.DataBaseControl) 
 					{
@@ -772,7 +772,7 @@ namespace FormGenerator
 						else if (Dependence.Object is FormControlElement) 
 						{
 							ElementControl = (FormControlElement) Dependence.Object;
-							FormControl =   ((FormControlElement) Dependence.Object).FormControl;
+							FormControl =   ElementControl.FormControl;
 						}
 						else if (Dependence.Object is FormWindow) 
 						{

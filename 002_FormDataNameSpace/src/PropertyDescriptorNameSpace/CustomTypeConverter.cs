@@ -248,16 +248,16 @@ namespace PropertyDescriptorNameSpace
             PropertyInfo info = context.Instance.GetType().GetProperty("Datas");
             if (info != null)
             {
-                object control = info.GetValue(context.Instance, null);
-                if (control is FormDataNameSpace.TableDatas)
+                object datas = info.GetValue(context.Instance, null);
+                if (datas is FormDataNameSpace.TableDatas)
                 {
                     // Only BackColor and ForeColor are pushed to the table defaults. Any other
                     // property is only returned.
                     if (context.PropertyDescriptor.Name == "BackColor")
-                        ((FormDataNameSpace.TableDatas)control).Table.SetDefaultBackColor(color);
+                        ((FormDataNameSpace.TableDatas)datas).Table.SetDefaultBackColor(color);
                     else
                         if (context.PropertyDescriptor.Name == "ForeColor")
-                        ((FormDataNameSpace.TableDatas)control).Table.SetDefaultForeColor(color);
+                        ((FormDataNameSpace.TableDatas)datas).Table.SetDefaultForeColor(color);
                 }
             }
             return color;
@@ -319,18 +319,18 @@ namespace PropertyDescriptorNameSpace
         }
         public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            FontDialog form1 = new FontDialog();
+            FontDialog fontDialog = new FontDialog();
             if (value is FormDataNameSpace.FormFont)
             {
                 FormDataNameSpace.FormFont oldFormFont = (FormDataNameSpace.FormFont)value;
-                form1.Font = oldFormFont.GetFont();
-                form1.AllowScriptChange = false; // l'utilisateur ne pourra pas changer le jeu de caractères ici
+                fontDialog.Font = oldFormFont.GetFont();
+                fontDialog.AllowScriptChange = false; // l'utilisateur ne pourra pas changer le jeu de caractères ici
                 // A new FormFont is built only on OK. On Cancel the original instance is returned,
                 // so the property keeps its value.
-                if (form1.ShowDialog() == DialogResult.OK)
+                if (fontDialog.ShowDialog() == DialogResult.OK)
                 {
                     oldFormFont = new FormDataNameSpace.FormFont();
-                    oldFormFont.SetFont(form1.Font);
+                    oldFormFont.SetFont(fontDialog.Font);
 
                 }
                 return oldFormFont;
@@ -391,10 +391,10 @@ namespace PropertyDescriptorNameSpace
                     PropertyInfo info = context.Instance.GetType().GetProperty("Datas");
                     if (info != null)
                     {
-                        object control = info.GetValue(context.Instance, null);
-                        if (control is FormDataNameSpace.TableDatas)
+                        object datas = info.GetValue(context.Instance, null);
+                        if (datas is FormDataNameSpace.TableDatas)
                         {
-                            ((FormDataNameSpace.TableDatas)control).Table.SetDefaultFont((FormDataNameSpace.FormFont)value);
+                            ((FormDataNameSpace.TableDatas)datas).Table.SetDefaultFont((FormDataNameSpace.FormFont)value);
                             OldFormFonts[context.Instance] = ((FormDataNameSpace.FormFont)value).Clone();
                             
                             ((GlobalizedPropertyDescriptor)context.PropertyDescriptor).NotifyFormDocumentFromChanges();
@@ -437,10 +437,10 @@ namespace PropertyDescriptorNameSpace
             PropertyInfo info = context.Instance.GetType().GetProperty("Datas");
             if (info != null)
             {
-                object control = info.GetValue(context.Instance, null);
-                if (control is FormDataNameSpace.TableDatas)
+                object datas = info.GetValue(context.Instance, null);
+                if (datas is FormDataNameSpace.TableDatas)
                 {
-                        ((FormDataNameSpace.TableDatas)control).Table.SetDefaultFont(oFont);                    
+                        ((FormDataNameSpace.TableDatas)datas).Table.SetDefaultFont(oFont);                    
                 }
             }
             
@@ -758,11 +758,11 @@ namespace PropertyDescriptorNameSpace
             // Hidden while it is reconfigured, because a second drop-down reuses the same form.
             dropDownForm.Visible = false;
 
-            object objctl = FormDataNameSpace.SharedDatas.FormDesigner;
-            PropertyInfo proprieteVariableName = objctl.GetType().GetProperty("Font");
-            if (proprieteVariableName != null)
+            object formDesigner = FormDataNameSpace.SharedDatas.FormDesigner;
+            PropertyInfo fontProperty = formDesigner.GetType().GetProperty("Font");
+            if (fontProperty != null)
             {
-                object font = proprieteVariableName.GetValue(objctl, null);
+                object font = fontProperty.GetValue(formDesigner, null);
                 if (font is Font)
                 {
                     // If the designer font can't be applied, the drop-down keeps its own font and
@@ -779,14 +779,14 @@ namespace PropertyDescriptorNameSpace
             dropDownForm.Size = ctl.Size;
             Size size1 = ctl.Size;
             Point loc = Point.Empty;
-            Rectangle rectangle1 = System.Windows.Forms.Screen.FromControl(ctl).WorkingArea;
+            Rectangle workingArea = System.Windows.Forms.Screen.FromControl(ctl).WorkingArea;
             // Right-aligns the drop-down to the cell's right edge, or to the screen's working area
             // when the cell runs past it. Example: cell right 800, control width 420, screen right
             // 1280 gives X = 380.
-            if (rectCell.Right <= rectangle1.Right)
+            if (rectCell.Right <= workingArea.Right)
                 loc.X = (rectCell.Right - size1.Width);
             else
-                loc.X = (rectangle1.Right - size1.Width);
+                loc.X = (workingArea.Right - size1.Width);
 
             if (loc.X < 0)
                 loc.X = 0;
@@ -794,7 +794,7 @@ namespace PropertyDescriptorNameSpace
             // Opens below the cell when it fits and above it otherwise. Both coordinates are
             // clamped to 0, so an empty cell rectangle (no matching grid child found) puts the
             // drop-down at the screen's top-left corner.
-            if ((size1.Height + rectCell.Bottom) <= rectangle1.Bottom)
+            if ((size1.Height + rectCell.Bottom) <= workingArea.Bottom)
                 loc.Y = rectCell.Bottom;
             else
                 loc.Y = rectCell.Top - size1.Height;

@@ -102,10 +102,10 @@ namespace PropertyDescriptorNameSpace
 		{
 			get 
 			{
-				string PropertyDescriptorGlobalizedPropertyAttributes = basePropertyDescriptor.DisplayName;
+				string resourceKey = basePropertyDescriptor.DisplayName;
 				// The display name itself is the resource key. When no entry exists, the
 				// unlocalized name is used.
-				string str = FormDataNameSpace.SharedDatas.Resources.GetString(PropertyDescriptorGlobalizedPropertyAttributes);
+				string str = FormDataNameSpace.SharedDatas.Resources.GetString(resourceKey);
 				localizedName = (str!=null)?str:basePropertyDescriptor.DisplayName;
 				return localizedName;
 			}
@@ -117,8 +117,8 @@ namespace PropertyDescriptorNameSpace
 			{
 				// The description key is the display name plus ".Description", for example
 				// "Text.Description". A missing entry yields an empty string, never null.
-				string PropertyDescriptorGlobalizedPropertyAttributes = basePropertyDescriptor.DisplayName + ".Description";
-				string str = FormDataNameSpace.SharedDatas.Resources.GetString(PropertyDescriptorGlobalizedPropertyAttributes);
+				string resourceKey = basePropertyDescriptor.DisplayName + ".Description";
+				string str = FormDataNameSpace.SharedDatas.Resources.GetString(resourceKey);
 				localizedDescription = (str!=null)?str:"";
 				return localizedDescription;
 			}

@@ -451,16 +451,16 @@ namespace FormDescriptorNameSpace
 
                 // Get values
                 i = -1;
-                int op = i;
+                int previousSeparator = i;
                 j = 0;
                 while (i < Selection.Length - 1 && (i = Selection.IndexOf(Separator, i + 1)) != -1)
                 {
-                    string Cpy = Selection.Substring(op + 1, i - op - 1);
+                    string selectedValue = Selection.Substring(previousSeparator + 1, i - previousSeparator - 1);
                     // Only spaces are trimmed, which undoes the " | " padding added when the
                     // selection was built.
-                    Cpy = Cpy.TrimStart(' ').TrimEnd(' ');
-                    Values[j] = Cpy;
-                    op = i;
+                    selectedValue = selectedValue.TrimStart(' ').TrimEnd(' ');
+                    Values[j] = selectedValue;
+                    previousSeparator = i;
                     j++;
                 }
                 return Values;

@@ -534,7 +534,7 @@ namespace FormDescriptorNameSpace
                 if (imagePreview != null)
                 {
                     // Degrees are converted to radians for Math.Cos and Math.Sin.
-                    double angle = RotationAngle / 180.0 * 3.141592653589793;
+                    double angle = RotationAngle / 180.0 * Math.PI;
 
                     // This is the bounding box of the preview rotated by RotationAngle. For
                     // example, at 90 degrees a 200x100 image needs 100x200.

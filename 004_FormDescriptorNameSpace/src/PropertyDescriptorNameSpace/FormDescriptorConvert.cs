@@ -60,11 +60,11 @@ namespace PropertyDescriptorNameSpace
 			if (value is string && context.Instance is FormDescriptorNameSpace.FormControlElement)
 			{
 				string	text	= (string)value;
-				object	o		= SharedDatas.FormDesigned;
+				object	formDesigned		= SharedDatas.FormDesigned;
 				string	name	= ((FormDescriptorNameSpace.FormControlElement)context.Instance).Name;
-				if (o is FormDescriptorNameSpace.FormDocumentDescriptor)
+				if (formDesigned is FormDescriptorNameSpace.FormDocumentDescriptor)
 				{
-					FormDescriptorNameSpace.FormDocumentDescriptor	form	= (FormDescriptorNameSpace.FormDocumentDescriptor)o;
+					FormDescriptorNameSpace.FormDocumentDescriptor	form	= (FormDescriptorNameSpace.FormDocumentDescriptor)formDesigned;
 					// Guards against re-entry while the message box is open, during which the
 					// property grid may convert again.
 					if (ShowMessageBox == false)

@@ -23,9 +23,6 @@ namespace PropertyDescriptorNameSpace
 		}
 		public override void PaintValue(PaintValueEventArgs pe)
 		{
-			// pv is built but never used; painting uses pe.
-			PaintValueEventArgs pv = new PaintValueEventArgs(pe.Context, pe.Value, pe.Graphics, new Rectangle(1,1,10,10));
-
 			Image	image	= FormDataNameSpace.SharedDatas.imgLtIcon.Images[1];
 			if (image != null)
 			{
