@@ -80,16 +80,16 @@ namespace PribeVex
 
             try
             {
-                Assembly ExecAssembly = null;
+                Assembly resourcesAssembly = null;
                 // look for customer specific language plugin resources
 
                 string path = Assembly.GetExecutingAssembly().Location;
                 path = System.IO.Path.GetDirectoryName(path);
-                ExecAssembly = Assembly.LoadFrom(path + @"\DMan.resources.dll");
+                resourcesAssembly = Assembly.LoadFrom(path + @"\DMan.resources.dll");
 
                 // create a specific resource manager for current language
                 CultureInfo MyCI = System.Threading.Thread.CurrentThread.CurrentUICulture;
-                ResourceManager MyManager = new ResourceManager("PribeVex.formDManNet." + MyCI.Name, ExecAssembly);
+                ResourceManager MyManager = new ResourceManager("PribeVex.formDManNet." + MyCI.Name, resourcesAssembly);
                 ProductName = MyManager.GetString("$this.Text");
             }
             catch {}

@@ -559,15 +559,15 @@ namespace PribeVex
 								int iSep = CurrentFullPrinterName.LastIndexOf(',') ;
 								if (iSep != -1)
 								{
-									bool bDataSent = false ;
-									string PrinterUSB = CurrentFullPrinterName.Substring(0, iSep) ;
-									string PrinterName = CurrentFullPrinterName.Substring(iSep + 1) ;
-									if (PrinterName.StartsWith("->"))
+									bool bNetwork = false ;
+									string printerName = CurrentFullPrinterName.Substring(0, iSep) ;
+									string device = CurrentFullPrinterName.Substring(iSep + 1) ;
+									if (device.StartsWith("->"))
 									{
-										bDataSent = true ;
-										PrinterName = PrinterName.Substring(2) ;
+										bNetwork = true ;
+										device = device.Substring(2) ;
 									}
-									cDoc.Printer.SwitchTo(PrinterUSB, PrinterName, bDataSent) ;
+									cDoc.Printer.SwitchTo(printerName, device, bNetwork) ;
 								}
 								Marshal.ReleaseComObject(cDoc) ;
 							}
@@ -1958,7 +1958,7 @@ namespace PribeVex
 					{
 						using(MemoryStream ms = new MemoryStream((byte[])GetImg))
 						{
-							pbPreviewLabel.Image = new Bitmap((Stream)ms);
+							pbPreviewLabel.Image = new Bitmap(ms);
 							System.Windows.Forms.Application.DoEvents() ;
 						}
 					}
@@ -2109,12 +2109,12 @@ namespace PribeVex
 					// that already have a quantity keep it; unchecked rows get quantity 1.
 					foreach(DataRowView dvRow in DatabaseControl.DataTable.DefaultView)
 					{
-						if(((object2)dvRow[PrintColumnName]).iValue>0)
-							((object2)dvRow[PrintColumnName]).iImage = 1 ; // check it;
+						if(((IconTextValue)dvRow[PrintColumnName]).iValue>0)
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 1 ; // check it;
 						else
 						{
-							((object2)dvRow[PrintColumnName]).iValue = 1 ; // check it;
-							((object2)dvRow[PrintColumnName]).iImage = 1 ; // check it;
+							((IconTextValue)dvRow[PrintColumnName]).iValue = 1 ; // check it;
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 1 ; // check it;
 						}
 					}
 					break;
@@ -2123,10 +2123,10 @@ namespace PribeVex
 					{
 						// Only the displayed state follows the stored quantity; rows with iValue 0
 						// stay unqueued.
-						if(((object2)dvRow[PrintColumnName]).iValue>0)
-							((object2)dvRow[PrintColumnName]).iImage = 1 ; // check it;
+						if(((IconTextValue)dvRow[PrintColumnName]).iValue>0)
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 1 ; // check it;
 						else
-							((object2)dvRow[PrintColumnName]).iImage = 0 ; // don't check it;
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 0 ; // don't check it;
 					}
 					break;
 				case (PrintMode.SelectionRecords):
@@ -2141,8 +2141,8 @@ namespace PribeVex
 					// Uncheck all 
 					foreach(DataRowView dvRow in DatabaseControl.DataTable.DefaultView)
 					{
-						((object2)dvRow[PrintColumnName]).iValue = 0  ;
-						((object2)dvRow[PrintColumnName]).iImage = 0  ;
+						((IconTextValue)dvRow[PrintColumnName]).iValue = 0  ;
+						((IconTextValue)dvRow[PrintColumnName]).iImage = 0  ;
 					}
 					// Check the specified records
 					sSelectionRecords = FilterRecordString(sSelectionRecords);
@@ -2183,8 +2183,8 @@ namespace PribeVex
 										if (n<=iRowCount)
 										{
 											DataRowView dvRow = DatabaseControl.DataTable.DefaultView[n-1];
-											((object2)dvRow[PrintColumnName]).iValue = 1  ;
-											((object2)dvRow[PrintColumnName]).iImage = 1  ;
+											((IconTextValue)dvRow[PrintColumnName]).iValue = 1  ;
+											((IconTextValue)dvRow[PrintColumnName]).iImage = 1  ;
 										}
 									}
 								}
@@ -2203,8 +2203,8 @@ namespace PribeVex
 								if (iRow<iRowCount)
 								{
 									DataRowView dvRow = DatabaseControl.DataTable.DefaultView[iRow];
-									((object2)dvRow[PrintColumnName]).iValue = 1  ;
-									((object2)dvRow[PrintColumnName]).iImage = 1  ;
+									((IconTextValue)dvRow[PrintColumnName]).iValue = 1  ;
+									((IconTextValue)dvRow[PrintColumnName]).iImage = 1  ;
 								}
 							}
 							catch(Exception)
@@ -2336,8 +2336,8 @@ namespace PribeVex
 					for(int i=0;i<iCount;i++)
 					{
 						DataRowView dvRowToPrint = DatabaseControl.DataTable.DefaultView[i];
-						((object2)dvRowToPrint[PrintColumnName]).iImage = 0 ;
-						((object2)dvRowToPrint[PrintColumnName]).iValue = 0 ;
+						((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 0 ;
+						((IconTextValue)dvRowToPrint[PrintColumnName]).iValue = 0 ;
 					}
 				}
 			}
@@ -2362,7 +2362,6 @@ namespace PribeVex
 			delegateBeginPrinting BeginPrinting = new delegateBeginPrinting(this.BeginPrinting);
 			this.Invoke(BeginPrinting);
 
-			int iDisplay = 0;
 			LabelManager2.Document doc = null;
 			string FullPrinterName = "" ;
 			DataTable dtTableToPrint = DatabaseControl.DataTable;
@@ -2407,9 +2406,9 @@ namespace PribeVex
 					// Only rows in state 1 are printed. The print column uses these states: 0
 					// unchecked, 1 queued, 2 printing, 3 done and 4 error. A second run skips rows
 					// already marked 3 or 4 until they are checked again.
-					if(((object2)dvRowToPrint[PrintColumnName]).iImage==1)
+					if(((IconTextValue)dvRowToPrint[PrintColumnName]).iImage==1)
 					{
-						((object2)dvRowToPrint[PrintColumnName]).iImage = 2 ; // set printing state
+						((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 2 ; // set printing state
 						if (iLabelName != (-1))
 						{
 							string lastDocName = "" ;
@@ -2439,14 +2438,14 @@ namespace PribeVex
 							if (iPrinterName != -1)
 							{
 								LabelManager2.Printer printer = doc.Printer ;
-								string CurrentFullPrinterName = printer.Name ;
+								string documentPrinterName = printer.Name ;
 								Marshal.ReleaseComObject(printer);
 								string sValue = dvRowToPrint[iPrinterName].ToString();
 								// When the record's printer differs from the document's, the
 								// pending job is flushed before switching, so earlier labels go to
 								// the earlier printer. A failed switch leaves FullPrinterName
 								// empty, and the row is marked as an error.
-								if (sValue != CurrentFullPrinterName)
+								if (sValue != documentPrinterName)
 								{
 									doc.FormFeed();//flush the job data to the print
 									if (m_Lppx2Manager.SwitchPrinter(sValue))
@@ -2544,7 +2543,7 @@ namespace PribeVex
 										// marked done whatever the user picks in the dialog. The
 										// quantity settings are not used on this path.
 										Marshal.ReleaseComObject(cPrintLastPage);
-										((object2)dvRowToPrint[PrintColumnName]).iImage = 3 ; // set end printing state
+										((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 3 ; // set end printing state
 									}
 								}
 								else
@@ -2636,12 +2635,12 @@ namespace PribeVex
 									// prints with quantity 6. Any other index leaves all three
 									// counts as they are.
 									if (cbQuantity.SelectedIndex == 0)
-										iLabelQty *= ((object2)dvRowToPrint[PrintColumnName]).iValue ;
+										iLabelQty *= ((IconTextValue)dvRowToPrint[PrintColumnName]).iValue ;
 									else if (cbQuantity.SelectedIndex == 1)
-										iPrinterQty *= ((object2)dvRowToPrint[PrintColumnName]).iValue ;
+										iPrinterQty *= ((IconTextValue)dvRowToPrint[PrintColumnName]).iValue ;
 									else if (cbQuantity.SelectedIndex == 2)
 									{
-										nCopies *= ((object2)dvRowToPrint[PrintColumnName]).iValue ;
+										nCopies *= ((IconTextValue)dvRowToPrint[PrintColumnName]).iValue ;
 									}
 									{
 										int iResult = 0 ;
@@ -2657,11 +2656,11 @@ namespace PribeVex
 										// failure.
 										if (iResult == 0)
 										{
-											((object2)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
+											((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
 										}
 										else
 										{
-											((object2)dvRowToPrint[PrintColumnName]).iImage = 3 ; // set OK printing state
+											((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 3 ; // set OK printing state
 										}
 									}
 								}
@@ -2675,7 +2674,7 @@ namespace PribeVex
 							else
 							{
 								this.Invoke(ShowMessage, new object[]{"NoActivePrinter","Title"});
-								((object2)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
+								((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
 								UpdatePreview();
 								delegateVoid Refresh = new delegateVoid(this.Refresh);
 								this.Invoke(Refresh);
@@ -2684,13 +2683,12 @@ namespace PribeVex
 						else
 						{
 							this.Invoke(ShowMessage, new object[]{"NoActiveDoc","Title"});
-							((object2)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
+							((IconTextValue)dvRowToPrint[PrintColumnName]).iImage = 4 ; // set error printing state
 							UpdatePreview();
 							delegateVoid Refresh = new delegateVoid(this.Refresh);
 							this.Invoke(Refresh);
 						}
-					} // if(((object2)dvRowToPrint[PrintColumnName]).iImage==1)
-					iDisplay++;
+					} // if(((IconTextValue)dvRowToPrint[PrintColumnName]).iImage==1)
 				}
 				// The last document is form-fed after the loop, so labels still queued for it are
 				// sent.
@@ -2945,10 +2943,10 @@ namespace PribeVex
 			dataGridIconTxtColumn.MappingName = PrintColumnName;
 			ts.GridColumnStyles.Add(dataGridIconTxtColumn);
 
-			DataColumn temp = new DataColumn(dataGridIconTxtColumn.MappingName, typeof(object2));
-			temp.AllowDBNull = false;
-			temp.DefaultValue = new object2() ;
-			dt.Columns.Add(temp) ;
+			DataColumn printColumn = new DataColumn(dataGridIconTxtColumn.MappingName, typeof(IconTextValue));
+			printColumn.AllowDBNull = false;
+			printColumn.DefaultValue = new IconTextValue() ;
+			dt.Columns.Add(printColumn) ;
 
 			// The print column was just added last, so the loop stops one short and gives it no
 			// text-box style.
@@ -2994,13 +2992,13 @@ namespace PribeVex
 						DataRowView dvRow = DatabaseControl.DataTable.DefaultView[i];
 						if(check)
 						{
-							((object2)dvRow[PrintColumnName]).iImage = 1  ;
-							((object2)dvRow[PrintColumnName]).iValue = 1  ;
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 1  ;
+							((IconTextValue)dvRow[PrintColumnName]).iValue = 1  ;
 						}
 						else
 						{
-							((object2)dvRow[PrintColumnName]).iImage = 0 ;
-							((object2)dvRow[PrintColumnName]).iValue = 0  ;
+							((IconTextValue)dvRow[PrintColumnName]).iImage = 0 ;
+							((IconTextValue)dvRow[PrintColumnName]).iValue = 0  ;
 						}
 					}
 				}
@@ -3031,7 +3029,7 @@ namespace PribeVex
 				while((bCheckedRecordFind==false) && (i<DatabaseControl.DataTable.DefaultView.Count))
 				{
 					DataRowView dvRow = DatabaseControl.DataTable.DefaultView[i];
-					if(((object2)dvRow[PrintColumnName]).iValue>0)
+					if(((IconTextValue)dvRow[PrintColumnName]).iValue>0)
 					{
 						bCheckedRecordFind = true ;
 					}
@@ -3095,10 +3093,10 @@ namespace PribeVex
 					int iPositionCol = dtCopy.Columns.IndexOf(PrintColumnName);
 					foreach( DataRowView drv in dvDocDb)
 					{
-						// The column's DefaultValue is a single object2 instance, so without this
+						// The column's DefaultValue is a single IconTextValue instance, so without this
 						// loop every row would share that one object and checking one row would
 						// check them all. Each row gets its own instance here.
-						object2 newVal = new object2(); // !do not use null!
+						IconTextValue newVal = new IconTextValue(); // !do not use null!
 						drv[iPositionCol] = newVal;						
 					}
 					DatabaseControl.Table = null;

@@ -8,12 +8,12 @@ namespace PribeVex
     /// Cell value for DataGridIconTextColumn. iImage indexes the ImageList, and ToString shows
     /// iValue as the cell text.
     /// </summary>
-    public class object2
+    public class IconTextValue
     {
         public int iValue;
         public int iImage;
 
-        public object2()
+        public IconTextValue()
         {
             iValue = 0;
             iImage = 0;
@@ -66,7 +66,7 @@ namespace PribeVex
                     instantText,
                     cellIsVisible);
 
-                object2 value = (object2)this.GetColumnValueAtRow(dataSource, rowNum);
+                IconTextValue value = (IconTextValue)this.GetColumnValueAtRow(dataSource, rowNum);
 
                 if (value != null)
                 {
@@ -82,7 +82,7 @@ namespace PribeVex
                 // Tells Commit that this edit was a toggle, so the text box content must not be
                 // parsed.
                 Switch = true;
-                object2 value = (object2)this.GetColumnValueAtRow(dataSource, rowNum);
+                IconTextValue value = (IconTextValue)this.GetColumnValueAtRow(dataSource, rowNum);
 
                 if (value != null)
                 {
@@ -117,7 +117,7 @@ namespace PribeVex
                 }
                 else
                 {
-                    object2 value = (object2)this.GetColumnValueAtRow(dataSource, rowNum);
+                    IconTextValue value = (IconTextValue)this.GetColumnValueAtRow(dataSource, rowNum);
 
                     if (value != null)
                     {
@@ -146,9 +146,9 @@ namespace PribeVex
                     }
                     else
                     {
-                        // A row with no value gets a default object2 (0 with image 0), which Paint
+                        // A row with no value gets a default IconTextValue (0 with image 0), which Paint
                         // needs.
-                        object2 x = new object2();
+                        IconTextValue x = new IconTextValue();
                         this.SetColumnValueAtRow(dataSource, rowNum, x);
                     }
                     EndEdit();
@@ -164,10 +164,10 @@ namespace PribeVex
             System.Drawing.Brush BackBrush, System.Drawing.Brush ForeBrush,
             bool AlignToRight)
         {
-            object2 value = (object2)this.GetColumnValueAtRow(dataSource, rowNum);
+            IconTextValue value = (IconTextValue)this.GetColumnValueAtRow(dataSource, rowNum);
             // A row with no value yet shows image 0. Paint assumes that the ImageList has at least as many
             // images as the largest iImage value.
-            Image img = (Image)_icons.Images[value != null ? value.iImage : 0];
+            Image img = _icons.Images[value != null ? value.iImage : 0];
 
             Rectangle r = new Rectangle(Bounds.X, Bounds.Y, img.Size.Width, Bounds.Height);
             g.FillRectangle(BackBrush, r);

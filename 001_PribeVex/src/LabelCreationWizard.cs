@@ -1145,9 +1145,9 @@ namespace PribeVex
 		private bool ValidatetabPageCreateFields()
 		{
 			// loop at list to see if some fields are selected
-			int NbCol=tableGridVariableField.RowCount;
+			int rowCount=tableGridVariableField.RowCount;
 			// At least one checked variable is required before leaving the fields page.
-			for(int i=1;i<NbCol;i++)
+			for(int i=1;i<rowCount;i++)
 			{
 				if((bool)tableGridVariableField[0,i])
 					return true;
@@ -1223,7 +1223,7 @@ namespace PribeVex
 				{
 					// Each checked variable becomes an unchecked row whose type defaults to Text.
 					tableGridCreateObjects[0,j]=false;
-					tableGridCreateObjects[1,j]=(object)(string)tableGridVariableField[1,i];
+					tableGridCreateObjects[1,j]=(string)tableGridVariableField[1,i];
 					tableGridCreateObjects[2,j]=rmImport.GetString("Text");
 					j++;
 				}

@@ -25,8 +25,6 @@ namespace PribeVex
 			UpdateViewWhenPrinting = true;
 			UpdateViewWhenRecordChange = true;
 
-			// The resource manager is created but never read here.
-			System.Resources.ResourceManager rsc = new System.Resources.ResourceManager(typeof(formDManNet));
 			Font = new FontSettings();
 			Font.Name = "Microsoft Sans Serif";
 			Font.Size = 8.25f;

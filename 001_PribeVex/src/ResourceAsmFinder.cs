@@ -83,15 +83,15 @@ namespace PribeVex
 			try {
 				// remove reference to specific Culture
 
-				string qualifiedExecutingAssemblyName = args.Name;
+				string requestedAssemblyName = args.Name;
 				// "Foo, Culture=fr-FR, PublicKeyToken=null" becomes "Foo, Culture=neutral,
 				// PublicKeyToken=null". A name with no Culture part, or with Culture last, makes
 				// IndexOf or Substring throw and falls to the catch.
-				int posCulture = qualifiedExecutingAssemblyName.IndexOf("Culture");
-				pos = qualifiedExecutingAssemblyName.IndexOf(",", posCulture);
-				qualifiedExecutingAssemblyName = qualifiedExecutingAssemblyName.Substring(0, posCulture)+ "Culture="+"neutral" + qualifiedExecutingAssemblyName.Substring(pos);
-				CurrentResearchAsm = qualifiedExecutingAssemblyName;
-				result = Assembly.Load(qualifiedExecutingAssemblyName);
+				int posCulture = requestedAssemblyName.IndexOf("Culture");
+				pos = requestedAssemblyName.IndexOf(",", posCulture);
+				requestedAssemblyName = requestedAssemblyName.Substring(0, posCulture)+ "Culture="+"neutral" + requestedAssemblyName.Substring(pos);
+				CurrentResearchAsm = requestedAssemblyName;
+				result = Assembly.Load(requestedAssemblyName);
 			}
 			catch {
 				try {

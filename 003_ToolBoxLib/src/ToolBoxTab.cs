@@ -6,7 +6,7 @@ namespace ToolBoxLib
 	public class ToolBoxTab
 	{
 		ArrayList arrItems = new ArrayList();
-		ImageList IList;
+		ImageList imageList;
 		string Text;
 		int imgIndex;
 
@@ -42,8 +42,8 @@ namespace ToolBoxLib
 
 		public ImageList ImgList
 		{
-			get { return IList; }
-			set { IList = value; }
+			get { return imageList; }
+			set { imageList = value; }
 		}
 
 		public string Caption

@@ -111,7 +111,7 @@ namespace Tests.PribeVex
 
         static int[] States(DataTable rows)
         {
-            return rows.Rows.Cast<DataRow>().Select(r => ((object2)r["BoolForPrint"]).iImage).ToArray();
+            return rows.Rows.Cast<DataRow>().Select(r => ((IconTextValue)r["BoolForPrint"]).iImage).ToArray();
         }
 
         string[] Spooled()
@@ -153,7 +153,7 @@ namespace Tests.PribeVex
                 Do(form, () =>
                 {
                     form.batchPrint.Controls.Find("cbSerialQty", true)[0].Text = "Qty";
-                    object2 chair = (object2)rows.Rows[2]["BoolForPrint"];
+                    IconTextValue chair = (IconTextValue)rows.Rows[2]["BoolForPrint"];
                     chair.iValue = 3; // typed in the row's quantity cell
                     chair.iImage = 1;
                 });
@@ -185,7 +185,7 @@ namespace Tests.PribeVex
                         cell.TextBox.Text = typed;
                         grid.EndEdit(cell, 2, false);
                     });
-                Assert.Equal(2, ((object2)rows.Rows[2]["BoolForPrint"]).iValue);
+                Assert.Equal(2, ((IconTextValue)rows.Rows[2]["BoolForPrint"]).iValue);
             }
             finally { Close(form); }
         }
