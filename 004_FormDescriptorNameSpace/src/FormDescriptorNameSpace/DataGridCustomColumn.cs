@@ -78,7 +78,10 @@ namespace FormDescriptorNameSpace
             }
         }
 
-        private void ShowCellControl(CurrencyManager Source, int rowNum, Rectangle Bounds, string Text)
+        /// <summary>
+        /// The position in the table, which is how Column.Items is ordered, of the grid's row rowNum.
+        /// </summary>
+        private int TableRow(int rowNum)
         {
             // return position of current value in grid.
             DataRow ThisRow = ((DataTable)DataGrid.DataSource).DefaultView[rowNum].Row;
@@ -87,6 +90,12 @@ namespace FormDescriptorNameSpace
             {
                 j++;
             }
+            return j;
+        }
+
+        private void ShowCellControl(CurrencyManager Source, int rowNum, Rectangle Bounds, string Text)
+        {
+            int j = TableRow(rowNum);
 
             // Create an editing control.
             if (Column.Items.Count > j && Column.Items[j] is InputColumnItem)
@@ -231,17 +240,7 @@ namespace FormDescriptorNameSpace
         {
             string Text = GetColumnValueAtRow(Source, rowNum).ToString();
 
-            // Position of the painted row in the table, which is how Column.Items is ordered.
-            int j = rowNum;
-            if (rowNum >= 0)
-            {
-                DataRow ThisRow = ((DataTable)DataGrid.DataSource).DefaultView[rowNum].Row;
-                j = 0;
-                while (j < ((DataTable)DataGrid.DataSource).Rows.Count && ((DataTable)DataGrid.DataSource).Rows[j] != ThisRow)
-                {
-                    j++;
-                }
-            }
+            int j = rowNum >= 0 ? TableRow(rowNum) : rowNum;
 
             // Rows beyond Column.Items are drawn without a font, which draws the placeholder line
             // instead of text.
