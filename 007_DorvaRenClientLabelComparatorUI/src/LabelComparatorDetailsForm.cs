@@ -765,11 +765,9 @@ namespace DorvaRen.Client.LabelComparator.UI
             catch (DorvaRen.Client.LabelComparator.Core.Exceptions.LabelsCoincideException)
             {
                 // Identical labels are not an error: an empty iterator is installed so observers
-                // show "no differences" and not a failure.
+                // show "no differences" and not a failure, and loading ends below as on success.
                 subject.Changes = new UpToDateBidirectionalIterator<LabelObjectChange>();
                 subject.Changes.Reset();
-                InvokeIfOpen(new MethodInvoker(((IUpdateUIAsync)this).EndLoadingOperation));
-                return;
             }
             catch (Exception ex)
             {

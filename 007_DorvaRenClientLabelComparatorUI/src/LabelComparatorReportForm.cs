@@ -851,15 +851,8 @@ namespace DorvaRen.Client.LabelComparator.UI
                 _subject.Changes = new UpToDateBidirectionalIterator<LabelObjectChange>();
                 _subject.Changes.Reset();
                 _labelsCoincide = true;
-                // Якщо метки ідентичні - видаємо відповідне повідомлення
-                try
-                {
-                    Invoke(new MethodInvoker(((IUpdateUIAsync) this).EndLoadingOperation));
-                }
-                catch
-                {
-                }
-                return;
+                // Якщо метки ідентичні - видаємо відповідне повідомлення: loading ends below as on
+                // success, and the list then shows the labels as identical.
             }
             catch (COMException)
             {
