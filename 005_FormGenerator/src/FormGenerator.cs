@@ -25,6 +25,7 @@ namespace FormGenerator
 		MethodInfo methCloseConnection; 
 		bool closeConnectionWhenQuitting;
 		bool disposeWhenQuitting;
+		int OpenForms;
 
 
 		public delegate void ExitHandler();
@@ -97,9 +98,9 @@ namespace FormGenerator
 
 			FormExecutionContext NewFormExecutionContext = new FormExecutionContext(FormToRun, this, 
 				typeFormPlugin, typeConnection, FormPlugin, Connection);
-			// Every opened form routes its Closing event to Dispose, so closing any single form
-			// runs the quit logic; it is hooked after the context's own Closing handler, so the
-			// form's OnUnload actions run before the connection closes.
+			// Every opened form routes its Closing event to Dispose, which runs the quit logic
+			// once the last open form closes; it is hooked after the context's own Closing
+			// handler, so the form's OnUnload actions run before the connection closes.
 			FormToRun.FormWindowElement.WinUIForm.Closing += new System.ComponentModel.CancelEventHandler(WinUIForm_Closing);
 			FormExecutionContexts.Add(NewFormExecutionContext);
 
@@ -181,7 +182,7 @@ namespace FormGenerator
 		/// Builds the form's window and controls. The parent is used only when it is an MDI
 		/// container, else the form opens as a top-level window; the window has its parent before
 		/// its controls are made, since under Mono a window given one afterwards stacks them in
-		/// reverse (a group box over the controls in it).
+		/// reverse (a group box over the controls in it). The form counts as open until its Closing.
 		/// </summary>
 		void CreateUIControls(FormDocumentDescriptor Form)
 		{
@@ -191,6 +192,7 @@ namespace FormGenerator
 				Form.FormWindowElement.WinUIForm.MdiParent = Parent;
 			}
 			Form.CreateUIControls();
+			OpenForms++;
 		}
 
 		/// <summary>
@@ -208,12 +210,13 @@ namespace FormGenerator
 		}
 
 		/// <summary>
-		/// Runs on each form's Closing; the connection is closed only outside the designer and when
-		/// both quit flags are set, then Exit is raised.
+		/// Runs on each form's Closing; once no other form of this generator is open, the
+		/// connection is closed only outside the designer and when both quit flags are set, then
+		/// Exit is raised.
 		/// </summary>
 		void Dispose()
 		{
-			if (disposeWhenQuitting)
+			if (--OpenForms == 0 && disposeWhenQuitting)
 			{
 				if (closeConnectionWhenQuitting) 
 				{

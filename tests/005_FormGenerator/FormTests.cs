@@ -142,6 +142,20 @@ namespace Tests.Forms
         }
 
         [Fact]
+        public void ClosingOneOfTwoFormsLeavesTheOtherConnectedUntilItCloses()
+        {
+            Form first = Run("order.xmf", "Order label");
+            Form second = Run("order.xmf", "Order label");
+
+            first.Close();
+            second.Controls["Customer"].Text = "Globex";
+            Assert.Equal("Globex", HostValue("Customer"));
+
+            second.Close();
+            Assert.Equal(0, _app.Documents.Count);
+        }
+
+        [Fact]
         public void AConnectionLeftToTheCollectorLeavesTheHostsDocumentsOpen()
         {
             _app.Documents.Open(Path.Combine("samples", "order.lab"), false);
@@ -174,6 +188,9 @@ namespace Tests.Forms
                 Assert.True(FormDescriptor.Equals(form, loaded));
                 Assert.Equal(11, loaded.FormWindowElement.FormControlElements.Count);
                 ((FormButton)loaded.FormWindowElement.FormControlElements[9].FormControl).Actions[0].Parameters[0].Value = "2";
+                Assert.False(FormDescriptor.Equals(form, loaded));
+                // A null on the first side is no match for a value on the second.
+                ((FormButton)form.FormWindowElement.FormControlElements[9].FormControl).Actions[0].Parameters[0].Value = null;
                 Assert.False(FormDescriptor.Equals(form, loaded));
             }
             finally

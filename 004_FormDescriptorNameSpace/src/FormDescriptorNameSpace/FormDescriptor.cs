@@ -67,14 +67,9 @@ namespace FormDescriptorNameSpace
 					if(!attributs.Contains(new  XmlIgnoreAttribute()))
 					{
 						object value1=property.GetValue(Object1);
-						// A null property on the first object is skipped, so a null there matches
-						// any value on the second object.
-						if(value1 != null)
-						{
-							object value2=property.GetValue(Object2);
-							if(!Equals(value1, value2))
-									return false;
-						}
+						object value2=property.GetValue(Object2);
+						if(!Equals(value1, value2))
+								return false;
 					}
 				}
 			}
