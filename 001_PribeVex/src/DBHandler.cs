@@ -290,9 +290,15 @@ namespace PribeVex
             }
             catch (Exception ex)
             {
-                // A read failure only shows a message, leaving dtQueries possibly null, so later
-                // lookups will throw.
+                // A read failure shows a message; the queries then start empty, as with no archive.
                 MessageBox.Show(ex.Message);
+                if (dtQueries == null)
+                {
+                    dsQueries = new DataSet();
+                    dtQueries = dsQueries.Tables.Add("QueryStringArchive");
+                    foreach (string name in new string[] { "ConName", "TableName", "QueryName", "QueryString" })
+                        dtQueries.Columns.Add(name, typeof(string));
+                }
             }
         }
 

@@ -136,6 +136,18 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void AnArchiveThatCannotBeReadIsToldAndTheQueriesStartEmpty()
+        {
+            File.WriteAllText(Path.Combine(settings, "QueryStringArchive.xml"), "<QueryStringArchive");
+            Thread told = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => box.Close());
+            DBHandler handler = NewHandler();
+            Assert.True(told.Join(20000));
+            Assert.Null(handler.FindQueryString("shop", "Items", "Dear"));
+            handler.AddQuery("shop", "Items", "Dear", "Price > 1");
+            Assert.Equal("Price > 1", NewHandler().FindQueryString("shop", "Items", "Dear"));
+        }
+
+        [Fact]
         public void ChoosingATableFillsTheEditView()
         {
             Sql("CREATE VIEW Cheap AS SELECT * FROM Items WHERE Price < 1");
