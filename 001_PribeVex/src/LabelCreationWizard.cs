@@ -1072,7 +1072,7 @@ namespace PribeVex
 					return false;
 				}
 			}
-			else if(roExistingLabel.Checked && cbDocuments.Items.Count==0)
+			else if(roExistingLabel.Checked && cbDocuments.SelectedItem==null)
 			{
 				Dravenex.Windows.Forms.ResMgr rmImport = new Dravenex.Windows.Forms.ResMgr("DaldaNix.Resource",this.GetType().Assembly);
 				MessageBox.Show(this,rmImport.GetString("NoActiveDoc"),rmImport.GetString("Title"),MessageBoxButtons.OK,MessageBoxIcon.Warning);

@@ -280,6 +280,33 @@ namespace Tests.PribeVex
         }
 
         [Fact]
+        public void TheWizardAsksForAnOpenLabelWhenNoneIsChosen()
+        {
+            formDManNet form = Start(Host());
+            try
+            {
+                OpenLabels(form);
+                int page = -1;
+                Thread told = Answer<Form>(f => f.GetType().Name == "MessageBoxForm", box => box.Close());
+                Thread answer = Answer<LabelCreationWizardDlg>(dialog => true, dialog =>
+                {
+                    ((RadioButton)dialog.Controls.Find("roExistingLabel", true)[0]).Checked = true;
+                    ((ComboBox)dialog.Controls.Find("cbDocuments", true)[0]).SelectedIndex = -1;
+                    Click(dialog, "bnNext");
+                }, dialog =>
+                {
+                    page = ((TabControl)dialog.Controls.Find("tabControlLabelcreation", true)[0]).SelectedIndex;
+                    dialog.Close();
+                });
+                PressDocumentButton(form, 0);
+                Assert.True(answer.Join(20000));
+                Assert.True(told.Join(20000));
+                Assert.Equal(0, page);
+            }
+            finally { Close(form); }
+        }
+
+        [Fact]
         public void TheWizardSavesALabelWithTheTickedColumnsAsVariablesAndObjects()
         {
             formDManNet form = Start(Host());
