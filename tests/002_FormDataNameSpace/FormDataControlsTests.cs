@@ -1,5 +1,9 @@
+using System;
+using System.ComponentModel;
 using System.Reflection;
+using System.Resources;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using Dravenex.Windows.Forms;
 using FormDataNameSpace;
 using Xunit;
@@ -21,6 +25,34 @@ namespace Tests.FormData
             variable.IsFormVariable = isFormVariable;
             variable.DefaultValue = defaultValue;
             return variable;
+        }
+
+        /// <summary>The property grid's side of a drop-down edit whose list closes with nothing chosen.</summary>
+        class ClosedDropDown : Control, ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            public object Instance { get; set; }
+            public PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+            object IServiceProvider.GetService(Type serviceType) { return this; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
+        }
+
+        [Fact]
+        public void AVariableContentsDropDownClosedWithNothingChosenKeepsItsVariable()
+        {
+            SharedDatas.Resources = new ResourceManager("FormDataNameSpace.UI.Resource", typeof(SharedDatas).Assembly);
+            Contents contents = new Contents();
+            contents.Type = Contents.TypeContents.Variable;
+            ((VariableContents)contents.Value).VariableName = "Customer";
+            ClosedDropDown grid = new ClosedDropDown();
+            grid.Instance = contents;
+
+            object edited = new PropertyDescriptorNameSpace.ContentsValueEditor().EditValue(grid, grid, contents.Value);
+
+            Assert.Equal("Customer", ((VariableContents)edited).VariableName);
         }
 
         [Fact]

@@ -286,12 +286,16 @@ namespace PropertyDescriptorNameSpace
 				else
 					SelectedItem = listBoxExVariables.SelectedItem.ToString();
 
-				// A new VariableContents is always returned. With no selection, or for fixed
-				// content, its name stays unset and replaces the previous value.
+				// A new VariableContents is returned; for fixed content its name stays unset.
 				if(((Contents)context.Instance).Type == Contents.TypeContents.Variable)
 				{
 					VariableContents.VariableName = SelectedItem;
 				}
+			}
+			else
+			{
+				// With no selection the value stays as it was.
+				return value;
 			}
 
 			return VariableContents;
