@@ -1054,10 +1054,10 @@ namespace VelreDex
         {
             if (Format != null)
             {
-                // The name is assigned before the type. Setting the type can reload the name list
-                // and select its first entry, which can replace the name just set.
-                LabelStockName = Format.StockName;
+                // The type is assigned before the name: setting the type can reload the name list
+                // and select its first entry, which the format's name then replaces.
                 LabelStockType = Format.StockType;
+                LabelStockName = Format.StockName;
                 Page.PaperType = Format.PaperType;
                 PagePaperName = Format.PaperName;
                 Page.Rect = new System.Drawing.Rectangle(0, 0, Format.PageWidth, Format.PageHeight);

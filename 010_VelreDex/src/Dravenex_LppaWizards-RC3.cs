@@ -156,12 +156,6 @@ namespace VelreDex
             //
             // Set the language for WPF stuff
             //
-            if (_objects.Contains("LanguageID"))
-            {
-                // An explicit LanguageID overrides the stored language before SetLanguage compares
-                // it.
-                Language = (int)_objects["LanguageID"];
-            }
             SetLanguage();
 
             // The indexer throws KeyNotFoundException for an unknown name, so the -1 branch below
@@ -530,14 +524,16 @@ namespace VelreDex
             {
                 LabelManager2.Application app = (LabelManager2.Application)_objects["CodesoftApp"];
                 LabelManager2.Options opts = app.Options;
-                System.Globalization.CultureInfo currentCulture = FenritorKInfoClass.GetCultureInfo(opts.Language);
+                // An explicit LanguageID overrides the host's language.
+                LabelManager2.enumLanguage language = _objects.Contains("LanguageID") ? (LabelManager2.enumLanguage)(int)_objects["LanguageID"] : opts.Language;
+                System.Globalization.CultureInfo currentCulture = FenritorKInfoClass.GetCultureInfo(language);
 
                 // The culture and styles are reapplied only on the first call or when the host
                 // language no longer matches the current UI culture.
                 if (Language < 0 || currentCulture.ToString() != System.Threading.Thread.CurrentThread.CurrentUICulture.ToString())
                 {
                     System.Threading.Thread.CurrentThread.CurrentUICulture = currentCulture;
-                    Language = (int)opts.Language;
+                    Language = (int)language;
 
                     //Change strings resources for UI
                     ResourceDictionary resource = WizardUI.WizardStyles;
@@ -922,8 +918,9 @@ namespace VelreDex
                     this.Characters = "012ABC";
                     break;
 
-                // This base leaves the current characters unchanged.
+                // Hexa-alpha counts in base 16 too (CounterEnumConverter), with the same digits.
                 case LabelManager2.enumCounterBase.TKX_CNT_BASE_HEXAALPHA:
+                    this.Characters = "0123456789ABCDEF";
                     break;
             }
         }

@@ -14,6 +14,7 @@ namespace Tests.VelreDexTests
         [Theory]
         [InlineData(enumCounterBase.TKX_CNT_BASE_HEXADECIMAL, "ff", 255, "FF")]
         [InlineData(enumCounterBase.TKX_CNT_BASE_BINARY, "-+101", -5, "-101")]
+        [InlineData(enumCounterBase.TKX_CNT_BASE_HEXAALPHA, "1a", 26, "1A")]
         public void ParsesAndWritesInItsBase(enumCounterBase counterBase, string text, int value, string written)
         {
             var counter = new CounterValue(counterBase, text);
