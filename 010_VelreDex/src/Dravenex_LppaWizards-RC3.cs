@@ -895,6 +895,8 @@ namespace VelreDex
                     break;
 
                 case LabelManager2.enumCounterBase.TKX_CNT_BASE_HEXADECIMAL:
+                // Hexa-alpha counts in base 16 too (CounterEnumConverter), with the same digits.
+                case LabelManager2.enumCounterBase.TKX_CNT_BASE_HEXAALPHA:
                     this.Characters = "0123456789ABCDEF";
                     break;
 
@@ -916,11 +918,6 @@ namespace VelreDex
 
                 case LabelManager2.enumCounterBase.TKX_CNT_BASE_CUSTOM:
                     this.Characters = "012ABC";
-                    break;
-
-                // Hexa-alpha counts in base 16 too (CounterEnumConverter), with the same digits.
-                case LabelManager2.enumCounterBase.TKX_CNT_BASE_HEXAALPHA:
-                    this.Characters = "0123456789ABCDEF";
                     break;
             }
         }
